@@ -1,0 +1,47 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ixdaDex.View
+{
+    /// <summary>
+    /// 自助终端版快捷连接
+    /// </summary>
+    public partial class SitePanel : UserControl
+    {
+        public SitePanel()
+        {
+            this.InitializeComponent();
+            this.Loaded += new RoutedEventHandler(SitePanel_Loaded);
+        }
+
+        void SitePanel_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Unhooked so the visibility handler is attached only once.
+            this.Loaded -= new RoutedEventHandler(SitePanel_Loaded);
+            this.DataContext = kwBasemo.App.AppCoreProject;
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(SitePanel_IsVisibleChanged);
+        }
+
+        void SitePanel_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            // Reads Visibility rather than the new IsVisible value, so a parent being hidden does
+            // not raise this branch.
+            if (this.Visibility == Visibility.Visible)
+            {
+                kwBasety.Classs.AppUri _uri = kwBasemo.App.AppCoreProject.AppUris.FirstOrDefault(i => i.UriName == "账户充值");
+                // A missing entry or an empty address both fall back to the fixed recharge page.
+                string _str_uri = _uri != null ? _uri.Uri : "";
+                _str_uri = string.IsNullOrEmpty(_str_uri) ? @"http://a.bct9.com/rechargeBank.jsp" : _str_uri;
+
+                // The page is rebuilt each time the panel is shown and dropped again when hidden.
+                this.Content = new kwControl.WebPanel.FrameSite(_str_uri);
+            }
+            else
+            {
+                this.Content = null;
+            }
+        }
+    }
+}
