@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using kwBasety.Classs;
-using kwBasemo.App;
+using static kwBasemo.App;
 using elreTra.ProtocolArgs;
 using kwCon;
 using kwCore;

@@ -1,4 +1,4 @@
-using kwBasemo.App;
+using static kwBasemo.App;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,6 @@ using kwControl.Controls;
 using System.Linq;
 using elreTra;
 using kwCpapi;
-using elreTra.ProtocolArgs;
 using kwCon;
 using kwCore;
 

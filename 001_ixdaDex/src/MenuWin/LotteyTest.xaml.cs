@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using kwBasemo;
 using elreTra;
 using elreTra.ProtocolArgs;
-using elreTra.Templates;
-using elreTra.Utils;
 using kwControl.HelpWindow;
 
 namespace ixdaDex.MenuWin

@@ -118,7 +118,7 @@ namespace ixdaDex.MenuWin
         /// <param name="e"></param>
         private void BT_Textlink(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.promo.example/kwlivestart.html");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.promo.example/kwlivestart.html") { UseShellExecute = true });
         }
 
         /// <summary>

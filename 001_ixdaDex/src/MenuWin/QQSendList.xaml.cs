@@ -106,9 +106,7 @@ namespace ixdaDex.MenuWin
 
         private void ThreadEnd()
         {
-            // Runs inside the worker's own Invoke, so the thread being aborted is the one waiting
-            // for this call.
-            _thrad.Abort();
+            // Runs inside the worker's own Invoke; the worker ends once this returns.
             DG_SendQQlist.ItemsSource = _qqSendsList;
             TB_qqWinTestTip.Text = _qqSendsList.Count >= 1 ? "" : "没有检测到QQ窗口，请重新检测！";
             GC.Collect();

@@ -96,9 +96,8 @@ namespace ixdaDex.MenuWin
             _icPlan.RefreshWeChatWindow(_wechatSendsList);
             Application.Current.Dispatcher.Invoke(new System.Action(() =>
             {
-                // Called from the UI thread while the worker waits in Invoke, so the worker thread
-                // aborts once Invoke returns.
-                _thrad.Abort();
+                // Called from the UI thread while the worker waits in Invoke; the worker ends once
+                // Invoke returns.
                 DG_SendWechatlist.ItemsSource = _wechatSendsList;
                 TB_qqWinTestTip.Text = _wechatSendsList.Count >= 1 ? "" : "找不到微信窗口，请重新打开";
                 GC.Collect();

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Diagnostics;
 
 using kwControl;
-using kwBasemo.Classs;
 using kwCon;
 using kwCpapi;
 
@@ -148,7 +147,9 @@ namespace ixdaDex.TitleControl
         }
         private void MenuItem_Click_About(object sender, RoutedEventArgs e)
         {
-           
+            string tip, tipUri;
+            new elreTra.AppTip().GetAppTip(Start.DnsServer.Count >= 1 ? Start.DnsServer[0] : null, out tip, out tipUri);
+            new About(tip, tipUri) { Owner = Application.Current.MainWindow }.ShowDialog();
         }
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace ixdaDex.View
         {
             // While the pointer is over the border the change is put off, checking again every 10
             // seconds.
-            while (_parentBorder.IsMouseOver)
+            while ((bool)_parentBorder.Dispatcher.Invoke(new Func<bool>(() => _parentBorder.IsMouseOver)))
             {
                 Thread.Sleep(10 * 1000);
             }
@@ -122,25 +122,12 @@ namespace ixdaDex.View
         /// </summary>
         internal void Close()
         {
-            try
-            {
-                // Abort raises ThreadAbortException in the worker; Start catches it so the thread
-                // ends quietly.
-                if (_adverThread != null) _adverThread.Abort();
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                // Clearing runs in finally, so the list is emptied even when Abort throws.
-                _imgSource.Clear();
-                this.TB_TipText.Text = string.Empty;
-                this.TB_TipText.Tag = string.Empty;
-                this.TB_TipText.Cursor = null;
-                GC.ReRegisterForFinalize(this);
-
-            }
+            // Clearing the list ends the rotation: the worker's next GetNext returns null.
+            _imgSource.Clear();
+            this.TB_TipText.Text = string.Empty;
+            this.TB_TipText.Tag = string.Empty;
+            this.TB_TipText.Cursor = null;
+            GC.ReRegisterForFinalize(this);
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using kwBasety.Classs;
 using System.Linq;
 using elreTra;
-using kwBasemo.App;
+using static kwBasemo.App;
 
 namespace ixdaDex.View
 {

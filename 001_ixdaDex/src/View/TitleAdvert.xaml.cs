@@ -100,7 +100,7 @@ namespace ixdaDex.View
         {
             // Image changes are put off while the pointer is over the banner, checking again every
             // 10 seconds.
-            while (_parentBorder.IsMouseOver)
+            while ((bool)_parentBorder.Dispatcher.Invoke(new Func<bool>(() => _parentBorder.IsMouseOver)))
             {
                 Thread.Sleep(10 * 1000);
             }
@@ -132,21 +132,10 @@ namespace ixdaDex.View
         /// </summary>
         internal void Close()
         {
-            try
-            {
-                // Abort raises ThreadAbortException in the worker, which Start catches.
-                if (_adverThread != null) _adverThread.Abort();
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                // Runs in finally, so the cached images are released even when Abort throws.
-                _imgSource.Clear();//清除缓存图片                
-                this.BT_AdvImg.CloseGIF();
-                GC.ReRegisterForFinalize(this);
-            }
+            // Clearing the list ends the rotation: the worker's next GetNext returns null.
+            _imgSource.Clear();//清除缓存图片
+            this.BT_AdvImg.CloseGIF();
+            GC.ReRegisterForFinalize(this);
         }
     }
 }

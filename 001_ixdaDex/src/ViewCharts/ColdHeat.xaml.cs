@@ -10,7 +10,6 @@ using kwBasety.Enums;
 using kwCore;
 using kwCosee;
 using kwBasemo.ClassTypes;
-using Visifire.Commons;
 using System.Threading;
 
 namespace ixdaDex.ViewCharts

@@ -9,8 +9,7 @@ using elreTra.UpApp;
 using kwBasety;
 using kwBasety.Enums;
 using kwBasety.Classs;
-using kwBasemo.App;
-using kwBasemo.Help;
+using static kwBasemo.App;
 using kwCon;
 using kwCpapi;
 

@@ -59,7 +59,7 @@ namespace ixdaDex.ViewMenu
 
             // Only the TiertWelve and Pk10 game groups keep the LBT_PlanI entry (the one-click
             // place-all button); for every other group it is removed from the list.
-            List<EGameTypeGroup> isRedWorm = new List<EGameTypeGroup>() { EGameTypeGroup.TiertWelve,  EGameTypeGroup.Pk10 };
+            List<EGameTypeGroup> isRedWorm = new List<EGameTypeGroup>() { EGameTypeGroup.TiertWelve,  EGameTypeGroup.PK10 };
             if (!isRedWorm.Contains(App.AppCoreProject.GameTypeGroup))
             {
                 LB_ListBox.Items.Remove(LBT_PlanI);

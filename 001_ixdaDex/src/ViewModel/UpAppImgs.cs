@@ -7,6 +7,7 @@ using kwBasety.Classs;
 using elreTra;
 using kwBasemo;
 using kwBasety.Static;
+using ProtocolArgs = elreTra.ProtocolArgs;
 
 namespace ixdaDex.ViewModel
 {
@@ -142,7 +143,7 @@ namespace ixdaDex.ViewModel
         private AppAdver TestAppImg(AppAdver appImg, List<ProtocolArgs.AppAdver> list)
         {
             // Matches by AdvType only; if the server sends duplicates of a type, the first wins.
-            var a = list.FirstOrDefault(p=> p.AdvType == appImg.AdvType);
+            var a = list.FirstOrDefault(p=> p.AdvType == appImg?.AdvType);
             // The combined DownUri + FileMD5 + UseState string is compared, so any change in one
             // of them counts as an update; null parts concatenate as empty.
             if (a != null && appImg != null && !string.Concat(appImg.DownUri, appImg.FileMD5, appImg.UseState).Equals(string.Concat(a.DownUri, a.FileMD5, a.UseState)))

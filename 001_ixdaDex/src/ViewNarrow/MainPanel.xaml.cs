@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using kwBasemo.App;
+using static kwBasemo.App;
 using kwCore;
 using kwBasety.Enums;
 using kwCentex.ViewNarrow.SSC.NarrowTwo;

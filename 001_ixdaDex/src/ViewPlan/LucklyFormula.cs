@@ -19,10 +19,7 @@ using kwBasety.Classs;
 using kwBasety.Structs;
 using kwCon;
 using kwCplan;
-using kwBasemo.BasemoLang.BasemoLangProject;
 using kwBasemo.CommonLangProject;
-using kwControl.Controls.Plane;
-using kwBasemo.HhlmLangProject;
 using ixdaDex.EjectWin;
 using ixdaDex.MenuWin;
 
@@ -82,10 +79,10 @@ namespace ixdaDex.ViewPlan
             App.PlanSearchProject.SearchResult.Clear();
             App.PlanSearchProject.SearchResultCount = 0;
             DG_SearchResult.ItemsSource = null;
-            // Aborts any earlier search before starting a new one, so that only one thread fills
-            // the shared App.PlanSearchProject results at a time.
+            // Stops any earlier search through SearchState before starting a new one, so that only
+            // one thread fills the shared App.PlanSearchProject results at a time.
             if (_thrad != null)
-                _thrad.Abort();
+                App.PlanSearchProject.SearchState = false;
             _thrad = new Thread(StartSearch) {IsBackground = true};
             _thrad.Start();
         }
@@ -388,7 +385,7 @@ namespace ixdaDex.ViewPlan
         {
             var timer = sender as DispatcherTimer;
             timer.Stop();
-            timer.Tick -= TimerTick;
+            timer.Tick -= TimerTickimg;
             openImg.Close();
             Owner.Opacity = 0.7;
         }

@@ -192,23 +192,10 @@ namespace ixdaDex.ViewPlan
         /// </summary>
         internal void Close()
         {
-            // Abort raises ThreadAbortException inside the worker, which Start swallows so the
-            // thread ends quietly.
-            try
-            {
-                if (_adverThread != null) _adverThread.Abort();
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                // The image list is cleared and the GIF released even if aborting the thread
-                // throws.
-                _imgSource.Clear();
-                BT_AdverImg.CloseGIF();
-                GC.ReRegisterForFinalize(this);
-            }
+            // Clearing the list ends the rotation: the worker's next GetNext returns null.
+            _imgSource.Clear();
+            BT_AdverImg.CloseGIF();
+            GC.ReRegisterForFinalize(this);
         }
     }
 }

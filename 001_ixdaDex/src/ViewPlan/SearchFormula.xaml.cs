@@ -107,9 +107,9 @@ namespace ixdaDex.ViewPlan
             DG_SearchResult.ItemsSource = null;
             TB_ForecastSum.Text         = null;
 
-            // A search still running is aborted before a new one starts, so only one worker writes
-            // the shared results at a time.
-            if (_thrad != null) { _thrad.Abort(); }
+            // A search still running is stopped through SearchState before a new one starts, so
+            // only one worker writes the shared results at a time.
+            if (_thrad != null) { App.PlanSearchProject.SearchState = false; }
 
             _thrad = new Thread(StartSearch) { IsBackground = true };
             _thrad.Start();

@@ -4,9 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using kwBasety.Structs;
 using kwBasemo;
-using kwBasety.Config;
 using kwControl;
-using kwControl.My;
 
 namespace ixdaDex.ViewPlanTest
 {

@@ -1,5 +1,4 @@
 using kwBasemo;
-using kwBasemo.ClassMethods;
 using kwBasemo.ClassTypes;
 using System;
 using System.Collections.ObjectModel;

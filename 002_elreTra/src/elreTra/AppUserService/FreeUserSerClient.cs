@@ -11,6 +11,7 @@ namespace elreTra.AppUserService
     public class FreeUserSerClient : System.ServiceModel.ClientBase<IFreeUserSer>, IFreeUserSer {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FreeUserSerClient() { }
+#if NETFRAMEWORK
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FreeUserSerClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName)
@@ -23,6 +24,7 @@ namespace elreTra.AppUserService
         public FreeUserSerClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress)
         { }
+#endif
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FreeUserSerClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress)

@@ -137,7 +137,7 @@ namespace elreTra.LotterySer
             {
                 // Every handler gets the packet's header as Error and its State, so subscribers
                 // can check the server status alongside the decoded result.
-                ServerArgs e = new ServerArgs { Source = this, Error = command.Header, State = command.State };
+                ServerArgs e = new ServerArgs { Error = command.Header, State = command.State };
                 // Indexes not listed here, and the heartbeat and notice commands, fall through
                 // without raising anything. The packet is still disposed below.
                 switch ((ECommandName)command.Index)

@@ -20,6 +20,14 @@ namespace elreTra.UpApp
     public class UpApp
     {
         /// <summary>
+        /// 更新程序文件名
+        /// </summary>
+        public const string UpAppExeName = "UpApp.exe";
+        /// <summary>
+        /// 查找更新所用DNS服务器("ip" 或 "ip:port"),启动时由设置赋值;为空时用默认列表
+        /// </summary>
+        public static List<string> DnsServers;
+        /// <summary>
         /// 查找更新结束事件
         /// </summary>
         public event EventHandler UpAppCompleted;
@@ -90,7 +98,7 @@ namespace elreTra.UpApp
         {
             if (!string.IsNullOrEmpty(upInfo.up) && !string.IsNullOrEmpty(upInfo.upuri))
             {
-                var upPath = AppDomain.CurrentDomain.BaseDirectory + @"UpApp.exe";
+                var upPath = AppDomain.CurrentDomain.BaseDirectory + UpAppExeName;
                 if (!File.Exists(upPath)) return true;
                 var nowUpVer = FileVersionInfo.GetVersionInfo(upPath).FileVersion;
                 if (Version.Parse(upInfo.up).CompareTo(Version.Parse(nowUpVer)) > 0)
@@ -255,7 +263,7 @@ namespace elreTra.UpApp
         /// </summary>
         public void GetVersionInfo()
         {
-            var dnsIps = new List<string>()
+            var dnsIps = UpApp.DnsServers ?? new List<string>()
                              {
                                  "114.114.114.114",
                                  "114.114.115.115",
