@@ -18,7 +18,7 @@ namespace kwBasety.SSC.Enums
         [Description("个位"), AnalyPosition(4)] P_5
     }
     public enum EChoiceItemList_Group { 信用三球, K3, 定位, 直选 }
-    public enum EChoiceAnalyChart { Five, Five5, Five8 }
+    public enum EChoiceAnalyChart { One, Two, Three, Four, Five, Five5, Five8, Form3 }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, ThreeSee, FourSee, FiveSee, ThreeForm }
 }
 
@@ -43,7 +43,7 @@ namespace kwBasety.PK10.Enums
         [Description("第九名"), AnalyPosition(8)] P_9,
         [Description("第十名"), AnalyPosition(9)] P_10
     }
-    public enum EChoiceAnalyChart { P1, P6, P11, P12, QM, InZXZH, SQH, WQH }
+    public enum EChoiceAnalyChart { One, P1, P6, P11, P12, QM, InZXZH, SQH, WQH, Five }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, FiveSee }
 }
 
@@ -54,25 +54,25 @@ namespace kwBasety.C11X5.Enums
         [Description("定位胆"), AnalyPosition(0, 1, 2, 3, 4)] C11X5One,
         [Description("不定位"), AnalyPosition(0, 1, 2, 3, 4)] C11X5Two
     }
-    public enum EChoiceAnalyChart { Five1, Five2 }
+    public enum EChoiceAnalyChart { One, Two, Three, Four, Five1, Five2 }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, ThreeSee, FourSee, FiveSee }
 }
 
 namespace kwBasety.SSL.Enums
 {
-    public enum EChoiceAnalyChart { Three6, Three7 }
+    public enum EChoiceAnalyChart { One, Two, Three6, Three7 }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, ThreeSee }
 }
 
 namespace kwBasety.K3.Enums
 {
-    public enum EChoiceAnalyChart { Three6, Three7 }
+    public enum EChoiceAnalyChart { One, Two, Three6, Three7 }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, ThreeSee }
 }
 
 namespace kwBasety.KL10.Enums
 {
-    public enum EChoiceAnalyChart { ZST }
+    public enum EChoiceAnalyChart { One, Two, Three, ZST }
     public enum EChoiceAnalyChart_Group { OneSee, TwoSee, ThreeSee, AllSee }
 }
 

@@ -145,7 +145,19 @@ namespace kwCon
 
         public void GetBonusPlanTest()
         {
-            App.PlanTestProject.BonusSetUps = Store.Read(Store.Setting("BonusPlanTest"), () => new List<CBonusSetUp>());
+            App.PlanTestProject.BonusSetUps = Store.Read(Store.Setting("BonusPlanTest"), DefaultBonus);
+        }
+
+        /// <summary>
+        /// 默认奖金：本彩种每种检测玩法一行，投注 2 元命中一个号码按号码池计（返奖率 98%）
+        /// </summary>
+        private static List<CBonusSetUp> DefaultBonus()
+        {
+            var group = App.AppCoreProject.GameTypeGroup;
+            Type type = group == kwBasety.Enums.EGameTypeGroup.PK10 ? typeof(kwBasety.PK10.Enums.EChoicePlanTestItem)
+                : group == kwBasety.Enums.EGameTypeGroup.C11X5 ? typeof(kwBasety.C11X5.Enums.EChoicePlanTestItem) : typeof(kwBasety.SSC.Enums.EChoicePlanTestItem);
+            int pool = group.GetBaseNumberString(1).Select(a => a.Length).FirstOrDefault();
+            return Enum.GetValues(type).Cast<Enum>().Distinct().Select(a => new CBonusSetUp { ChoiceTestName = a, Bonus = 2 * pool * 0.98 }).ToList();
         }
 
         public void SetBonusPlanTest()

@@ -104,6 +104,21 @@ namespace kwCore
             return names.Select(a => new ListViewChoiceItem() { Name = a, GroupItem = new ListViewGroupItem() { GroupName = groupName } }).ToList();
         }
 
+        /// <summary>
+        /// 全景图表项：每个分组名后跟该组的图表名
+        /// </summary>
+        private static List<ListViewChoiceItem> Chart(params Enum[] groupsAndNames)
+        {
+            var list = new List<ListViewChoiceItem>();
+            Enum group = null;
+            foreach (var a in groupsAndNames)
+            {
+                if (a.GetType() == groupsAndNames[0].GetType()) group = a;
+                else list.AddRange(Items(group, new[] { a }));
+            }
+            return list;
+        }
+
         private static IEnumerable<Enum> All<T>()
         {
             return Enum.GetValues(typeof(T)).Cast<Enum>();
@@ -146,12 +161,36 @@ namespace kwCore
         {
             switch (group)
             {
-                case EGameTypeGroup.SSC: return Items(EChoiceAnalyChart_Group.FiveSee, All<EChoiceAnalyChart>());
-                case EGameTypeGroup.SSL: return Items(kwBasety.SSL.Enums.EChoiceAnalyChart_Group.ThreeSee, All<kwBasety.SSL.Enums.EChoiceAnalyChart>());
-                case EGameTypeGroup.PK10: return Items(kwBasety.PK10.Enums.EChoiceAnalyChart_Group.TwoSee, All<kwBasety.PK10.Enums.EChoiceAnalyChart>());
-                case EGameTypeGroup.C11X5: return Items(kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.FiveSee, All<kwBasety.C11X5.Enums.EChoiceAnalyChart>());
-                case EGameTypeGroup.K3: return Items(kwBasety.K3.Enums.EChoiceAnalyChart_Group.ThreeSee, All<kwBasety.K3.Enums.EChoiceAnalyChart>());
-                case EGameTypeGroup.KL10: return Items(kwBasety.KL10.Enums.EChoiceAnalyChart_Group.AllSee, All<kwBasety.KL10.Enums.EChoiceAnalyChart>());
+                case EGameTypeGroup.SSC:
+                    return Chart(EChoiceAnalyChart_Group.OneSee, EChoiceAnalyChart.One, EChoiceAnalyChart_Group.TwoSee, EChoiceAnalyChart.Two,
+                        EChoiceAnalyChart_Group.ThreeSee, EChoiceAnalyChart.Three, EChoiceAnalyChart_Group.FourSee, EChoiceAnalyChart.Four,
+                        EChoiceAnalyChart_Group.FiveSee, EChoiceAnalyChart.Five, EChoiceAnalyChart.Five5, EChoiceAnalyChart.Five8,
+                        EChoiceAnalyChart_Group.ThreeForm, EChoiceAnalyChart.Form3);
+                case EGameTypeGroup.SSL:
+                    return Chart(kwBasety.SSL.Enums.EChoiceAnalyChart_Group.OneSee, kwBasety.SSL.Enums.EChoiceAnalyChart.One,
+                        kwBasety.SSL.Enums.EChoiceAnalyChart_Group.TwoSee, kwBasety.SSL.Enums.EChoiceAnalyChart.Two,
+                        kwBasety.SSL.Enums.EChoiceAnalyChart_Group.ThreeSee, kwBasety.SSL.Enums.EChoiceAnalyChart.Three6, kwBasety.SSL.Enums.EChoiceAnalyChart.Three7);
+                case EGameTypeGroup.PK10:
+                    return Chart(kwBasety.PK10.Enums.EChoiceAnalyChart_Group.OneSee, kwBasety.PK10.Enums.EChoiceAnalyChart.One,
+                        kwBasety.PK10.Enums.EChoiceAnalyChart_Group.TwoSee, kwBasety.PK10.Enums.EChoiceAnalyChart.P1, kwBasety.PK10.Enums.EChoiceAnalyChart.P6,
+                        kwBasety.PK10.Enums.EChoiceAnalyChart.P11, kwBasety.PK10.Enums.EChoiceAnalyChart.P12, kwBasety.PK10.Enums.EChoiceAnalyChart.QM,
+                        kwBasety.PK10.Enums.EChoiceAnalyChart.InZXZH, kwBasety.PK10.Enums.EChoiceAnalyChart.SQH, kwBasety.PK10.Enums.EChoiceAnalyChart.WQH,
+                        kwBasety.PK10.Enums.EChoiceAnalyChart_Group.FiveSee, kwBasety.PK10.Enums.EChoiceAnalyChart.Five);
+                case EGameTypeGroup.C11X5:
+                    return Chart(kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.OneSee, kwBasety.C11X5.Enums.EChoiceAnalyChart.One,
+                        kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.TwoSee, kwBasety.C11X5.Enums.EChoiceAnalyChart.Two,
+                        kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.ThreeSee, kwBasety.C11X5.Enums.EChoiceAnalyChart.Three,
+                        kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.FourSee, kwBasety.C11X5.Enums.EChoiceAnalyChart.Four,
+                        kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.FiveSee, kwBasety.C11X5.Enums.EChoiceAnalyChart.Five1, kwBasety.C11X5.Enums.EChoiceAnalyChart.Five2);
+                case EGameTypeGroup.K3:
+                    return Chart(kwBasety.K3.Enums.EChoiceAnalyChart_Group.OneSee, kwBasety.K3.Enums.EChoiceAnalyChart.One,
+                        kwBasety.K3.Enums.EChoiceAnalyChart_Group.TwoSee, kwBasety.K3.Enums.EChoiceAnalyChart.Two,
+                        kwBasety.K3.Enums.EChoiceAnalyChart_Group.ThreeSee, kwBasety.K3.Enums.EChoiceAnalyChart.Three6, kwBasety.K3.Enums.EChoiceAnalyChart.Three7);
+                case EGameTypeGroup.KL10:
+                    return Chart(kwBasety.KL10.Enums.EChoiceAnalyChart_Group.OneSee, kwBasety.KL10.Enums.EChoiceAnalyChart.One,
+                        kwBasety.KL10.Enums.EChoiceAnalyChart_Group.TwoSee, kwBasety.KL10.Enums.EChoiceAnalyChart.Two,
+                        kwBasety.KL10.Enums.EChoiceAnalyChart_Group.ThreeSee, kwBasety.KL10.Enums.EChoiceAnalyChart.Three,
+                        kwBasety.KL10.Enums.EChoiceAnalyChart_Group.AllSee, kwBasety.KL10.Enums.EChoiceAnalyChart.ZST);
                 case EGameTypeGroup.KL8: return Items(group, All<kwBasety.KL8.Enums.EChoiceAnalyChart>());
                 case EGameTypeGroup.XY28: return Items(group, All<kwBasety.XY28.Enums.EChoiceAnalyChart>());
                 case EGameTypeGroup.LHC: return Items(group, All<kwBasety.LHC.Enums.EChoiceAnalyChart>());
