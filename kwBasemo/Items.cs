@@ -70,9 +70,12 @@ namespace kwBasemo
     /// <summary>
     /// 群发目标窗口（QQ / 微信）
     /// </summary>
-    public class CSendsList
+    public class CSendsList : NotifyBase
     {
-        public bool IsSend { get; set; }
+        private bool _isSend;
+
+        /// <summary>全选 / 全不选 改的是表格里已显示的项，所以要通知</summary>
+        public bool IsSend { get { return _isSend; } set { _isSend = value; OnPropertyChanged(); } }
         /// <summary>窗口标题</summary>
         public string Name { get; set; }
         /// <summary>窗口句柄</summary>
@@ -93,14 +96,17 @@ namespace kwBasemo
     /// <summary>
     /// 一个方案检测页的数据
     /// </summary>
-    public class PlanTestItem
+    public class PlanTestItem : NotifyBase
     {
+        private int _resourceDataCount;
+
         public Enum ChoiceTestName { get; set; }
         public Enum ChoiceTestGroupName { get; set; }
         public ObservableCollection<CBettingItem> BettingTestList { get; set; } = new ObservableCollection<CBettingItem>();
         public List<Enum> TestPositionList { get; set; } = new List<Enum>();
         public List<string[]> ResourceData { get; set; } = new List<string[]>();
-        public int ResourceDataCount { get; set; }
+        /// <summary>注数，显示在检测页（TestTemplate.xaml）</summary>
+        public int ResourceDataCount { get { return _resourceDataCount; } set { _resourceDataCount = value; OnPropertyChanged(); } }
         public EBonusType BonusType { get; set; }
         public ObservableCollection<CBettingContent> PlanCycleCache { get; set; } = new ObservableCollection<CBettingContent>();
     }

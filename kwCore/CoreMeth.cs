@@ -286,7 +286,7 @@ namespace kwCore
         public void FormatNarrowBinding(ENarrowToolType toolType)
         {
             List<string[]> space = new List<string[]>();
-            if (toolType != ENarrowToolType.None)
+            if (toolType != ENarrowToolType.None && Enum.IsDefined(toolType))
             {
                 string[] parts = toolType.ToString().Split('_');
                 EGameTypeGroup group = (EGameTypeGroup)Enum.Parse(typeof(EGameTypeGroup), parts[0]);

@@ -246,8 +246,9 @@ namespace kwCosee
         {
             List<CLottDataItem> draws = Window(count, 0);
             List<int> positions = item.GroupItem.GroupName == null ? new List<int>() : item.GroupItem.GroupName.ToAnalyPosition();
+            // 走势页保留此结果供翻页读取 ResultData，出错时也给空表
             if (draws == null || positions.Count == 0)
-                return new SChartAnalyResult { Error = draws == null ? TooFewData : NoPosition };
+                return new SChartAnalyResult { Error = draws == null ? TooFewData : NoPosition, ResultData = new List<SChartResultData>() };
 
             int[] pool = Pool(group).Select(int.Parse).ToArray();
             SChartAnalyResult result = Result(item.Name.ToDescription(), draws);

@@ -97,7 +97,10 @@ namespace ixdaDex
             var choice = new View.ChoiceItem();
             DockPanel.SetDock(choice, Dock.Top);
             side.Children.Add(choice);
-            side.Children.Add(new View.SitePanel());
+            // 充值页在 SitePanel 由隐藏变为显示时载入（它在 Loaded 中才订阅 IsVisibleChanged）
+            var site = new View.SitePanel { Visibility = Visibility.Collapsed };
+            site.Loaded += (s, e) => site.Visibility = Visibility.Visible;
+            side.Children.Add(site);
 
             var dock = new DockPanel();
             foreach (var top in new UIElement[] { title, menu, new View.LottNumb() })

@@ -16,7 +16,6 @@ namespace ixdaDex.Tests
     /// <summary>
     /// kwCon: settings and caches in the game's folder, as LoadMainWin, TestTemplate and PlanCycleOk use them.
     /// </summary>
-    [Collection("App state")]
     public class ConTests
     {
         public ConTests()

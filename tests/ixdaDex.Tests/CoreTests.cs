@@ -13,7 +13,6 @@ namespace ixdaDex.Tests
     /// <summary>
     /// kwCore and kwCpapi as the views call them: game model, choice lists, number handling, splitting.
     /// </summary>
-    [Collection("App state")]
     public class CoreTests
     {
         [Fact]

@@ -17,7 +17,6 @@ namespace ixdaDex.Tests
     /// kwCosee: the chart analyses, called as the ViewCharts / ViewAllSee code-behind calls them, after the App state
     /// it sets, on SSC draws built here (issues 001..007).
     /// </summary>
-    [Collection("App")]
     public class CoseeTests
     {
         public CoseeTests()

@@ -17,7 +17,6 @@ namespace ixdaDex.Tests
     /// <summary>
     /// kwCplan: the plan rows and forecast, the formula search, the bet cycle, the plan test settlement and the send text.
     /// </summary>
-    [Collection("App state")]
     public class CplanTests
     {
         /// <summary>SSC draws "yyyyMMdd" + NNN from a fixed seed, oldest first.</summary>

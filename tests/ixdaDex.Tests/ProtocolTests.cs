@@ -28,7 +28,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Command_is_framed_and_read_back_with_gzipped_json_header_and_state()
+        public void CommandIsFramedAndReadBackWithGzippedJsonHeaderAndState()
         {
             var items = new List<LotteryItem> { new LotteryItem { Expect = "20240101001", OpenCode = "1,2,3,4,5", OpenTime = "2024-01-01 00:10:00" } };
             byte[] frame = Frame(ECommandName.GetLotteryNewest, "U1", items, "s1");
@@ -55,7 +55,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Heartbeat_index_0_is_a_two_byte_frame()
+        public void HeartbeatIndex0IsATwoByteFrame()
         {
             byte[] frame = Frame(ECommandName.HeartConnect, "U1", "ignored", "s1");
             Assert.Equal(new byte[] { 0, 0 }, frame);
@@ -67,7 +67,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Frame_split_across_two_reads_is_kept_until_complete()
+        public void FrameSplitAcrossTwoReadsIsKeptUntilComplete()
         {
             byte[] first = Frame(ECommandName.GetLotteryCache, "", "game", "a");
             byte[] second = Frame(ECommandName.ReportAppInfo, "", true, "b");
@@ -83,7 +83,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Frame_with_negative_content_length_is_rejected()
+        public void FrameWithNegativeContentLengthIsRejected()
         {
             byte[] frame = Frame(ECommandName.GetLotteryCache, "", "game", "");
             BitConverter.GetBytes(5).CopyTo(frame, 3);

@@ -72,7 +72,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void SerUri_picks_the_live_server_and_reports_when_none_answers()
+        public void SerUriPicksTheLiveServerAndReportsWhenNoneAnswers()
         {
             string dead = "http://127.0.0.1:" + StandInFixture.FreePort() + "/";
 
@@ -91,7 +91,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Login_post_gives_user_draws_and_config_and_newest_gives_only_newer_draws()
+        public void LoginPostGivesUserDrawsAndConfigAndNewestGivesOnlyNewerDraws()
         {
             // As DownData.StartLoading posts it.
             var form = new Dictionary<string, string> { { "PCID", "BFEBFBFF000306C3 WD-WX+1&2" }, { "OS", Environment.OSVersion.VersionString }, { "VERSION", "1.0.0.0" }, { "GAMETYPE", Game } };
@@ -129,7 +129,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void Advert_packs_download_and_read_back_as_images_and_texts()
+        public void AdvertPacksDownloadAndReadBackAsImagesAndTexts()
         {
             var adver = Login("PC-ADV").AppAdver;
             var dir = Path.Combine(Path.GetTempPath(), "ServerTests-" + Guid.NewGuid().ToString("N"));
@@ -154,7 +154,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void SerToken_gets_replies_and_pushes_stays_open_on_heartbeats_and_reports_a_dead_address()
+        public void SerTokenGetsRepliesAndPushesStaysOpenOnHeartbeatsAndReportsADeadAddress()
         {
             int dead = StandInFixture.FreePort();
             // The address list downloaded from the server comes before the given (dead) address.
@@ -195,7 +195,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void FreeUserSerClient_loads_the_user_and_gets_newest_draws_sync_and_async()
+        public void FreeUserSerClientLoadsTheUserAndGetsNewestDrawsSyncAndAsync()
         {
             var client = new Base().GetClientSers(f.Uri + "FreeUserSer.svc");
 
@@ -219,7 +219,7 @@ namespace ixdaDex.Tests
         }
 
         [Fact]
-        public void AppTip_reads_the_tip_record_and_an_unknown_name_or_silent_server_gives_nothing()
+        public void AppTipReadsTheTipRecordAndAnUnknownNameOrSilentServerGivesNothing()
         {
             new AppTip().GetAppTip("127.0.0.1:" + f.Dns, out string tip, out string tipUri);
             Assert.False(string.IsNullOrEmpty(tip));
