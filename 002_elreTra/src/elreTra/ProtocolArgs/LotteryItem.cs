@@ -33,16 +33,8 @@ namespace elreTra.ProtocolArgs
     /// 最新开奖推送
     /// </summary>
     [DataContract]
-    public class LotteryDataInfo
+    public class LotteryDataInfo : LotteryItems
     {
-        [DataMember]
-        public List<LotteryItem> DataList { get; set; }
-
-        [DataMember]
-        public string DataTag { get; set; }
-
-        [DataMember]
-        public int NextDelay { get; set; }
     }
 
     [DataContract]
