@@ -37,7 +37,7 @@ namespace ixdaDex
         /// <summary>
         /// 读取服务器地址与DNS列表（Setting.json）
         /// </summary>
-        internal static void ReadSetting(string path)
+        private static void ReadSetting(string path)
         {
             if (!File.Exists(path)) return;
             var set = JsonSerializer.Deserialize<Dictionary<string, List<string>>>(File.ReadAllText(path));
