@@ -66,8 +66,13 @@ namespace kwBasety.Enums
     }
 
     /// <summary>
-    /// 玩法/位置所覆盖的开奖号码位置（0 起，对应 LottNumb 下标）；IsGroup 表示组选玩法。
-    /// 由 ToAnalyPosition / ToIsGroupNumberType 读取。
+    /// 全景图表的折线值：和值、跨度、形态（不同号码个数）、遗漏（号码池中最大的当前遗漏）、尾数（号码取尾数，折线为和尾）
+    /// </summary>
+    public enum EAnalyKind { Sum, Span, Form, Omission, Tail }
+
+    /// <summary>
+    /// 玩法/位置/全景图表所覆盖的开奖号码位置（0 起，对应 LottNumb 下标）；IsGroup 表示组选玩法；Kind 为全景图表的折线值。
+    /// 由 ToAnalyPosition / ToIsGroupNumberType / ToAnalyKind 读取。
     /// </summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class AnalyPositionAttribute : Attribute
@@ -75,5 +80,6 @@ namespace kwBasety.Enums
         public AnalyPositionAttribute(params int[] positions) { Positions = new List<int>(positions); }
         public List<int> Positions { get; private set; }
         public bool IsGroup { get; set; }
+        public EAnalyKind Kind { get; set; }
     }
 }

@@ -39,6 +39,15 @@ public static class PublicExtendedFun
     }
 
     /// <summary>
+    /// 全景图表的折线值；未标注时为和值
+    /// </summary>
+    public static EAnalyKind ToAnalyKind(this Enum chart)
+    {
+        AnalyPositionAttribute attr = GetAttribute<AnalyPositionAttribute>(chart);
+        return attr != null ? attr.Kind : EAnalyKind.Sum;
+    }
+
+    /// <summary>
     /// 每个位置的号码池（positionCount 个）；不支持的彩种为空
     /// </summary>
     public static List<string[]> GetBaseNumberString(this EGameTypeGroup group, int positionCount)

@@ -146,9 +146,10 @@ namespace kwCosee
 
         /// <summary>
         /// 全景快照：每次调用向 App.AllSeeProject.AnalyDataDic[analyType.Name] 追加一个 SChartAnalyResult
-        /// （Title = 图表名，StartIssue/LastIssue/AnalyDataCount = 全部开奖数据）。ResultData 每期一项（新的在后）：
-        /// XLabel = 期号；YLabel = 以单个空格相连的各格文字：该期全部开奖号码，接着号码池每个号码的当前遗漏（连续未开出的期数）；
-        /// YValue = 开奖号码之和。界面存在时在 UI 线程追加。
+        /// （Title = 图表名，StartIssue/LastIssue/AnalyDataCount = 全部开奖数据）。图表名标注它覆盖的位置与折线值（AnalyPosition、Kind）。
+        /// ResultData 每期一项（新的在后）：XLabel = 期号；YLabel = 以单个空格相连的各格文字：该期覆盖位置的号码，
+        /// 接着号码池每个号码在这些位置的当前遗漏（连续未开出的期数）；尾数图的号码与号码池都取尾数 0-9。
+        /// YValue = 折线值：和值、跨度、形态（不同号码个数）、遗漏（最大的当前遗漏）、尾数（和尾）。界面存在时在 UI 线程追加。
         /// </summary>
         public void SetAnalyChart(EGameTypeGroup group, ListViewChoiceItem analyType)
         {
@@ -156,16 +157,28 @@ namespace kwCosee
             if (draws == null)
                 return;
 
-            int[] pool = Pool(group).Select(int.Parse).ToArray();
+            List<int> positions = analyType.Name.ToAnalyPosition();
+            EAnalyKind kind = analyType.Name.ToAnalyKind();
+            int[] pool = kind == EAnalyKind.Tail ? Enumerable.Range(0, 10).ToArray() : Pool(group).Select(int.Parse).ToArray();
             int[] omission = new int[pool.Length];
 
             SChartAnalyResult result = Result(analyType.Name.ToDescription(), draws);
             foreach (CLottDataItem draw in draws)
             {
-                List<int> numbers = draw.LottNumb;
+                List<int> numbers = Numbers(draw, positions);
+                List<int> cells = kind == EAnalyKind.Tail ? numbers.Select(n => n % 10).ToList() : numbers;
                 for (int i = 0; i < pool.Length; i++)
-                    omission[i] = numbers.Contains(pool[i]) ? 0 : omission[i] + 1;
-                result.ResultData.Add(new SChartResultData { XLabel = draw.LottIssue, YLabel = string.Join(" ", numbers.Concat(omission)), YValue = numbers.Sum() });
+                    omission[i] = cells.Contains(pool[i]) ? 0 : omission[i] + 1;
+                double value;
+                switch (kind)
+                {
+                    case EAnalyKind.Span: value = numbers.Max() - numbers.Min(); break;
+                    case EAnalyKind.Form: value = numbers.Distinct().Count(); break;
+                    case EAnalyKind.Omission: value = omission.Max(); break;
+                    case EAnalyKind.Tail: value = numbers.Sum() % 10; break;
+                    default: value = numbers.Sum(); break;
+                }
+                result.ResultData.Add(new SChartResultData { XLabel = draw.LottIssue, YLabel = string.Join(" ", cells.Concat(omission)), YValue = value });
             }
 
             ObservableCollection<object> snapshots = App.AllSeeProject.AnalyDataDic[analyType.Name];

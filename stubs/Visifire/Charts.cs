@@ -4,7 +4,8 @@
 // StepLine), a filled area (StackedArea), pie and doughnut, and radar. Theme, View3D and the
 // animation, indicator, toolbar, zooming and scrolling switches are kept but not drawn.
 // A series with a DataSource makes one point per item: DataMappings name the point member
-// (YValue, also written "Value"; AxisXLabel; LabelText) and the item member (Path) it is read from;
+// (YValue, also written "Value"; AxisXLabel; LabelText; MarkerType, "Square" or else a circle; MarkerColor,
+// a colour name) and the item member (Path) it is read from;
 // a point member with no mapping is read from the item member of the same name when there is one.
 using System;
 using System.Collections;
@@ -75,11 +76,14 @@ namespace Visifire.Charts
 
     public class DataPoint : ChartPart
     {
-        private string _axisXLabel, _labelText;
+        private string _axisXLabel, _labelText, _markerType;
         private double _yValue;
+        private Brush _markerColor;
         public string AxisXLabel { get { return _axisXLabel; } set { _axisXLabel = value; OnChanged(); } }
         public double YValue { get { return _yValue; } set { _yValue = value; OnChanged(); } }
         public string LabelText { get { return _labelText; } set { _labelText = value; OnChanged(); } }
+        public string MarkerType { get { return _markerType; } set { _markerType = value; OnChanged(); } }
+        public Brush MarkerColor { get { return _markerColor; } set { _markerColor = value; OnChanged(); } }
     }
 
     public class DataMapping : ChartPart
@@ -141,11 +145,14 @@ namespace Visifire.Charts
             foreach (object item in source)
             {
                 object y = Read(item, PathOf("YValue", "Value")), x = Read(item, PathOf("AxisXLabel")), label = Read(item, PathOf("LabelText"));
+                object marker = Read(item, PathOf("MarkerType")), colour = Read(item, PathOf("MarkerColor"));
                 points.Add(new DataPoint
                 {
                     YValue = y == null ? 0 : Convert.ToDouble(y, CultureInfo.InvariantCulture),
                     AxisXLabel = x == null ? null : x.ToString(),
-                    LabelText = label == null ? null : label.ToString()
+                    LabelText = label == null ? null : label.ToString(),
+                    MarkerType = marker == null ? null : marker.ToString(),
+                    MarkerColor = colour == null ? null : colour as Brush ?? (Brush)new BrushConverter().ConvertFromString(colour.ToString())
                 });
             }
             return points;
@@ -304,7 +311,13 @@ namespace Visifire.Charts
                     else
                     {
                         dc.DrawGeometry(null, new Pen(brush, data.LineThickness), Shape(line, false));
-                        foreach (var centre in centres) dc.DrawEllipse(Brushes.White, new Pen(brush, 1.5), centre, data.MarkerSize / 3, data.MarkerSize / 3);
+                        for (int i = 0; i < centres.Count; i++)
+                        {
+                            Brush fill = points[i].MarkerColor ?? Brushes.White;
+                            double r = data.MarkerSize / 3;
+                            if (points[i].MarkerType == "Square") dc.DrawRectangle(fill, new Pen(brush, 1.5), new Rect(centres[i].X - r, centres[i].Y - r, 2 * r, 2 * r));
+                            else dc.DrawEllipse(fill, new Pen(brush, 1.5), centres[i], r, r);
+                        }
                     }
                 }
                 if (data.LabelEnabled == true)

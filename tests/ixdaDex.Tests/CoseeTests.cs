@@ -144,14 +144,22 @@ namespace ixdaDex.Tests
             cosee.SetAnalyChart(EGameTypeGroup.SSC, App.AllSeeProject.NowChoiceAnalyType);
             cosee.SetAnalyChart(EGameTypeGroup.SSC, App.AllSeeProject.NowChoiceAnalyType);
             cosee.SetAnalyChart(EGameTypeGroup.SSC, charts[1]);
+            ListViewChoiceItem five8 = charts.Single(a => a.Name.Equals(kwBasety.SSC.Enums.EChoiceAnalyChart.Five8));
+            cosee.SetAnalyChart(EGameTypeGroup.SSC, five8);
 
             ObservableCollection<object> snapshots = App.AllSeeProject.AnalyDataDic[charts[0].Name];
             SChartAnalyResult last = (SChartAnalyResult)snapshots.Last();
+            SChartAnalyResult two = (SChartAnalyResult)App.AllSeeProject.AnalyDataDic[charts[1].Name].Last();
             Assert.Equal(2, snapshots.Count);
             Assert.Equal(7, last.ResultData.Count);
-            // 002 = 1 1 0 0 0, then the omission of 0..9 after 001 (1 2 3 4 5) and 002.
-            Assert.Equal("1 1 0 0 0 0 0 1 1 1 1 2 2 2 2", last.ResultData[1].YLabel);
-            Assert.Equal(2, last.ResultData[1].YValue);
+            // One is the last position: 002 = 0, then the omission of 0..9 after 001 (5) and 002 (0); the line is its sum.
+            Assert.Equal("0 0 2 2 2 2 1 2 2 2 2", last.ResultData[1].YLabel);
+            Assert.Equal(0, last.ResultData[1].YValue);
+            // Two is the last two positions: 001 = 4 5, sum 9.
+            Assert.Equal("4 5 1 1 1 1 0 0 1 1 1 1", two.ResultData[0].YLabel);
+            Assert.Equal(9, two.ResultData[0].YValue);
+            // Five8's line is the largest omission over all five positions: 6, 7 and 8 came in none of the seven draws.
+            Assert.Equal(7, ((SChartAnalyResult)App.AllSeeProject.AnalyDataDic[five8.Name].Last()).ResultData[6].YValue);
 
             cosee.ClearUserForcastChart(App.AllSeeProject.NowChoiceAnalyType);
             Assert.Empty(snapshots);
