@@ -149,7 +149,9 @@ namespace kwCon
         }
 
         /// <summary>
-        /// 默认奖金：本彩种每种检测玩法一行，投注 2 元命中一个号码按号码池计（返奖率 98%）
+        /// 默认奖金：本彩种每种检测玩法一行，投注 2 元返奖率 98%，即奖金 = 2 × 0.98 ÷ 一个号码中奖的概率。
+        /// 定位胆：号码开在所投的那一位，概率 1 ÷ 号码池；不定位：号码开在所检测的三位中任一位，
+        /// PK10、11选5 号码不重复，概率 3 ÷ 号码池，其余号码可重复，概率 1 − ((号码池 − 1) ÷ 号码池)³
         /// </summary>
         private static List<CBonusSetUp> DefaultBonus()
         {
@@ -157,7 +159,13 @@ namespace kwCon
             Type type = group == kwBasety.Enums.EGameTypeGroup.PK10 ? typeof(kwBasety.PK10.Enums.EChoicePlanTestItem)
                 : group == kwBasety.Enums.EGameTypeGroup.C11X5 ? typeof(kwBasety.C11X5.Enums.EChoicePlanTestItem) : typeof(kwBasety.SSC.Enums.EChoicePlanTestItem);
             int pool = group.GetBaseNumberString(1).Select(a => a.Length).FirstOrDefault();
-            return Enum.GetValues(type).Cast<Enum>().Distinct().Select(a => new CBonusSetUp { ChoiceTestName = a, Bonus = 2 * pool * 0.98 }).ToList();
+            double noLocation = type == typeof(kwBasety.SSC.Enums.EChoicePlanTestItem) ? 1 - Math.Pow((pool - 1.0) / pool, 3) : 3.0 / pool;
+            return Enum.GetValues(type).Cast<Enum>().Distinct().Select(a => new CBonusSetUp
+            {
+                ChoiceTestName = a,
+                Bonus = a.Equals(kwBasety.SSC.Enums.EChoicePlanTestItem.Two) || a.Equals(kwBasety.PK10.Enums.EChoicePlanTestItem.PK10Six)
+                    || a.Equals(kwBasety.C11X5.Enums.EChoicePlanTestItem.C11X5Two) ? 2 * 0.98 / noLocation : 2 * pool * 0.98
+            }).ToList();
         }
 
         public void SetBonusPlanTest()

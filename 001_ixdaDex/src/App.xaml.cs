@@ -57,7 +57,17 @@ namespace ixdaDex
             {
                 _root.Children.Remove(control);
                 if (ok) ShowMain();
-                else _root.Children.Add(new GamePanel());
+                else
+                {
+                    var games = new GamePanel();
+                    games.GameChosen += chosen =>
+                    {
+                        _root.Children.Remove(games);
+                        _mainWin.Title = chosen.ToDescription();
+                        ShowLogin(chosen);
+                    };
+                    _root.Children.Add(games);
+                }
             };
             _root.Children.Add(login);
         }

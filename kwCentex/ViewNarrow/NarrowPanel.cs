@@ -75,7 +75,7 @@ namespace kwCentex.ViewNarrow
                     {
                         Show(GetFilter().Apply(_space));
                     }
-                    catch (FormatException)
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                     {
                         Messages.ShowTip("条件格式有误", this);
                     }

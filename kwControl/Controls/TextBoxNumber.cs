@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace kwControl.Controls
 {
     /// <summary>
-    /// 数字文本框: accepts the digits 0-9 only, typed or pasted.
+    /// 数字文本框: accepts the digits 0-9 and one decimal point, typed or pasted.
     /// </summary>
     public class TextBoxNumber : TextBox
     {
@@ -15,7 +15,7 @@ namespace kwControl.Controls
             InputMethod.SetIsInputMethodEnabled(this, false);
             DataObject.AddPastingHandler(this, (s, e) =>
             {
-                if (!IsDigits(e.DataObject.GetData(typeof(string)) as string))
+                if (!IsNumber(e.DataObject.GetData(typeof(string)) as string))
                 {
                     e.CancelCommand();
                 }
@@ -24,7 +24,7 @@ namespace kwControl.Controls
 
         protected override void OnPreviewTextInput(TextCompositionEventArgs e)
         {
-            e.Handled = !IsDigits(e.Text);
+            e.Handled = !IsNumber(e.Text);
             base.OnPreviewTextInput(e);
         }
 
@@ -35,9 +35,13 @@ namespace kwControl.Controls
             base.OnPreviewKeyDown(e);
         }
 
-        private static bool IsDigits(string text)
+        /// <summary>
+        /// Digits and points only, and no more than one point in the text once the input replaces the selection.
+        /// </summary>
+        private bool IsNumber(string text)
         {
-            return text != null && text.All(c => c >= '0' && c <= '9');
+            return text != null && text.All(c => c == '.' || (c >= '0' && c <= '9'))
+                && (Text.Remove(SelectionStart, SelectionLength) + text).Count(c => c == '.') <= 1;
         }
     }
 }

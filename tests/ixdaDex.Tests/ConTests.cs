@@ -84,6 +84,10 @@ namespace ixdaDex.Tests
             set.GetPlan(out List<PlanItem> plans, out int tabIndex);
             Assert.Empty(plans);
             Assert.Equal(0, tabIndex);
+            // Default prizes at a 98% return: 定位胆 one digit of ten; 不定位 one digit in any of three positions.
+            set.GetBonusPlanTest();
+            Assert.Equal(19.6, App.PlanTestProject.BonusSetUps.Single(a => SscTest.One.Equals(a.ChoiceTestName)).Bonus, 6);
+            Assert.Equal(1.96 / 0.271, App.PlanTestProject.BonusSetUps.Single(a => SscTest.Two.Equals(a.ChoiceTestName)).Bonus, 6);
 
             // An empty file reads as missing (the settings lie in the game folder's User folder).
             App.AppCoreProject.AutoUpLottery = false;
