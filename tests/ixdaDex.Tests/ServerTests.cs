@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Threading.Tasks;
 using elreTra;
@@ -192,6 +195,34 @@ namespace ixdaDex.Tests
             });
             Assert.Equal("连接服务器失败!", failed.Error);
             Assert.Equal("d1", failed.State);
+
+            // A listed address that refuses is passed over for the next one in the list.
+            var list = new HttpListener();
+            int listPort = StandInFixture.FreePort();
+            list.Prefixes.Add("http://127.0.0.1:" + listPort + "/");
+            list.Start();
+            var ips = new ArrayList();
+            foreach (int port in new[] { dead, f.Tcp })
+            {
+                // elreTra's ZipIpInfo; the stand-in holds a type of the same name.
+                dynamic ip = Activator.CreateInstance(typeof(SerToken).Assembly.GetType("ZipIpInfo"));
+                ip.ID = ips.Count + 1; ip.IP = "127.0.0.1"; ip.Port = port; ip.IsUse = true;
+                ips.Add(ip);
+            }
+            Task.Run(() =>
+            {
+                var ctx = list.GetContext();
+                using (var gz = new GZipStream(ctx.Response.OutputStream, CompressionLevel.Optimal))
+                    new BinaryFormatter().Serialize(gz, ips);
+            });
+            var listedToken = new SerToken(new KeyValuePair<string, int>("127.0.0.1", dead), "http://127.0.0.1:" + listPort + "/iplist.dat");
+            var cache = Await<ServerArgs>(t =>
+            {
+                listedToken.EventArgs.GetLotteryCacheCompleted += (r, e) => t.TrySetResult(e);
+                listedToken.SendCommandAsync(ECommandName.GetLotteryCache, null, "l1");
+            });
+            list.Stop();
+            Assert.True(string.IsNullOrEmpty(cache.Error), cache.Error);
         }
 
         [Fact]

@@ -61,9 +61,11 @@ namespace elreTra.BaseMethod
         {
             using (var stream = new MemoryStream(bt))
             {
-                var bitMap = ((Bitmap)Bitmap.FromStream(stream)).GetHbitmap();
+                var bmp = (Bitmap)Bitmap.FromStream(stream);
+                var bitMap = bmp.GetHbitmap();
                 var imgs = Imaging.CreateBitmapSourceFromHBitmap(bitMap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(bitMap);
+                bmp.Dispose();
                 return imgs;
             }
         }

@@ -300,7 +300,7 @@ namespace elreTra.LotterySer
                     else
                     {
                         // EndConnect throws if the connection was refused, and the catch then
-                        // moves on to the next iteration without rotating the address.
+                        // moves the address to the back, so the next iteration tries another.
                         connectSocket.EndConnect(asynResult);
 
                         connectSocket.BeginReceive(this._receiveBuffer, 0, this._receiveBuffer.Length, SocketFlags.None, new AsyncCallback(BeginReceiveCompleted), connectSocket);
@@ -318,7 +318,7 @@ namespace elreTra.LotterySer
                 }
                 catch (Exception)
                 {
-
+                    this._serAddress.Enqueue(this._serAddress.Dequeue());
                 }
             }
             return null;

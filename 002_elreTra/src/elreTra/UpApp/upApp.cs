@@ -144,12 +144,16 @@ namespace elreTra.UpApp
         /// <param name="serList">服务地址容器</param>
         public void GetSerUri(List<string> serList)
         {
-            foreach (var uri in serList)
+            // Held until every address is listed, so an early answer waits for the whole list.
+            lock (_dicSerUriLock)
             {
-                _dicSerUri[uri] = false;
-                var ser = new SerFirstTest();
-                ser.BackUriCompleted += ser_BackUriCompleted;
-                Task.Factory.StartNew(() => ser.StartTest(uri));
+                foreach (var uri in serList)
+                {
+                    _dicSerUri[uri] = false;
+                    var ser = new SerFirstTest();
+                    ser.BackUriCompleted += ser_BackUriCompleted;
+                    Task.Factory.StartNew(() => ser.StartTest(uri));
+                }
             }
         }
 
@@ -284,12 +288,16 @@ namespace elreTra.UpApp
                                  "202.99.96.68",
                                  "202.96.128.86"
                              };
-            foreach (var ip in dnsIps)
+            // Held until every resolver is listed, so an early answer waits for the whole list.
+            lock (_dicUpInfoLock)
             {
-                _dicUpInfo[ip] = false;
-                var get = new GetUpInfo();
-                get.BackUpInfoCompleted += get_BackUpInfoCompleted;
-                Task.Factory.StartNew(() => get.StartGet(ip));
+                foreach (var ip in dnsIps)
+                {
+                    _dicUpInfo[ip] = false;
+                    var get = new GetUpInfo();
+                    get.BackUpInfoCompleted += get_BackUpInfoCompleted;
+                    Task.Factory.StartNew(() => get.StartGet(ip));
+                }
             }
         }
 
