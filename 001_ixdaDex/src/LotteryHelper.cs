@@ -37,10 +37,11 @@ namespace ixdaDex
                     {
                         if (lotteryDataDic.ContainsKey(readyAddData[i].LottIssue))
                         {
-                            // An existing issue is replaced only when its stored numbers contain a
-                            // value missing from the new set; numbers that merely add values or
-                            // change order count as unchanged.
-                            if (lotteryDataDic[readyAddData[i].LottIssue].LottNumb.Except(readyAddData[i].LottNumb).Count() >= 1)
+                            // An existing issue is replaced when the new draw holds another count of
+                            // numbers or its stored numbers contain a value missing from the new
+                            // set; numbers that merely change order count as unchanged.
+                            if (lotteryDataDic[readyAddData[i].LottIssue].LottNumb.Count != readyAddData[i].LottNumb.Count ||
+                                lotteryDataDic[readyAddData[i].LottIssue].LottNumb.Except(readyAddData[i].LottNumb).Count() >= 1)
                             {
                                 realAddData.Add(readyAddData[i]);
                             }

@@ -104,7 +104,8 @@ namespace ixdaDex.MenuWin
 
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
                 {
-                    // 更新UI操作
+                    // 更新UI操作; the text is replaced, so a second refresh does not repeat the plans.
+                    TB_DisPlanTexst.ClearText();
                     TB_DisPlanTexst.Visibility = Visibility.Visible;
                     for (int k = 0; k < ListStr.Count; k++)  //拼凑每一个投注组的文本
                     {

@@ -27,6 +27,10 @@ namespace ixdaDex.MenuWin
         /// ends or the window closes.
         /// </summary>
         private bool? _topAutoUp = null;
+        /// <summary>
+        /// The one-shot collection timer, held here so it is not collected before it fires.
+        /// </summary>
+        private Timer _timer;
 
         #endregion 私有变量
 
@@ -61,13 +65,15 @@ namespace ixdaDex.MenuWin
         {
             BT_OK.IsEnabled = false;
             P_ProgressBarTip.Visibility = Visibility.Visible;
-            // Save the current setting before forcing it off; the fetch runs with auto-updates
-            // paused so they do not overlap.
-            _topAutoUp = App.AppCoreProject.AutoUpLottery;
+            // Save the current setting before forcing it off, on the first try only, as a retry
+            // would save the forced false; the fetch runs with auto-updates paused so they do not
+            // overlap.
+            if (!_topAutoUp.HasValue)
+                _topAutoUp = App.AppCoreProject.AutoUpLottery;
             App.AppCoreProject.AutoUpLottery = false;
             // The timer is one-shot and fires on a pool thread after a random 3000 to 7000 ms
             // wait; if the window closed meanwhile, nothing is requested.
-            var timer = new Timer(delegate
+            _timer = new Timer(delegate
             {
                 if (_isThisOpen)
                 {
@@ -79,7 +85,7 @@ namespace ixdaDex.MenuWin
                     downServer.SerDownAsyn<List<LotteryItem>>(downUriStr, downPars);
                 }
             });
-            timer.Change(new Random().Next(3000, 7000), -1);
+            _timer.Change(new Random().Next(3000, 7000), -1);
         }
 
         /// <summary>

@@ -70,6 +70,8 @@ namespace ixdaDex.MenuWin
         private void Button_Click_SendItemChoice(object sender, RoutedEventArgs e)
         {
             bool isChoice = ((Button)sender).Tag.ToString() == "1";
+            // The list is left alone while a detection is still filling it.
+            if (_thrad != null && _thrad.IsAlive) return;
             // Changes each item in place; the grid shows this only if the items raise change
             // notifications.
             foreach (var qqSend in _qqSendsList)
@@ -85,6 +87,8 @@ namespace ixdaDex.MenuWin
 
         private void RefreshWindow()
         {
+            // A detection still running is let finish; a second one would fill the list with it.
+            if (_thrad != null && _thrad.IsAlive) return;
             // Clears the shared list and detaches the grid before the worker fills it, so the grid
             // never reads the list while it is being changed.
             _qqSendsList.Clear();

@@ -66,10 +66,10 @@ namespace ixdaDex.MenuWin
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
-                Messages.ShowTip("自定义投注失败，错误原因：", this);
+                Messages.ShowTip("自定义投注失败，错误原因：" + ex.Message, this);
             }
         }
         /// <summary>

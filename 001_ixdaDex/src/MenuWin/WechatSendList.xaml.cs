@@ -60,6 +60,8 @@ namespace ixdaDex.MenuWin
         private void Button_Click_SendItemChoice(object sender, RoutedEventArgs e)
         {
             var isChoice = (((Button) sender).Tag.ToString() == "1");
+            // The list is left alone while a search is still filling it.
+            if (_thrad != null && _thrad.IsAlive) return;
             foreach (CSendsList list in _wechatSendsList)
                 list.IsSend = isChoice;
         }
@@ -77,6 +79,8 @@ namespace ixdaDex.MenuWin
         /// </summary>
         private void RefreshWindow()
         {
+            // A search still running is let finish; a second one would fill the list with it.
+            if (_thrad != null && _thrad.IsAlive) return;
             // The shared project list is cleared in place, so the stored list is emptied too.
             _wechatSendsList.Clear();
             TB_qqWinTestTip.Text = "正在搜查微信窗口,请稍后..........";

@@ -18,6 +18,10 @@ namespace ixdaDex.TitleControl {
         /// 获取公告类型
         /// </summary>
         private int _eoticeType;
+        /// <summary>
+        /// The request of each tab, by tab index, so a reply fills the tab that asked for it.
+        /// </summary>
+        private WebSerApp[] _webSAs = new WebSerApp[2];
 
         /// <summary>
         /// eoticeType is later used as the tab index: 0 selects notices, 1 selects videos.
@@ -65,14 +69,15 @@ namespace ixdaDex.TitleControl {
 
             elreTra.WebSerApp webSA = new elreTra.WebSerApp();
             webSA.DownCompleted += new WebSerApp.DelegateDownData(web_DownCompleted);
+            _webSAs[index] = webSA;
             webSA.SerDownAsyn<List<AppEoticeResult>>(uri, parameter);
 
             this.BT_UpWait.Visibility = Visibility.Visible;
         }
 
         /// <summary>
-        /// The result goes to whichever tab is selected when the data arrives, not to the tab that
-        /// asked for it. A switch during the request can therefore fill the wrong list.
+        /// The result goes to the tab that asked for it, even when another tab is selected by
+        /// the time the data arrives.
         /// </summary>
         void web_DownCompleted(object sender, ServerArgs e) {
             // Each WebSerApp is unhooked after its one callback, so it fires only once.
@@ -83,7 +88,7 @@ namespace ixdaDex.TitleControl {
                 // The callback may arrive off the UI thread, so all control updates are marshalled
                 // to the dispatcher.
                 Application.Current.Dispatcher.Invoke(new Action(() => {
-                    int k = this.TB_MainTabControl.SelectedIndex;
+                    int k = Array.IndexOf(_webSAs, e.Source);
                     if (k == 0) {
                         this.BT_UpWait.Visibility = Visibility.Collapsed;
 

@@ -69,7 +69,7 @@ namespace ixdaDex.View
             try
             {
                 // A null item from GetNext ends the rotation.
-                if (tipItem != null)
+                while (tipItem != null)
                 {
                     this.SetImageChildThread(tipItem.TipText, tipItem.FileUri);
                     // A negative CloseSpan keeps the current text shown for good.
@@ -85,9 +85,8 @@ namespace ixdaDex.View
                         if (tipItem.NextSpan < 0) return;
                         Thread.Sleep(tipItem.NextSpan);
                     }
-                    // Each item adds one recursive call, so the stack grows for as long as the
-                    // rotation runs.
-                    this.StartNextText(_imgSource.GetNext(tipItem));
+                    // Loops on to the next item, so the stack does not grow while the rotation runs.
+                    tipItem = _imgSource.GetNext(tipItem);
                 }
             }
             catch (Exception)

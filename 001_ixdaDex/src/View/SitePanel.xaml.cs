@@ -26,9 +26,8 @@ namespace ixdaDex.View
 
         void SitePanel_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // Reads Visibility rather than the new IsVisible value, so a parent being hidden does
-            // not raise this branch.
-            if (this.Visibility == Visibility.Visible)
+            // Reads IsVisible, so the page is also dropped when a parent hides the panel.
+            if (this.IsVisible)
             {
                 kwBasety.Classs.AppUri _uri = kwBasemo.App.AppCoreProject.AppUris.FirstOrDefault(i => i.UriName == "账户充值");
                 // A missing entry or an empty address both fall back to the fixed recharge page.

@@ -68,7 +68,7 @@ namespace ixdaDex.View
             try
             {
                 // A null item from GetNext ends the rotation.
-                if (imgItem != null)
+                while (imgItem != null)
                 {
                     this.SetImageChild(imgItem.ImgSource, imgItem.FileUri);
                     // A negative CloseSpan keeps the current image shown for good.
@@ -84,8 +84,8 @@ namespace ixdaDex.View
                         if (imgItem.NextSpan < 0) return;
                         Thread.Sleep(imgItem.NextSpan);
                     }
-                    // Recursive, so each shown image adds one stack frame.
-                    this.StartNextImg(_imgSource.GetNext(imgItem));
+                    // Loops on to the next image, so a long rotation does not grow the stack.
+                    imgItem = _imgSource.GetNext(imgItem);
                 }
             }
             catch (Exception)

@@ -224,7 +224,7 @@ namespace ixdaDex.ViewCharts
             _chartBindData.Clear();
 
             // Page p shows items (p - 1) * 50 up to 50 items, e.g. page 3 shows items 100 to 149.
-            if (_analyResult.ResultData.Count >= 1)
+            if (_analyResult.ResultData != null && _analyResult.ResultData.Count >= 1)
             {
                 for (int i = currPage * 50 - 50; i < _analyResult.ResultData.Count; i++)
                 {

@@ -68,7 +68,7 @@ namespace ixdaDex.ViewMenu
 
             // A config value of exactly "false" hides the bet stream; any other value, including
             // different casing, leaves it visible.
-            string IsEnableStream = App.AppCoreProject.AppConfig.FirstOrDefault(c => c.Tag == "VisiblePlanBetStream").Value;
+            string IsEnableStream = App.AppCoreProject.AppConfig.FirstOrDefault(c => c.Tag == "VisiblePlanBetStream")?.Value;
             // The visibility is stored as the string "Hidden" or "Visible" for the view to bind
             // to.
             App.PlanProject.EnablePlanview = IsEnableStream == "false" ? "Hidden" : "Visible";

@@ -35,7 +35,7 @@ namespace ixdaDex.ViewMenu
             base.DataContext = (App.PlanProject);
 
             // 启用“方案图”功能。
-            string enablePlanview_Value = App.AppCoreProject.AppConfig.FirstOrDefault(w => w.Tag == "EnablePlanview").Value;
+            string enablePlanview_Value = App.AppCoreProject.AppConfig.FirstOrDefault(w => w.Tag == "EnablePlanview")?.Value;
             if (enablePlanview_Value == "1")
             {
                 App.PlanProject.EnablePlanview = kwEnable.Yes;

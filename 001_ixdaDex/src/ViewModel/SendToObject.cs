@@ -23,13 +23,16 @@ namespace ixdaDex.ViewModel
             _qqSendsList = qqSendsList;
             _sendObject = sendObject;
             _sendSleep = sendSleep;
-            // Period -1 makes the timer fire once, delayTime ms after this call.
-            _threadTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCall), null, delayTime, -1);
+            // Period -1 makes the timer fire once, delayTime ms after this call; it is started only
+            // once the field holds it, so a zero delay cannot reach TimerCall first.
+            _threadTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCall), null, -1, -1);
+            _threadTimer.Change(delayTime, -1);
         }
         private void TimerCall(object state)
         {
-            // Stops the timer so the callback cannot run again.
+            // Stops the timer so the callback cannot run again, and releases it.
             _threadTimer.Change(-1, -1);
+            _threadTimer.Dispose();
             var threadSend = new Thread(StartSendTo) { IsBackground = true };
             threadSend.Start();
         }

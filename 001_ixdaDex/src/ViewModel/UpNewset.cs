@@ -69,10 +69,16 @@ namespace ixdaDex.ViewModel
                     _nextDelay = upInfo.NextDelay;
                     if (upInfo.DataList != null && upInfo.DataList.Count >= 1)
                     {
-                        // The tag is updated only when data arrives and is sent back so the server
-                        // can return only newer draws.
-                        _dataTag = upInfo.DataTag;
+                        // The tag is updated only when data arrives and is stored, and is sent back
+                        // so the server can return only newer draws; a failed store (-1) counts as
+                        // a failed poll and the same draws are asked for again.
                         var count = LotteryHelper.UpLotteryData(upInfo.DataList, true);
+                        if (count < 0)
+                        {
+                            result = false;
+                            return;
+                        }
+                        _dataTag = upInfo.DataTag;
                         // The index test runs only when at least two draws were updated.
                         if (count >= 2)                
                         {

@@ -45,11 +45,10 @@ namespace ixdaDex.ViewPlan
 			name = string.Empty;
 			for (int i = 0; i < 10000; i++)
 			{
-				Index = Index + i;
+				if (i >= 1) Index = Index + 1;
 				name = string.Format("公式_{0}", Index);
-				// A candidate is taken as in use when any existing name contains it as a
-				// substring, not only when it matches exactly.
-				if (this._planItemSetUp.FormulaItems.FirstOrDefault(a => a.FormulaName.Contains(name)) == null)
+				// A candidate is taken as in use only when an existing name matches it exactly.
+				if (this._planItemSetUp.FormulaItems.FirstOrDefault(a => a.FormulaName == name) == null)
 				{
 					break;
 				}
@@ -73,8 +72,8 @@ namespace ixdaDex.ViewPlan
 				this.TB_Name.Focus();
 				return;
 			}
-			// The same substring test refuses names: "公式_1" is rejected if "公式_12" exists.
-			if (this._planItemSetUp.FormulaItems.FirstOrDefault(a => a.FormulaName.Contains(name)) != null)
+			// The same exact test refuses names: "公式_1" is rejected only if "公式_1" exists.
+			if (this._planItemSetUp.FormulaItems.FirstOrDefault(a => a.FormulaName == name) != null)
 			{
 				this.TB_Tip.Text = "命名重复，请重新输入";
 				this.TB_Name.SelectAll();

@@ -100,9 +100,8 @@ namespace ixdaDex.ViewPlan
             _planItem.DataChangle += new EventHandler(_planItem_DataChangle);
             
             // 游戏玩法队列
-            string val = App.AppCoreProject.AppConfig.FirstOrDefault(a => a.Tag == "GameBetType").Value;
-            // Throws if no config entry has the GameBetType tag, since FirstOrDefault then returns
-            // null.
+            string val = App.AppCoreProject.AppConfig.FirstOrDefault(a => a.Tag == "GameBetType")?.Value;
+            // With no config entry tagged GameBetType the value is null and the plan view is hidden.
             _planItem.EnablePlanview = val == "Traditional" ? "Visible" : "Collapsed";
         }
       

@@ -123,19 +123,18 @@ namespace ixdaDex.ViewPlan
                 // formulas already in the plan.
                 var start = _planItemSetUp.FormulaItems.Count;
                 // Tries up to 10000 candidate names and stops at the first one that no existing
-                // formula name contains. If every try collides, the last candidate is still shown.
-                // Each pass adds i to start, so the suffix grows as 0, 1, 3, 6 and so on above the
-                // current formula count. For example, with 4 formulas the suffixes are 4, 5, 7,
-                // 10.
+                // formula name matches. If every try collides, the last candidate is still shown.
+                // Each pass after the first adds 1 to start, so with 4 formulas the suffixes are 4,
+                // 5, 6, 7.
                 for (var i = 0; i < 10000; i++)
                 {
-                    start += i;
+                    if (i >= 1) start += 1;
                     // The random part lies between 1000 and 9999, since the upper bound of
                     // Random.Next is exclusive. With 7 formulas and i = 2, a candidate looks like
-                    // 快随客4821-10.
+                    // 快随客4821-9.
                     name._FormulaName = "快随客" + new Random().Next(1000, 9999) + "-" + start;
                     if (
-                        _planItemSetUp.FormulaItems.FirstOrDefault(c => c.FormulaName.Contains(name._FormulaName)) ==
+                        _planItemSetUp.FormulaItems.FirstOrDefault(c => c.FormulaName == name._FormulaName) ==
                         null)
                         break;
                 }
@@ -161,8 +160,10 @@ namespace ixdaDex.ViewPlan
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SearchFormula_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Closing starts a 10 ms timer. That timer restores the owner's opacity and then calls
-            // Close again.
+            // A search still running is stopped, as the Stop button would, so it does not go on
+            // filling the shared results once the window is gone. Closing then starts a 10 ms
+            // timer. That timer restores the owner's opacity and then calls Close again.
+            App.PlanSearchProject.SearchState = false;
             CloseWindowsTimer();
         }
 
@@ -205,9 +206,8 @@ namespace ixdaDex.ViewPlan
             // An empty name skips adding but still disables the button and starts the close timer.
             if (!String.IsNullOrEmpty(name))
             {
-                // One selected item keeps the bare name. Several items all share a single name
-                // built from the localized pattern, with the name and the number 1 as its
-                // arguments.
+                // One selected item keeps the bare name. Several items are named from the localized
+                // pattern, with the name and their number from 1 as its arguments.
                 var ziXian = items.Count <= 1 ? name : String.Format(30692.Lang(), name, 1);
                 for (var i = 0; i < items.Count; i++)
                 {
@@ -221,6 +221,7 @@ namespace ixdaDex.ViewPlan
                         CodeCount = App.PlanSearchProject.CodeCount,
                         PlanCycle = App.PlanSearchProject.PlanCycle
                     });
+                    ziXian = String.Format(30692.Lang(), name, i + 2);
                     // The limit of 100 is checked again after every insert. Adding many selected
                     // rows can therefore fill the plan only up to 100, and the remaining rows are
                     // dropped.

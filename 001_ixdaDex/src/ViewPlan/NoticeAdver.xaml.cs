@@ -83,7 +83,7 @@ namespace ixdaDex.ViewPlan
         {
             try
             {
-                if (imgItem != null)
+                while (imgItem != null)
                 {
                     SetImageChildThread(imgItem.ImgSource, imgItem.FileUri);
                     // A negative CloseSpan leaves this image shown for good and ends the cycle.
@@ -103,9 +103,9 @@ namespace ixdaDex.ViewPlan
                         }
                         Thread.Sleep(imgItem.NextSpan);
                     }
-                    // Each image recurses into the next, so the cycle ends only when GetNext
+                    // Each image loops on to the next, so the cycle ends only when GetNext
                     // returns null or a negative span is met.
-                    StartNextImg(_imgSource.GetNext(imgItem));
+                    imgItem = _imgSource.GetNext(imgItem);
                 }
             }
             catch (Exception)

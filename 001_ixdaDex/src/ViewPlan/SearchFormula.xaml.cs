@@ -291,7 +291,7 @@ namespace ixdaDex.ViewPlan
                 return;
             }
             // Only a selected row adds the selection as sub-formulas.
-            if (dataGridRow.IsSelected && e.ClickCount == 1)
+            if (dataGridRow.IsSelected && e.ClickCount == 2)
             {
                 AddFormula(FormatDataGridChoiceData(false));
             }

@@ -56,14 +56,13 @@ namespace ixdaDex.ViewPlan
 
 		private void SendPlanSetUp_ContentRendered()
 		{
-			// FirstOrDefault returns null when a tag is missing, so a missing config entry throws
-			// on .Value.
+			// FirstOrDefault returns null when a tag is missing, and the field is then left empty.
 			kwBasemo.App.PlanProject.QQSendPlanBetSetUp.AccountName =
-				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "zhifubaoaccountnumber").Value;
+				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "zhifubaoaccountnumber")?.Value;
 			kwBasemo.App.PlanProject.QQSendPlanBetSetUp.BankCardNum =
-				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "yhkzh").Value;
+				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "yhkzh")?.Value;
 			kwBasemo.App.PlanProject.QQSendPlanBetSetUp.BankName =
-				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "yhkmc").Value;
+				kwBasemo.App.AppCoreProject.AppConfig.FirstOrDefault((kwBasety.Classs.AppConfig a) => a.Tag == "yhkmc")?.Value;
 			base.DataContext = kwBasemo.App.PlanProject.QQSendPlanBetSetUp;
 		}
 

@@ -227,6 +227,14 @@ namespace ixdaDex.ViewPlanTest
 					{
 						((LocationTemplate.PK10)P_ResourcePanel.Child).EmptyNoLocationValue();
 					}
+					else if (chioceEnum.Equals(C11x5ChoiceItem.C11X5One))
+					{
+						((LocationTemplate.C11X5)P_ResourcePanel.Child).EmptyLocationValue();
+					}
+					else if (chioceEnum.Equals(C11x5ChoiceItem.C11X5Two))
+					{
+						((LocationTemplate.C11X5)P_ResourcePanel.Child).EmptyNoLocationValue();
+					}
 					else
 					{
 						TB_ResourceData.Text = null;
@@ -262,9 +270,8 @@ namespace ixdaDex.ViewPlanTest
 			}
 			else
 			{
-				// Despite the event name, details open only when the row under the pointer is
-				// already selected and ClickCount is 1.
-				if (row.IsSelected && e.ClickCount == 1)
+				// Details open only when the row under the pointer is already selected.
+				if (row.IsSelected && e.ClickCount == 2)
 				{
 					CBettingItem CBettingItem = (CBettingItem)row.Item;
 					var win = new BettingDetails(CBettingItem);
