@@ -306,7 +306,7 @@ namespace kwCplan
             public double Stake, Bonus;
         }
 
-        /// <summary>注金单位，同 PlanCycleOk.Desktop.cs：元 1、角 0.1、分 0.01</summary>
+        /// <summary>注金单位，同 PlanCycleOk.xaml.cs：元 1、角 0.1、分 0.01</summary>
         private static double BonusUnit(EBonusType bonusType)
         {
             return bonusType == EBonusType.元 ? 1.0 : bonusType == EBonusType.角 ? 0.1 : bonusType == EBonusType.分 ? 0.01 : 0.0;
@@ -390,7 +390,7 @@ namespace kwCplan
 
         /// <summary>
         /// 最后一期之后的 cycleCount 期倍投计划：倍数按 LotteryCalc.xaml.cs 的盈利倍投（目标盈利 0，即中一注收回累计投注），
-        /// 注金按 PlanCycleOk.Desktop.cs 的公式
+        /// 注金按 PlanCycleOk.xaml.cs 的公式
         /// </summary>
         public void BirthBettingCycle(EGameType gameType, PlanTestItem planTestItem, int cycleCount)
         {
