@@ -77,8 +77,8 @@ namespace ixdaDex.MenuWin
                 {
                     for (int k = 0; k < App.PlanProject.AllPlanItems.Count; k++)
                     {
-                        PlanItem P = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[k].Content).DataContext;
-                        planList.Add(P);
+                        PlanItem planItem = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[k].Content).DataContext;
+                        planList.Add(planItem);
                     }
                 }), null);
                 // Sleeping and formatting run off the UI thread; only appending the text returns
@@ -99,17 +99,17 @@ namespace ixdaDex.MenuWin
             try
             {
                 Thread.Sleep(delayTime);//延迟执行
-                ICplan Icp = new Cplan();
-                List<string> ListStr = Icp.FormulaInterfaceFormatText(App.AppCoreProject.GameTypeGroup, planList);
+                ICplan cplan = new Cplan();
+                List<string> planTexts = cplan.FormulaInterfaceFormatText(App.AppCoreProject.GameTypeGroup, planList);
 
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
                 {
                     // 更新UI操作; the text is replaced, so a second refresh does not repeat the plans.
                     TB_DisPlanTexst.ClearText();
                     TB_DisPlanTexst.Visibility = Visibility.Visible;
-                    for (int k = 0; k < ListStr.Count; k++)  //拼凑每一个投注组的文本
+                    for (int k = 0; k < planTexts.Count; k++)  //拼凑每一个投注组的文本
                     {
-                        TB_DisPlanTexst.AppendText(ListStr[k]);
+                        TB_DisPlanTexst.AppendText(planTexts[k]);
                     }
                     GC.Collect();
                 }), null);

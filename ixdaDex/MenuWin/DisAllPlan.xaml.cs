@@ -55,8 +55,8 @@ namespace ixdaDex.MenuWin
                 var itemTemplate = (ItemTemplate)planItem.Content;
                 var nowPlan = (PlanItem)itemTemplate.DataContext;
 
-                var forecastEqual = nowPlan.IsSure ? "确定预期" : "推荐预期";
-                var strText = $"{gameType} {nowPlan.TitleName}-{forecastEqual}-{nowPlan.CodeCount} {(nowPlan.PlanCycle)}期计划";
+                var forecastKind = nowPlan.IsSure ? "确定预期" : "推荐预期";
+                var strText = $"{gameType} {nowPlan.TitleName}-{forecastKind}-{nowPlan.CodeCount} {(nowPlan.PlanCycle)}期计划";
 
                 // 添加 预测期数                
                 strText += "-(预计投注 " + nowPlan.NowFormulaData.Last().Index + ")";

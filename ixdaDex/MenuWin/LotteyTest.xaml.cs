@@ -26,7 +26,7 @@ namespace ixdaDex.MenuWin
         /// Null until a collection starts; holds the AutoUpLottery value to put back once the fetch
         /// ends or the window closes.
         /// </summary>
-        private bool? _topAutoUp = null;
+        private bool? _savedAutoUp = null;
         /// <summary>
         /// The one-shot collection timer, held here so it is not collected before it fires.
         /// </summary>
@@ -40,7 +40,7 @@ namespace ixdaDex.MenuWin
         {
             InitializeComponent();
             _isThisOpen = true;
-            _topAutoUp = null;
+            _savedAutoUp = null;
             this.Closing += LotteysTest_Closing;
         }
 
@@ -51,9 +51,9 @@ namespace ixdaDex.MenuWin
         private void LotteysTest_Closing(object sender, CancelEventArgs e)
         {
             _isThisOpen = false;
-            if (_topAutoUp.HasValue)
+            if (_savedAutoUp.HasValue)
             {
-                App.AppCoreProject.AutoUpLottery = _topAutoUp.Value;
+                App.AppCoreProject.AutoUpLottery = _savedAutoUp.Value;
             }
         }
 
@@ -68,8 +68,8 @@ namespace ixdaDex.MenuWin
             // Save the current setting before forcing it off, on the first try only, as a retry
             // would save the forced false; the fetch runs with auto-updates paused so they do not
             // overlap.
-            if (!_topAutoUp.HasValue)
-                _topAutoUp = App.AppCoreProject.AutoUpLottery;
+            if (!_savedAutoUp.HasValue)
+                _savedAutoUp = App.AppCoreProject.AutoUpLottery;
             App.AppCoreProject.AutoUpLottery = false;
             // The timer is one-shot and fires on a pool thread after a random 3000 to 7000 ms
             // wait; if the window closed meanwhile, nothing is requested.
@@ -85,7 +85,7 @@ namespace ixdaDex.MenuWin
                     downServer.SerDownAsyn<List<LotteryItem>>(downUriStr, downPars);
                 }
             });
-            _timer.Change(new Random().Next(3000, 7000), -1);
+            _timer.Change(new Random().Next(3000, 7000), Timeout.Infinite);
         }
 
         /// <summary>
@@ -113,9 +113,9 @@ namespace ixdaDex.MenuWin
                             P_ProgressBarTip.Visibility = Visibility.Collapsed;
                             BT_OK.Visibility = Visibility.Collapsed;
                             BT_Close.Content = "关闭窗口";
-                            if (_topAutoUp.HasValue)
+                            if (_savedAutoUp.HasValue)
                             {
-                                App.AppCoreProject.AutoUpLottery = _topAutoUp.Value;
+                                App.AppCoreProject.AutoUpLottery = _savedAutoUp.Value;
                             }
                         }), new object[] { });
                     }

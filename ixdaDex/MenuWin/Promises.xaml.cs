@@ -72,20 +72,20 @@ namespace ixdaDex.MenuWin
                 // main window and not this one.
                 this.Close();
                 int showindex = App.PlanProject.NowPlanItemIndex;
-                ItemTemplate Item = (ItemTemplate)App.PlanProject.AllPlanItems[showindex].Content;
-                PlanItem SE = (PlanItem)Item.DataContext;
+                ItemTemplate itemTemplate = (ItemTemplate)App.PlanProject.AllPlanItems[showindex].Content;
+                PlanItem planItem = (PlanItem)itemTemplate.DataContext;
                 // The formula count is recorded so that after the search, any formulas added by it
                 // can be told apart from the originals.
-                int FormulaCount = SE.FormulaItems.Count;
-                search = new LucklyFormula((PlanItem)(Item.DataContext), 5);
+                int formulaCount = planItem.FormulaItems.Count;
+                search = new LucklyFormula(planItem, 5);
                 search.Owner = System.Windows.Application.Current.MainWindow;
                 search.Owner.Opacity = 0.7;
                 // The dialog blocks until the search window closes; the main window stays at 0.7
                 // opacity unless that window restores it.
                 search.ShowDialog();
                 //转换为原计划－－才进行公式排序
-                if (SE.FormulaItems.Count > FormulaCount)
-                    SE.FormulaIndex = FormulaCount;
+                if (planItem.FormulaItems.Count > formulaCount)
+                    planItem.FormulaIndex = formulaCount;
             }
             else
             {
@@ -131,10 +131,10 @@ namespace ixdaDex.MenuWin
             // After Close the Closing handler has already reset opacity to 1, so it is dimmed
             // again here for the replacement dialog.
             this.Close();
-            Window search = new VotivePromises();
-            search.Owner = System.Windows.Application.Current.MainWindow;
+            Window votivePromises = new VotivePromises();
+            votivePromises.Owner = System.Windows.Application.Current.MainWindow;
             this.Owner.Opacity = .70;
-            search.ShowDialog();
+            votivePromises.ShowDialog();
         }
 
         private void MenuItem_Click_Help(object sender, RoutedEventArgs e)

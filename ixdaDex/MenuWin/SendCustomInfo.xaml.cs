@@ -36,8 +36,8 @@ namespace ixdaDex.MenuWin
             try
             {
                 // At least one group must be marked IsSend before anything is sent.
-                var checkNum = App.PlanProject.PlanBetQQSendsList.Where(c => c.IsSend).Count();
-                if (checkNum <= 0)
+                var selectedCount = App.PlanProject.PlanBetQQSendsList.Where(c => c.IsSend).Count();
+                if (selectedCount <= 0)
                     Messages.ShowTip("群消息您还未选择", this);
                 else
                 {
@@ -56,8 +56,8 @@ namespace ixdaDex.MenuWin
                             ICplan plan = new Cplan();
                             // In image mode the text is rendered to a bitmap for the current game
                             // type group, and that bitmap is sent in place of the text.
-                            BitmapSource bs = plan.TestingTxtToSendImg(App.AppCoreProject.GameTypeGroup, strCustomPlanText);
-                            send.SendObject(App.PlanProject.PlanBetQQSendsList, bs, 100, 500);
+                            BitmapSource textImage = plan.TestingTxtToSendImg(App.AppCoreProject.GameTypeGroup, strCustomPlanText);
+                            send.SendObject(App.PlanProject.PlanBetQQSendsList, textImage, 100, 500);
                         }
                         else
                         {
@@ -76,9 +76,9 @@ namespace ixdaDex.MenuWin
         /// Success is judged by the sender's string form being empty; any non-empty string is
         /// reported as a failure.
         /// </summary>
-        private void onSendComplete(object sd, EventArgs ea)
+        private void onSendComplete(object sender, EventArgs e)
         {
-            Messages.ShowTip(string.IsNullOrEmpty(sd.ToString()) ? "发送成功！" : "发送失败！", this);
+            Messages.ShowTip(string.IsNullOrEmpty(sender.ToString()) ? "发送成功！" : "发送失败！", this);
         }
         private void Button_Click_Text(object sender, RoutedEventArgs e)
         {

@@ -95,7 +95,7 @@ namespace ixdaDex.MenuWin
             }
             else
             {
-                IMG_Content.Source = (ImageSource)_plan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, qqSendPlanItems);
+                IMG_Content.Source = _plan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, qqSendPlanItems);
             }
         }
 
@@ -114,20 +114,20 @@ namespace ixdaDex.MenuWin
 
         private void Button_Click_ImgBackground(object sender, RoutedEventArgs e)
         {
-            var colorsub = ((IControls)new ControlsMeth()).BackColorDialog(
+            var backColor = ((IControls)new ControlsMeth()).BackColorDialog(
                 (SolidColorBrush)((Button)sender).Background);
-            if (colorsub != null)
+            if (backColor != null)
             {
-                ((Button)sender).Background = colorsub;
+                ((Button)sender).Background = backColor;
             }
         }
 
         private void TextBlock_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var colorsub = ((IControls)new ControlsMeth()).BackColorDialog((SolidColorBrush)((TextBlock)sender).Background);
-            if (colorsub != null)
+            var backColor = ((IControls)new ControlsMeth()).BackColorDialog((SolidColorBrush)((TextBlock)sender).Background);
+            if (backColor != null)
             {
-                ((TextBlock)sender).Background = colorsub;
+                ((TextBlock)sender).Background = backColor;
             }
         }        
     }

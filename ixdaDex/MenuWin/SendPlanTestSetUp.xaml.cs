@@ -67,21 +67,21 @@ namespace ixdaDex.MenuWin
         private void QQSendPlanTestSetUp_DataChangle(object sender, EventArgs e)
         {
             // Only tabs whose content is a TestTemplate contribute plans; other tabs are skipped.
-            var palns = new List<PlanTestItem>();
+            var plans = new List<PlanTestItem>();
             for (int i = 0; i < App.PlanTestProject.AllPlanTestItems.Count; i++)
             {
                 if (App.PlanTestProject.AllPlanTestItems[i].Content is TestTemplate)
-                    palns.Add(
+                    plans.Add(
                         (PlanTestItem) ((TestTemplate) App.PlanTestProject.AllPlanTestItems[i].Content).DataContext);
             }
 
-            ICplan _cplan = new Cplan();
+            ICplan cplan = new Cplan();
             // SendText picks the preview: text goes to the text box, otherwise a rendered image
             // goes to the image.
             if (App.PlanTestProject.QQSendPlanTestSetUp.SendText)
-                TB_DispalyText.Text = _cplan.TestingFormatSendText(App.AppCoreProject.GameTypeGroup, palns);
+                TB_DispalyText.Text = cplan.TestingFormatSendText(App.AppCoreProject.GameTypeGroup, plans);
             else
-                IMG_Content.Source = _cplan.TestingFormatSendImg(App.AppCoreProject.GameTypeGroup, palns);
+                IMG_Content.Source = cplan.TestingFormatSendImg(App.AppCoreProject.GameTypeGroup, plans);
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)

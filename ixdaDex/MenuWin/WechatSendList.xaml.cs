@@ -62,8 +62,8 @@ namespace ixdaDex.MenuWin
             var isChoice = (((Button) sender).Tag.ToString() == "1");
             // The list is left alone while a search is still filling it.
             if (_thrad != null && _thrad.IsAlive) return;
-            foreach (CSendsList list in _wechatSendsList)
-                list.IsSend = isChoice;
+            foreach (CSendsList sendItem in _wechatSendsList)
+                sendItem.IsSend = isChoice;
         }
 
         /// <summary>

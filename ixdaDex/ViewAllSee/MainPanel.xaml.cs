@@ -19,7 +19,7 @@ namespace ixdaDex.ViewAllSee {
         /// Chart-data helper shared by every handler; it stays null until SetChoiceItemList runs,
         /// so the data-change handlers must not fire before then.
         /// </summary>
-        private kwCosee.ICosee _sosee = null;//全部统计数据
+        private kwCosee.ICosee _cosee = null;//全部统计数据
 
         public MainPanel() {
             InitializeComponent();
@@ -35,7 +35,7 @@ namespace ixdaDex.ViewAllSee {
         internal void SetChoiceItemList(List<ListViewChoiceItem> analyChart) {
             // Created here rather than in the constructor, so the panel is only usable after this
             // call.
-            _sosee = new kwCosee.CoseeMeth();
+            _cosee = new kwCosee.CoseeMeth();
 
             // The items bound here are the same objects later cast to ListViewChoiceItem on
             // selection, and their Name values become the cache keys below.
@@ -73,7 +73,7 @@ namespace ixdaDex.ViewAllSee {
         private void AppCoreProject_LotteryDatacChanged(object sender, EventArgs e) {
             // Name stays null until the first selection, so a refresh before then does nothing.
             if (App.AllSeeProject.NowChoiceAnalyType.Name != null) {
-                this._sosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
+                this._cosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
             }
         }
 
@@ -84,7 +84,7 @@ namespace ixdaDex.ViewAllSee {
             // Same guard as the game-data handler: there is nothing to redraw until a chart type
             // has been chosen.
             if (App.AllSeeProject.NowChoiceAnalyType.Name != null) {
-                this._sosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
+                this._cosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
             }
         }
         #endregion
@@ -100,11 +100,11 @@ namespace ixdaDex.ViewAllSee {
                 //清除数据（保留后8个同种走势图数据）
                 if (App.AllSeeProject.NowChoiceAnalyType.Name != null) {
                     // This trims the cache of the chart being left, before NowChoiceAnalyType is
-                    // replaced. The newest 8 entries are kept. Example: with 11 entries, lData is
-                    // 3, and the three oldest at index 0 are removed one at a time.
+                    // replaced. The newest 8 entries are kept. Example: with 11 entries,
+                    // removeCount is 3, and the three oldest at index 0 are removed one at a time.
                     if (App.AllSeeProject.AnalyDataDic[App.AllSeeProject.NowChoiceAnalyType.Name].Count >= 8) {
-                        int lData = App.AllSeeProject.AnalyDataDic[App.AllSeeProject.NowChoiceAnalyType.Name].Count - 8;
-                        for (int k = 0; k < lData; k++) {
+                        int removeCount = App.AllSeeProject.AnalyDataDic[App.AllSeeProject.NowChoiceAnalyType.Name].Count - 8;
+                        for (int k = 0; k < removeCount; k++) {
                             // Each RemoveAt(0) shifts the rest down, so index 0 is always the
                             // oldest remaining entry. Each removal also raises a
                             // collection-changed notification.
@@ -134,7 +134,7 @@ namespace ixdaDex.ViewAllSee {
         private void StartAnaly(ListViewChoiceItem item) {
             // This stays null when the family, group or chart name has no mapping below. The
             // current chart is then left in place.
-            UserControl obj = null;
+            UserControl chartControl = null;
 
             if (App.AppCoreProject.GameTypeGroup == EGameTypeGroup.SSC) {
                 // Name and GroupName are typed as Enum, so each family casts them to its own enum
@@ -143,36 +143,36 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.SSC.Enums.EChoiceAnalyChart name = (kwBasety.SSC.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.SSC.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.SSC.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.SSC.OneSee(name);
                         break;
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.TwoSee:
-                        obj = new kwCentex.ViewChart.SSC.TwoSee(name);
+                        chartControl = new kwCentex.ViewChart.SSC.TwoSee(name);
                         break;
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.ThreeSee:
-                        obj = new kwCentex.ViewChart.SSC.ThreeSee(name);
+                        chartControl = new kwCentex.ViewChart.SSC.ThreeSee(name);
                         break;
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.FourSee:
-                        obj = new kwCentex.ViewChart.SSC.FourSee(name);
+                        chartControl = new kwCentex.ViewChart.SSC.FourSee(name);
                         break;
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.FiveSee:
                         // The FiveSee group picks its control by chart name. Only Five, Five5 and
-                        // Five8 are mapped; any other name in this group leaves obj null.
+                        // Five8 are mapped; any other name in this group leaves chartControl null.
                         switch (name) {
                             case kwBasety.SSC.Enums.EChoiceAnalyChart.Five:
-                                obj = new kwCentex.ViewChart.SSC.FiveSee(name);
+                                chartControl = new kwCentex.ViewChart.SSC.FiveSee(name);
                                 break;
                             case kwBasety.SSC.Enums.EChoiceAnalyChart.Five5:
-                                obj = new kwCentex.ViewChart.SSC.FiveIndex(name);
+                                chartControl = new kwCentex.ViewChart.SSC.FiveIndex(name);
                                 break;
                             case kwBasety.SSC.Enums.EChoiceAnalyChart.Five8:
-                                obj = new kwCentex.ViewChart.SSC.FiveChart(name);
+                                chartControl = new kwCentex.ViewChart.SSC.FiveChart(name);
                                 break;
                             default:
                                 break;
                         }
                         break;
                     case kwBasety.SSC.Enums.EChoiceAnalyChart_Group.ThreeForm:
-                        obj = new kwCentex.ViewChart.SSC.ThreeForm(name);
+                        chartControl = new kwCentex.ViewChart.SSC.ThreeForm(name);
                         break;
                     default:
                         break;
@@ -182,18 +182,18 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.SSL.Enums.EChoiceAnalyChart name = (kwBasety.SSL.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.SSL.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.SSL.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.SSL.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.SSL.OneSee(name);
                         break;
                     case kwBasety.SSL.Enums.EChoiceAnalyChart_Group.TwoSee:
-                        obj = new kwCentex.ViewChart.SSL.TwoSee(name);
+                        chartControl = new kwCentex.ViewChart.SSL.TwoSee(name);
                         break;
                     case kwBasety.SSL.Enums.EChoiceAnalyChart_Group.ThreeSee:
                         switch (name) {
                             case kwBasety.SSL.Enums.EChoiceAnalyChart.Three6:
-                                obj = new kwCentex.ViewChart.SSL.ThreeSee(name);
+                                chartControl = new kwCentex.ViewChart.SSL.ThreeSee(name);
                                 break;
                             case kwBasety.SSL.Enums.EChoiceAnalyChart.Three7:
-                                obj = new kwCentex.ViewChart.SSL.ThreeChart(name);
+                                chartControl = new kwCentex.ViewChart.SSL.ThreeChart(name);
                                 break;
                             default:
                                 break;
@@ -207,7 +207,7 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.PK10.Enums.EChoiceAnalyChart name = (kwBasety.PK10.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.PK10.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.PK10.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.PK10.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.PK10.OneSee(name);
                         break;
                     case kwBasety.PK10.Enums.EChoiceAnalyChart_Group.TwoSee:
                         // Several names share a control type here: P1 and QM both use TwoSee, P6
@@ -215,35 +215,35 @@ namespace ixdaDex.ViewAllSee {
                         // name passed to its constructor.
                         switch (name) {
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.P1:
-                                obj = new kwCentex.ViewChart.PK10.TwoSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.TwoSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.P6:
-                                obj = new kwCentex.ViewChart.PK10.ThreeSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.ThreeSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.P11:
-                                obj = new kwCentex.ViewChart.PK10.FourSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.FourSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.P12:
-                                obj = new kwCentex.ViewChart.PK10.FiveSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.FiveSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.QM:
-                                obj = new kwCentex.ViewChart.PK10.TwoSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.TwoSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.InZXZH:
-                                obj = new kwCentex.ViewChart.PK10.ThreeSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.ThreeSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.SQH:
-                                obj = new kwCentex.ViewChart.PK10.FourSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.FourSee(name);
                                 break;
                             case kwBasety.PK10.Enums.EChoiceAnalyChart.WQH:
-                                obj = new kwCentex.ViewChart.PK10.FiveSee(name);
+                                chartControl = new kwCentex.ViewChart.PK10.FiveSee(name);
                                 break;
                             default:
                                 break;
                         }
                         break;
                     case kwBasety.PK10.Enums.EChoiceAnalyChart_Group.FiveSee:
-                        obj = new kwCentex.ViewChart.PK10.FiveChart(name);
+                        chartControl = new kwCentex.ViewChart.PK10.FiveChart(name);
                         break;
                     default:
                         break;
@@ -253,24 +253,24 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.C11X5.Enums.EChoiceAnalyChart name = (kwBasety.C11X5.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.C11X5.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.C11X5.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.C11X5.OneSee(name);
                         break;
                     case kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.TwoSee:
-                        obj = new kwCentex.ViewChart.C11X5.TwoSee(name);
+                        chartControl = new kwCentex.ViewChart.C11X5.TwoSee(name);
                         break;
                     case kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.ThreeSee:
-                        obj = new kwCentex.ViewChart.C11X5.ThreeSee(name);
+                        chartControl = new kwCentex.ViewChart.C11X5.ThreeSee(name);
                         break;
                     case kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.FourSee:
-                        obj = new kwCentex.ViewChart.C11X5.FourSee(name);
+                        chartControl = new kwCentex.ViewChart.C11X5.FourSee(name);
                         break;
                     case kwBasety.C11X5.Enums.EChoiceAnalyChart_Group.FiveSee:
                         switch (name) {
                             case kwBasety.C11X5.Enums.EChoiceAnalyChart.Five1:
-                                obj = new kwCentex.ViewChart.C11X5.FiveSee(name);
+                                chartControl = new kwCentex.ViewChart.C11X5.FiveSee(name);
                                 break;
                             case kwBasety.C11X5.Enums.EChoiceAnalyChart.Five2:
-                                obj = new kwCentex.ViewChart.C11X5.FiveChart(name);
+                                chartControl = new kwCentex.ViewChart.C11X5.FiveChart(name);
                                 break;
                             default:
                                 break;
@@ -284,18 +284,18 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.K3.Enums.EChoiceAnalyChart name = (kwBasety.K3.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.K3.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.K3.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.K3.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.K3.OneSee(name);
                         break;
                     case kwBasety.K3.Enums.EChoiceAnalyChart_Group.TwoSee:
-                        obj = new kwCentex.ViewChart.K3.TwoSee(name);
+                        chartControl = new kwCentex.ViewChart.K3.TwoSee(name);
                         break;
                     case kwBasety.K3.Enums.EChoiceAnalyChart_Group.ThreeSee:
                         switch (name) {
                             case kwBasety.K3.Enums.EChoiceAnalyChart.Three6:
-                                obj = new kwCentex.ViewChart.K3.ThreeSee(name);
+                                chartControl = new kwCentex.ViewChart.K3.ThreeSee(name);
                                 break;
                             case kwBasety.K3.Enums.EChoiceAnalyChart.Three7:
-                                obj = new kwCentex.ViewChart.K3.ThreeChart(name);
+                                chartControl = new kwCentex.ViewChart.K3.ThreeChart(name);
                                 break;
                             default:
                                 break;
@@ -309,16 +309,16 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.KL10.Enums.EChoiceAnalyChart name = (kwBasety.KL10.Enums.EChoiceAnalyChart)item.Name;
                 switch ((kwBasety.KL10.Enums.EChoiceAnalyChart_Group)item.GroupItem.GroupName) {
                     case kwBasety.KL10.Enums.EChoiceAnalyChart_Group.OneSee:
-                        obj = new kwCentex.ViewChart.KL10.OneSee(name);
+                        chartControl = new kwCentex.ViewChart.KL10.OneSee(name);
                         break;
                     case kwBasety.KL10.Enums.EChoiceAnalyChart_Group.TwoSee:
-                        obj = new kwCentex.ViewChart.KL10.TwoSee(name);
+                        chartControl = new kwCentex.ViewChart.KL10.TwoSee(name);
                         break;
                     case kwBasety.KL10.Enums.EChoiceAnalyChart_Group.ThreeSee:
-                        obj = new kwCentex.ViewChart.KL10.ThreeSee(name);
+                        chartControl = new kwCentex.ViewChart.KL10.ThreeSee(name);
                         break;
                     case kwBasety.KL10.Enums.EChoiceAnalyChart_Group.AllSee:
-                        obj = new kwCentex.ViewChart.KL10.AllSee(name);
+                        chartControl = new kwCentex.ViewChart.KL10.AllSee(name);
                         break;
                     default:
                         break;
@@ -330,10 +330,10 @@ namespace ixdaDex.ViewAllSee {
                 // is never read.
                 switch (name) {
                     case kwBasety.KL8.Enums.EChoiceAnalyChart.ZST:
-                        obj = new kwCentex.ViewChart.KL8.AllSee(name);
+                        chartControl = new kwCentex.ViewChart.KL8.AllSee(name);
                         break;
                     case kwBasety.KL8.Enums.EChoiceAnalyChart.YLT:
-                        obj = new kwCentex.ViewChart.KL8.AllChart(name);
+                        chartControl = new kwCentex.ViewChart.KL8.AllChart(name);
                         break;
                     default:
                         break;
@@ -343,10 +343,10 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.XY28.Enums.EChoiceAnalyChart name = (kwBasety.XY28.Enums.EChoiceAnalyChart)item.Name;
                 switch (name) {
                     case kwBasety.XY28.Enums.EChoiceAnalyChart.Lottery28:
-                        obj = new kwCentex.ViewChart.XY28.ThreeSee(name);
+                        chartControl = new kwCentex.ViewChart.XY28.ThreeSee(name);
                         break;
                     case kwBasety.XY28.Enums.EChoiceAnalyChart.XYYL:
-                        obj = new kwCentex.ViewChart.XY28.ThreeChart(name);
+                        chartControl = new kwCentex.ViewChart.XY28.ThreeChart(name);
                         break;
                     default:
                         break;
@@ -356,13 +356,13 @@ namespace ixdaDex.ViewAllSee {
                 kwBasety.LHC.Enums.EChoiceAnalyChart name = (kwBasety.LHC.Enums.EChoiceAnalyChart)item.Name;
                 switch (name) {
                     case kwBasety.LHC.Enums.EChoiceAnalyChart.ZST:
-                        obj = new kwCentex.ViewChart.LHC.AllChart(name);
+                        chartControl = new kwCentex.ViewChart.LHC.AllChart(name);
                         break;
                     case kwBasety.LHC.Enums.EChoiceAnalyChart.TWZS:
-                        obj = new kwCentex.ViewChart.LHC.TwhSee(name);
+                        chartControl = new kwCentex.ViewChart.LHC.TwhSee(name);
                         break;
                     case kwBasety.LHC.Enums.EChoiceAnalyChart.TEZS:
-                        obj = new kwCentex.ViewChart.LHC.TeSee(name);
+                        chartControl = new kwCentex.ViewChart.LHC.TeSee(name);
                         break;
                     default:
                         break;
@@ -371,12 +371,12 @@ namespace ixdaDex.ViewAllSee {
 
             // The chart data is refreshed and the old control is detached before the new one is
             // attached. Nothing changes when no mapping matched.
-            if (obj != null) {
-                this._sosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
+            if (chartControl != null) {
+                this._cosee.SetAnalyChart(App.AppCoreProject.GameTypeGroup, App.AllSeeProject.NowChoiceAnalyType);
                 // Clearing first detaches the old control from the visual tree before its
                 // replacement goes in.
                 this.BD_MainDataGrid.Child = null;
-                this.BD_MainDataGrid.Child = obj;
+                this.BD_MainDataGrid.Child = chartControl;
             }
         }
         #endregion

@@ -90,10 +90,10 @@ namespace ixdaDex.ViewCharts
 
         void CT_ListViewGroup_SelectionChanged(object sender, RoutedEventArgs e)
         {
-            var chioce = _bindItem.Where(a => a.IsChoice).Select(a => (Enum)a.Name).ToList();
-            if (chioce.Count >= 1)
+            var choices = _bindItem.Where(a => a.IsChoice).Select(a => a.Name).ToList();
+            if (choices.Count >= 1)
             {
-                App.ColdHeatProject.AnalyPositionItems = chioce;
+                App.ColdHeatProject.AnalyPositionItems = choices;
                 StartAnaly();
             }
         }
@@ -104,21 +104,21 @@ namespace ixdaDex.ViewCharts
             if (!string.IsNullOrEmpty(result.Error))
                 return;
 
-            var serisdata = new Visifire.Charts.DataSeries();
-            serisdata.LabelEnabled = App.ColdHeatProject.DisDataIndex;
-            serisdata.RenderAs = GetChartRenderAs(App.ColdHeatProject.ChartShape);
+            var dataSeries = new Visifire.Charts.DataSeries();
+            dataSeries.LabelEnabled = App.ColdHeatProject.DisDataIndex;
+            dataSeries.RenderAs = GetChartRenderAs(App.ColdHeatProject.ChartShape);
             for (int i = 0; i < result.ResultData.Count; i++)
             {
                 var dataItem = new Visifire.Charts.DataPoint();
                 dataItem.AxisXLabel = result.ResultData[i].XLabel;
                 dataItem.YValue = result.ResultData[i].YValue;
 
-                if (serisdata.RenderAs == Visifire.Charts.RenderAs.Pie)
+                if (dataSeries.RenderAs == Visifire.Charts.RenderAs.Pie)
                     dataItem.LabelText = result.ResultData[i].XLabel + str._3_ColdHeat_xaml_cs_._68_t_StackedBar100__ + result.ResultData[i].YLabel;
                 else
                     dataItem.LabelText = result.ResultData[i].YLabel;
 
-                serisdata.DataPoints.Add(dataItem);
+                dataSeries.DataPoints.Add(dataItem);
             }
             if (_chart == null)
             {
@@ -137,7 +137,7 @@ namespace ixdaDex.ViewCharts
                 _chart.AxesX.Add(new Visifire.Charts.Axis() { Title = str._3_ColdHeat_xaml_cs_._85 });
                 _chart.AxesY.Add(new Visifire.Charts.Axis() { Title = str._3_ColdHeat_xaml_cs_._89 });
                 _chart.Titles.Add(new Visifire.Charts.Title() { Text = result.Title });
-                _chart.Series.Add(serisdata);
+                _chart.Series.Add(dataSeries);
                 GD_ChartContent.Child = _chart;
                 P_InfoSum.Visibility = Visibility.Visible;
             }
@@ -145,7 +145,7 @@ namespace ixdaDex.ViewCharts
             {
                 _chart.Titles[0] = new Visifire.Charts.Title() { Text = result.Title };
                 _chart.Series.Clear();
-                _chart.Series.Add(serisdata);
+                _chart.Series.Add(dataSeries);
             }
 
             string sumMsg = string.Empty;

@@ -39,11 +39,11 @@ namespace ixdaDex.ViewCharts
         /// <summary>
         /// 设置列表数据
         /// </summary>
-        internal void SetChoiceItemList(List<ListViewChoiceItem> chioceItems)
+        internal void SetChoiceItemList(List<ListViewChoiceItem> choiceItems)
         {
             // Each call adds these handlers again, so calling it more than once makes every change
             // redraw the chart several times.
-            this.CT_ListViewGroup.ItemsSource = chioceItems;
+            this.CT_ListViewGroup.ItemsSource = choiceItems;
             this.CT_ListViewGroup.SelectionChanged += new SelectionChangedEventHandler(CT_ListViewGroup_SelectionChanged);
 
             App.IndexSumProject.DataChangle += new MenuIndexSum.DataChangleHandler(IndexSumProject_DataChangle);

@@ -51,11 +51,11 @@ namespace ixdaDex.ViewCharts
         /// <summary>
         /// 设置列表数据
         /// </summary>
-        internal void SetChoiceItemList(List<ListViewChoiceItem> chioceItems)
+        internal void SetChoiceItemList(List<ListViewChoiceItem> choiceItems)
         {
             _chartBindData = new ObservableCollection<SChartResultData>();
 
-            this.CT_ListViewGroup.ItemsSource = chioceItems;
+            this.CT_ListViewGroup.ItemsSource = choiceItems;
             this.CT_ListViewGroup.SelectionChanged += new SelectionChangedEventHandler(CT_ListViewGroup_SelectionChanged);
             this.DP_DataPager.DataPageChangle += new RoutedEventHandler(DP_DataPager_DataPageChangle);
 
@@ -132,14 +132,14 @@ namespace ixdaDex.ViewCharts
                 DP_DataPager.MinDataPage = 1;
 
                 //计算数据分页
-                int sV = _analyResult.ResultData.Count / 50;
+                int pageCount = _analyResult.ResultData.Count / 50;
                 // Rounds the page count up, e.g. 120 points give 120 / 50 = 2, plus 1 for the
                 // remainder 20, so 3 pages.
-                sV = _analyResult.ResultData.Count % 50 > 0 ? sV + 1 : sV;
-                DP_DataPager.MaxDataPage = sV;
+                pageCount = _analyResult.ResultData.Count % 50 > 0 ? pageCount + 1 : pageCount;
+                DP_DataPager.MaxDataPage = pageCount;
 
                 //确定元素个数是50倍数
-                for (int i = _analyResult.ResultData.Count; i < sV * 50; i++)
+                for (int i = _analyResult.ResultData.Count; i < pageCount * 50; i++)
                 {
                     // Empty points go in at the front, so the newest data fills whole pages at the
                     // end; 120 points get 30 blanks, making 150 in all, and the last page holds
@@ -149,7 +149,7 @@ namespace ixdaDex.ViewCharts
 
                 // Opens on the last page, the most recent draws; the chart is drawn by the pager's
                 // page change handler, not here.
-                DP_DataPager.SelectPage = sV;
+                DP_DataPager.SelectPage = pageCount;
                 #endregion
             }
         }

@@ -43,7 +43,7 @@ namespace ixdaDex.ViewCharts
             CT_ListViewGroup.SelectionChanged += new SelectionChangedEventHandler(CT_ListViewGroup_SelectionChanged);
             // These subscriptions are added on every call. Calling this method more than once
             // makes each event run StartAnaly repeatedly.
-            App.MissingProject.DataChangle += new MenuMissing.DataChangleHandler(MenuColdHeatProject_DataChangle);
+            App.MissingProject.DataChangle += new MenuMissing.DataChangleHandler(MissingProject_DataChangle);
             App.AppCoreProject.LotteryDatacChangedEvent += new EventHandler(AppCoreProject_LotteryDatacChanged);
             MainHelper.FirstReadMainImg(BT_AdvImg, ConstString.States);
         }
@@ -57,7 +57,7 @@ namespace ixdaDex.ViewCharts
             }
         }
 
-        private void MenuColdHeatProject_DataChangle(EMenuColdHeatEvent changleItem, MenuMissing source)
+        private void MissingProject_DataChangle(EMenuColdHeatEvent changleItem, MenuMissing source)
         {
             // Menu changes are ignored until a chart exists and at least one position has been
             // chosen.
@@ -130,9 +130,9 @@ namespace ixdaDex.ViewCharts
 
         private void StartAnaly()
         {
-            var charsAnalyResult = new CoseeMeth().AnalyMissing(App.AppCoreProject.GameTypeGroup);
+            var chartAnalyResult = new CoseeMeth().AnalyMissing(App.AppCoreProject.GameTypeGroup);
             // A non-empty Error leaves the chart and summary from the previous run unchanged.
-            if (string.IsNullOrEmpty(charsAnalyResult.Error))
+            if (string.IsNullOrEmpty(chartAnalyResult.Error))
             {
                 var series = new DataSeries();
                 //是否显示数据标签
@@ -140,24 +140,24 @@ namespace ixdaDex.ViewCharts
                 //图表形式
                 series.RenderAs = GetChartRenderAs(App.MissingProject.ChartShape);
                 //数据点
-                for (int i = 0; i < charsAnalyResult.ResultData.Count; i++)
+                for (int i = 0; i < chartAnalyResult.ResultData.Count; i++)
                 {
                     var dataPoint = new DataPoint
                     {
-                        AxisXLabel = charsAnalyResult.ResultData[i].XLabel,
-                        YValue = charsAnalyResult.ResultData[i].YValue
+                        AxisXLabel = chartAnalyResult.ResultData[i].XLabel,
+                        YValue = chartAnalyResult.ResultData[i].YValue
                     };
                     // Line charts carry the position name in the label, "XLabel:YLabel", because
                     // the points are not drawn as separate labelled columns. Other shapes show
                     // only the value.
                     if (series.RenderAs == RenderAs.Line)
                     {
-                        dataPoint.LabelText = charsAnalyResult.ResultData[i].XLabel + ":" +
-                                              charsAnalyResult.ResultData[i].YLabel;
+                        dataPoint.LabelText = chartAnalyResult.ResultData[i].XLabel + ":" +
+                                              chartAnalyResult.ResultData[i].YLabel;
                     }
                     else
                     {
-                        dataPoint.LabelText = charsAnalyResult.ResultData[i].YLabel;
+                        dataPoint.LabelText = chartAnalyResult.ResultData[i].YLabel;
                     }
                     series.DataPoints.Add(dataPoint);
                 }
@@ -191,7 +191,7 @@ namespace ixdaDex.ViewCharts
                     });
                     _chart.Titles.Add(new Title
                     {
-                        Text = charsAnalyResult.Title
+                        Text = chartAnalyResult.Title
                     });
                     _chart.Series.Add(series);
                     GD_ChartContent.Child = _chart;
@@ -203,7 +203,7 @@ namespace ixdaDex.ViewCharts
                     // having added exactly one title.
                     _chart.Titles[0] = new Title
                     {
-                        Text = charsAnalyResult.Title
+                        Text = chartAnalyResult.Title
                     };
                     // The series is replaced wholesale rather than updated in place, so each run
                     // rebuilds every data point from the fresh result.
@@ -215,20 +215,20 @@ namespace ixdaDex.ViewCharts
                 // Adding 0D turns the division into floating point. With an empty result set it
                 // divides by zero and gives NaN rather than throwing, so the summary then reads
                 // NaN.
-                var average = charsAnalyResult.ResultData.Select(a => a.YValue).Sum() / (charsAnalyResult.ResultData.Count + 0D);
+                var average = chartAnalyResult.ResultData.Select(a => a.YValue).Sum() / (chartAnalyResult.ResultData.Count + 0D);
                 inforSum += string.Format("【遗漏总结】\r\n遗漏平均值 : {0}", string.Format("{0}期", average));
                 inforSum += Environment.NewLine;
-                var positionStr = charsAnalyResult.ResultData.Select(a => string.Format("{0}位 : {1}", a.XLabel,
+                var positionStr = chartAnalyResult.ResultData.Select(a => string.Format("{0}位 : {1}", a.XLabel,
                      a.YLabel));
                 inforSum += string.Format("{0}", string.Join(">", positionStr));
                 inforSum += Environment.NewLine;
                 // OrderBy is stable, so positions with equal gaps keep their original order in the
                 // smallest-to-largest line.
-                var positionOrder = charsAnalyResult.ResultData.OrderBy(a => a.YValue);
+                var positionOrder = chartAnalyResult.ResultData.OrderBy(a => a.YValue);
                 inforSum += string.Format("遗漏从小到大▷ {0}", string.Join(">", positionOrder.Select(a => a.XLabel)));
 
-                TB_StartIssue.Text = charsAnalyResult.StartIssue;
-                TB_LastIssue.Text = charsAnalyResult.LastIssue;
+                TB_StartIssue.Text = chartAnalyResult.StartIssue;
+                TB_LastIssue.Text = chartAnalyResult.LastIssue;
                 TB_ForecastSum.Text = inforSum;
             }
         }

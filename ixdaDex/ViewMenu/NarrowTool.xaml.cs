@@ -24,8 +24,8 @@ namespace ixdaDex.ViewMenu
             kwBasety.Enums.ENarrowToolType tooltype;
             // TryParse also accepts numeric tags outside the defined enum values and undefined
             // names fail, so an unparsable tag leaves the current choice alone.
-            bool ss = Enum.TryParse(((RadioButton)sender).Tag.ToString(), out tooltype);
-            if (ss)
+            bool parsed = Enum.TryParse(((RadioButton)sender).Tag.ToString(), out tooltype);
+            if (parsed)
             {
                 App.NarrowToolProject.NarrowToolChoiceItem = tooltype;
             }

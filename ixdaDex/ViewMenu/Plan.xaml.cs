@@ -59,8 +59,8 @@ namespace ixdaDex.ViewMenu
 
             // Only the TiertWelve and Pk10 game groups keep the LBT_PlanI entry (the one-click
             // place-all button); for every other group it is removed from the list.
-            List<EGameTypeGroup> isRedWorm = new List<EGameTypeGroup>() { EGameTypeGroup.TiertWelve,  EGameTypeGroup.PK10 };
-            if (!isRedWorm.Contains(App.AppCoreProject.GameTypeGroup))
+            List<EGameTypeGroup> planIGroups = new List<EGameTypeGroup>() { EGameTypeGroup.TiertWelve,  EGameTypeGroup.PK10 };
+            if (!planIGroups.Contains(App.AppCoreProject.GameTypeGroup))
             {
                 LB_ListBox.Items.Remove(LBT_PlanI);
             }
@@ -68,10 +68,10 @@ namespace ixdaDex.ViewMenu
 
             // A config value of exactly "false" hides the bet stream; any other value, including
             // different casing, leaves it visible.
-            string IsEnableStream = App.AppCoreProject.AppConfig.FirstOrDefault(c => c.Tag == "VisiblePlanBetStream")?.Value;
+            string betStreamSetting = App.AppCoreProject.AppConfig.FirstOrDefault(c => c.Tag == "VisiblePlanBetStream")?.Value;
             // The visibility is stored as the string "Hidden" or "Visible" for the view to bind
             // to.
-            App.PlanProject.EnablePlanview = IsEnableStream == "false" ? "Hidden" : "Visible";
+            App.PlanProject.EnablePlanview = betStreamSetting == "false" ? "Hidden" : "Visible";
         }
         /// <summary>
         /// 一键撤单
@@ -96,11 +96,11 @@ namespace ixdaDex.ViewMenu
         {
             try
             {
-                List<KeyValuePair<string, string>> PlansList = new List<KeyValuePair<string, string>>();
+                List<KeyValuePair<string, string>> plansList = new List<KeyValuePair<string, string>>();
 
-                string Text = string.Empty;
-                ICpApi CpApi = new CpApi();
-                List<string> ContentList = new List<string>();
+                string title = string.Empty;
+                ICpApi cpApi = new CpApi();
+                List<string> resultLines = new List<string>();
                 foreach (TabItem item in App.PlanProject.AllPlanItems)
                 {
                     // Every tab is expected to host an ItemTemplate whose DataContext is a
@@ -112,17 +112,17 @@ namespace ixdaDex.ViewMenu
                     planItem.ChoiceItemName.ToAnalyPosition();
                     // Each result entry is concatenated into one line, and lines are joined with
                     // "\r\n", so each plan becomes one block of text keyed by its title.
-                    ContentList = planItem.AutoGroupResult.ResultList.Select(c => string.Concat(c)).ToList();
+                    resultLines = planItem.AutoGroupResult.ResultList.Select(c => string.Concat(c)).ToList();
 
-                    Text = planItem.TitleName;
+                    title = planItem.TitleName;
                     
-                    PlansList.Add(new KeyValuePair<string, string>(Text, string.Join("\r\n", ContentList)));
+                    plansList.Add(new KeyValuePair<string, string>(title, string.Join("\r\n", resultLines)));
                 }
 
                 // With no tabs open nothing is written and the user gets a tip instead.
-                if (PlansList.Count >= 1)
+                if (plansList.Count >= 1)
                 {
-                    CpApi.SaveFileToFolder(PlansList, "保存计划");
+                    cpApi.SaveFileToFolder(plansList, "保存计划");
                 }
                 else
                 {
@@ -141,10 +141,10 @@ namespace ixdaDex.ViewMenu
         /// <param name="e"></param>
         private void MenuItem_Click_QQList(object sender, RoutedEventArgs e)
         {
-            Window SendPlanSetUpwin = new QQSendList(0);
-            SendPlanSetUpwin.Owner = Application.Current.MainWindow;
-            SendPlanSetUpwin.Owner.Opacity = 0.7;
-            SendPlanSetUpwin.ShowDialog();
+            Window qqSendListWin = new QQSendList(0);
+            qqSendListWin.Owner = Application.Current.MainWindow;
+            qqSendListWin.Owner.Opacity = 0.7;
+            qqSendListWin.ShowDialog();
 
         }
         /// <summary>
@@ -154,10 +154,10 @@ namespace ixdaDex.ViewMenu
         /// <param name="e"></param>
         private void MenuItem_Click_WeChatList(object sender, RoutedEventArgs e)
         {
-            Window SendPlanSetUpwin = new WechatSendList(0);
-            SendPlanSetUpwin.Owner = Application.Current.MainWindow;
+            Window wechatSendListWin = new WechatSendList(0);
+            wechatSendListWin.Owner = Application.Current.MainWindow;
             // Unlike the other dialogs, this one does not dim the main window.
-            SendPlanSetUpwin.ShowDialog();
+            wechatSendListWin.ShowDialog();
         }
         /// <summary>
         /// QQ发投设置
@@ -166,10 +166,10 @@ namespace ixdaDex.ViewMenu
         /// <param name="e"></param>
         private void MenuItem_Click_QQListSetUp(object sender, RoutedEventArgs e)
         {
-            Window SendPlanSetUpwin = new SendPlanSetUp();
-            SendPlanSetUpwin.Owner = Application.Current.MainWindow;
-            SendPlanSetUpwin.Owner.Opacity = 0.7;
-            SendPlanSetUpwin.ShowDialog();
+            Window sendPlanSetUpWin = new SendPlanSetUp();
+            sendPlanSetUpWin.Owner = Application.Current.MainWindow;
+            sendPlanSetUpWin.Owner.Opacity = 0.7;
+            sendPlanSetUpWin.ShowDialog();
         }
         /// <summary>
         /// QQ号码发投
@@ -191,33 +191,33 @@ namespace ixdaDex.ViewMenu
                         // Tab content is cast to UserControl here, so any tab whose content is not
                         // a UserControl with a PlanItem DataContext throws and falls into the
                         // catch.
-                        PlanItem Item = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
-                        if (Item.IsQQSend)
+                        PlanItem planItem = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
+                        if (planItem.IsQQSend)
                         {
-                            SendPlanList.Add(Item);
+                            SendPlanList.Add(planItem);
                         }
                     }
                     if (SendPlanList.Count >= 1)
                     {
-                        SendToObject SendObject = new SendToObject();
-                        SendObject.SendCompleteResult += new EventHandler(SendObject_SendCompleteResult);
-                        ICplan Cplan = new Cplan();
+                        SendToObject sendToObject = new SendToObject();
+                        sendToObject.SendCompleteResult += new EventHandler(SendObject_SendCompleteResult);
+                        ICplan cplan = new Cplan();
                         // Image takes priority over text; if neither SendImg nor SendText is set,
                         // nothing is sent and no tip is shown.
                         if (App.PlanProject.QQSendPlanBetSetUp.SendImg)
                         {
                             //格式化投注发送图片
-                            BitmapSource SendImgData = Cplan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup,SendPlanList);
+                            BitmapSource SendImgData = cplan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup,SendPlanList);
                             // The result is reported later through SendCompleteResult, not by this
                             // call returning.
-                            SendObject.SendObject(App.PlanProject.PlanBetQQSendsList,SendImgData
+                            sendToObject.SendObject(App.PlanProject.PlanBetQQSendsList,SendImgData
                                 , 100, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                         }
                         else if (App.PlanProject.QQSendPlanBetSetUp.SendText)
                         {
                             //格式化投注发送投注内容
-                            string SendText = Cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList);
-                            SendObject.SendObject(App.PlanProject.PlanBetQQSendsList, SendText
+                            string SendText = cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList);
+                            sendToObject.SendObject(App.PlanProject.PlanBetQQSendsList, SendText
                                 , 100, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                         }
                     }
@@ -253,29 +253,29 @@ namespace ixdaDex.ViewMenu
 
                     for (int i = 0; i < App.PlanProject.AllPlanItems.Count; i++)
                     {
-                        PlanItem Item = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
-                        if (Item.IsQQSend)
+                        PlanItem planItem = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
+                        if (planItem.IsQQSend)
                         {
-                            SendPlanList.Add(Item);
+                            SendPlanList.Add(planItem);
                         }
                     }
                     if (SendPlanList.Count >= 1)
                     {
-                        SendToObject SendObject = new SendToObject();
-                        SendObject.SendCompleteResult += new EventHandler(SendObject_SendCompleteResult_1);
-                        ICplan Cplan = new Cplan();
+                        SendToObject sendToObject = new SendToObject();
+                        sendToObject.SendCompleteResult += new EventHandler(SendObject_SendCompleteResult_1);
+                        ICplan cplan = new Cplan();
                         if (App.PlanProject.QQSendPlanBetSetUp.SendImg)
                         {
                             //格式化投注发送图片
-                            BitmapSource SendImgData = Cplan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup,SendPlanList);
-                            SendObject.SendObject(App.PlanProject.PlanBetWechatSendsList, SendImgData
+                            BitmapSource SendImgData = cplan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup,SendPlanList);
+                            sendToObject.SendObject(App.PlanProject.PlanBetWechatSendsList, SendImgData
                                 , 100, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                         }
                         else if (App.PlanProject.QQSendPlanBetSetUp.SendText)
                         {
                             //格式化投注发送投注内容
-                            string SendText = Cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList);
-                            SendObject.SendObject(App.PlanProject.PlanBetWechatSendsList, SendText
+                            string SendText = cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList);
+                            sendToObject.SendObject(App.PlanProject.PlanBetWechatSendsList, SendText
                                 , 100, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                         }
                     }
@@ -309,17 +309,17 @@ namespace ixdaDex.ViewMenu
 
                 for (int i = 0; i < App.PlanProject.AllPlanItems.Count; i++)
                 {
-                    PlanItem Item = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
-                    if (Item.IsQQSend)
+                    PlanItem planItem = (PlanItem)((UserControl)App.PlanProject.AllPlanItems[i].Content).DataContext;
+                    if (planItem.IsQQSend)
                     {
-                        SendPlanList.Add(Item);
+                        SendPlanList.Add(planItem);
                     }
                 }
                 // No emptiness check is made here: with no selected plans, whatever
                 // FormulaFormatSendText returns for an empty list is still copied and the success
                 // tip shown.
-                ICplan Cplan = new Cplan();
-                Clipboard.SetDataObject(Cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList));
+                ICplan cplan = new Cplan();
+                Clipboard.SetDataObject(cplan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup,SendPlanList));
 
                 Messages.ShowTip("计划数据已复制",Application.Current.MainWindow);
             }
@@ -330,16 +330,16 @@ namespace ixdaDex.ViewMenu
            
         }
 
-        private void SendObject_SendCompleteResult(object sd, EventArgs ea)
+        private void SendObject_SendCompleteResult(object sender, EventArgs e)
         {
             // An empty sender string means the send went through; any other text is reported as no
             // receivers. A null sender would throw here.
-            Messages.ShowTip(string.IsNullOrEmpty(sd.ToString()) ? "已发送！" : "没有接收者！", this);
+            Messages.ShowTip(string.IsNullOrEmpty(sender.ToString()) ? "已发送！" : "没有接收者！", this);
         }
 
-        private void SendObject_SendCompleteResult_1(object sd, EventArgs ea)
+        private void SendObject_SendCompleteResult_1(object sender, EventArgs e)
         {
-            Messages.ShowTip(string.IsNullOrEmpty(sd.ToString()) ? "已发送！" : "没有接收者！", this);
+            Messages.ShowTip(string.IsNullOrEmpty(sender.ToString()) ? "已发送！" : "没有接收者！", this);
         }
         
         /// <summary>
@@ -403,18 +403,18 @@ namespace ixdaDex.ViewMenu
 
         private void BT_Search_Click(object sender, RoutedEventArgs e)
         {
-            Window RedVOnlineRecharge = new Promises();
-            RedVOnlineRecharge.Owner = Application.Current.MainWindow;
-            RedVOnlineRecharge.Owner.Opacity = 0.7;
-            RedVOnlineRecharge.ShowDialog();
+            Window promisesWin = new Promises();
+            promisesWin.Owner = Application.Current.MainWindow;
+            promisesWin.Owner.Opacity = 0.7;
+            promisesWin.ShowDialog();
         }
         private void BT_HuanYuan_Click(object sender, RoutedEventArgs e)
         {
-            Window RedVOnlineRechargeBack = new VotivePromises();
-            RedVOnlineRechargeBack.Owner = Application.Current.MainWindow;
-            RedVOnlineRechargeBack.Owner.Opacity = 0.7;
+            Window votivePromisesWin = new VotivePromises();
+            votivePromisesWin.Owner = Application.Current.MainWindow;
+            votivePromisesWin.Owner.Opacity = 0.7;
 
-            RedVOnlineRechargeBack.ShowDialog();
+            votivePromisesWin.ShowDialog();
         }
     }
 }

@@ -52,7 +52,7 @@ namespace ixdaDex.ViewMenu
             // instead of being raised.
             try
             {
-                List<PlanTestItem> pt = new List<PlanTestItem>();
+                List<PlanTestItem> planTestItems = new List<PlanTestItem>();
                 for (int i = 0; i < App.PlanTestProject.AllPlanTestItems.Count; i++)
                 {
                     // Only items whose content is a TestTemplate are collected; each one's
@@ -60,13 +60,13 @@ namespace ixdaDex.ViewMenu
                     // gets an empty list.
                     if (App.PlanTestProject.AllPlanTestItems[i].Content is ViewPlanTest.TestTemplate)
                     {
-                        pt.Add((PlanTestItem)(((ViewPlanTest.TestTemplate)App.PlanTestProject.AllPlanTestItems[i].Content).DataContext));
+                        planTestItems.Add((PlanTestItem)(((ViewPlanTest.TestTemplate)App.PlanTestProject.AllPlanTestItems[i].Content).DataContext));
                     }
                 }
 
-                string teststr = ((ICplan)new Cplan()).TestingFormatSendText(App.AppCoreProject.GameTypeGroup, pt);
+                string sendText = ((ICplan)new Cplan()).TestingFormatSendText(App.AppCoreProject.GameTypeGroup, planTestItems);
 
-                Clipboard.SetDataObject(teststr);
+                Clipboard.SetDataObject(sendText);
 
                 Messages.ShowTip("已复制计划发送文本", Application.Current.MainWindow);
 
@@ -85,10 +85,10 @@ namespace ixdaDex.ViewMenu
         /// </summary>
         private void Menu_Button_Click(object sender, RoutedEventArgs e)
         {
-            Button bu = sender as Button;
-            string S = bu.Tag.ToString();
+            Button button = sender as Button;
+            string tag = button.Tag.ToString();
 
-            switch (S)
+            switch (tag)
             {
                 case "BonusSetUp":
                     MenuWin.BonusSetUp bonusSetUp = new MenuWin.BonusSetUp();
@@ -124,10 +124,10 @@ namespace ixdaDex.ViewMenu
         /// </summary>
         private void Menu_Button_WechatClick(object sender, RoutedEventArgs e)
         {
-            Button bu = sender as Button;
-            string S = bu.Tag.ToString();
+            Button button = sender as Button;
+            string tag = button.Tag.ToString();
 
-            switch (S)
+            switch (tag)
             {
                 case "BonusSetUp":
                     MenuWin.BonusSetUp wechatbonusSetUp = new MenuWin.BonusSetUp();

@@ -20,11 +20,11 @@ namespace ixdaDex.ViewMenu
 
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            var ss = ((RadioButton)sender).Tag.ToString();
+            var toolTag = ((RadioButton)sender).Tag.ToString();
 
             // Enum.Parse throws on a tag that is not an EToolType name or number, unlike the
             // TryParse used by the other picker.
-            kwBasety.Enums.EToolType tooltype = (kwBasety.Enums.EToolType)(Enum.Parse(typeof(kwBasety.Enums.EToolType), ss));
+            kwBasety.Enums.EToolType tooltype = (kwBasety.Enums.EToolType)(Enum.Parse(typeof(kwBasety.Enums.EToolType), toolTag));
             App.AppCoreProject.UseToolChoiceItem = tooltype;
 
 

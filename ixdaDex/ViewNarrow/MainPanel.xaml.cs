@@ -47,14 +47,14 @@ namespace ixdaDex.ViewNarrow
         {
             // The tool type arrives as the sender, not in the event args; any other sender type
             // makes this cast throw.
-            ENarrowToolType EtoolType = (ENarrowToolType)sender;
+            ENarrowToolType toolType = (ENarrowToolType)sender;
 
             // Tabs are matched by the enum name stored in Tag, so each tool type gets at most one
             // tab.
             TabItem tabItem = null;
             foreach (TabItem item in this.TB_Tools.Items)
             {
-                if (item.Tag.ToString().Equals(EtoolType.ToString()))
+                if (item.Tag.ToString().Equals(toolType.ToString()))
                 {
                     tabItem = item;
                 }
@@ -69,9 +69,9 @@ namespace ixdaDex.ViewNarrow
             // Binding is formatted before the tool view is created, and also for None, which
             // creates no view.
             CoreMeth coreMeth = new CoreMeth();
-            (coreMeth as ICore).FormatNarrowBinding(EtoolType);
+            (coreMeth as ICore).FormatNarrowBinding(toolType);
             UserControl userPanel = null;
-            switch (EtoolType)
+            switch (toolType)
             {
                 // None and any unlisted type leave userPanel null, so no tab is added.
                 case ENarrowToolType.None:
@@ -135,7 +135,7 @@ namespace ixdaDex.ViewNarrow
                 this.TB_Tools.Items.Add(new TabItem()
                 {
                     Content = userPanel,
-                    Tag = EtoolType.ToString(),
+                    Tag = toolType.ToString(),
                     IsSelected = true
                 });
             }
