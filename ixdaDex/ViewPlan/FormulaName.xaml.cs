@@ -32,21 +32,21 @@ namespace ixdaDex.ViewPlan
 			string name;
 			// FormulaItems must not be empty, or Last() throws. A last name such as "公式_7" gives 7
 			// as the starting number; anything else starts from the item count.
-			string[] nummers = this._planItemSetUp.FormulaItems.Last().FormulaName.Split('_');
-			int Index;
-			if (nummers.Length >= 2 && int.TryParse(nummers[1], out Index))
+			string[] nameParts = this._planItemSetUp.FormulaItems.Last().FormulaName.Split('_');
+			int index;
+			if (nameParts.Length >= 2 && int.TryParse(nameParts[1], out index))
 			{
 
 			}
 			else
 			{
-				Index = this._planItemSetUp.FormulaItems.Count;
+				index = this._planItemSetUp.FormulaItems.Count;
 			}
 			name = string.Empty;
 			for (int i = 0; i < 10000; i++)
 			{
-				if (i >= 1) Index = Index + 1;
-				name = string.Format("公式_{0}", Index);
+				if (i >= 1) index = index + 1;
+				name = string.Format("公式_{0}", index);
 				// A candidate is taken as in use only when an existing name matches it exactly.
 				if (this._planItemSetUp.FormulaItems.FirstOrDefault(a => a.FormulaName == name) == null)
 				{
@@ -54,7 +54,7 @@ namespace ixdaDex.ViewPlan
 				}
 			}
 
-			this.TB_Name.Text = string.Format("公式_{0}", Index);
+			this.TB_Name.Text = string.Format("公式_{0}", index);
 			this.TB_Name.SelectAll();
 			this.TB_Name.Focus();
 			this.TB_Name.TextChanged += (a, args) => { this.TB_Tip.Text = null; };

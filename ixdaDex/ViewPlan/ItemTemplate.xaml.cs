@@ -100,9 +100,9 @@ namespace ixdaDex.ViewPlan
             _planItem.DataChangle += new EventHandler(_planItem_DataChangle);
             
             // 游戏玩法队列
-            string val = App.AppCoreProject.AppConfig.FirstOrDefault(a => a.Tag == "GameBetType")?.Value;
+            string gameBetType = App.AppCoreProject.AppConfig.FirstOrDefault(a => a.Tag == "GameBetType")?.Value;
             // With no config entry tagged GameBetType the value is null and the plan view is hidden.
-            _planItem.EnablePlanview = val == "Traditional" ? "Visible" : "Collapsed";
+            _planItem.EnablePlanview = gameBetType == "Traditional" ? "Visible" : "Collapsed";
         }
       
         /// <summary>
@@ -114,8 +114,8 @@ namespace ixdaDex.ViewPlan
             {
                 // The scroll viewer lives in the grid's template, so it can only be found after
                 // the template is applied; a null result is retried on the next call.
-                object obj = DG_DisFormula.Template.FindName("DG_DisFormula_ScrollViewer", DG_DisFormula);
-                _scrollViewer = obj != null && obj is ScrollViewer ? (ScrollViewer)obj : null;
+                object templatePart = DG_DisFormula.Template.FindName("DG_DisFormula_ScrollViewer", DG_DisFormula);
+                _scrollViewer = templatePart != null && templatePart is ScrollViewer ? (ScrollViewer)templatePart : null;
             }
             if (_scrollViewer != null)
             {
@@ -129,17 +129,17 @@ namespace ixdaDex.ViewPlan
         /// <summary>
         /// 开始选择
         /// </summary>
-        internal void StartLoadingFormula(bool isThradLoad)
+        internal void StartLoadingFormula(bool isThreadLoad)
         {
-            if (isThradLoad)
+            if (isThreadLoad)
             {
                 // The whole main window stops taking input until the background search finishes;
-                // ThradSearchDefaultFormula restores it on the dispatcher.
+                // ThreadSearchDefaultFormula restores it on the dispatcher.
                 App.Current.MainWindow.IsHitTestVisible = false;
                 this.TB_SearchTip.Visibility = Visibility.Visible; // 显示提示工具
                 // Background thread so a search still running does not keep the process alive when
                 // the app closes.
-                Thread thread = new Thread(ThradSearchDefaultFormula)
+                Thread thread = new Thread(ThreadSearchDefaultFormula)
                 {
                     IsBackground = true,
                 };
@@ -154,7 +154,7 @@ namespace ixdaDex.ViewPlan
         /// <summary>
         /// 异步线程搜索默认公式
         /// </summary>
-        private void ThradSearchDefaultFormula()
+        private void ThreadSearchDefaultFormula()
         {
             new Cplan().DefaultFormulaSearch(App.AppCoreProject.GameTypeGroup, _planItem);
             // Binding and visibility changes must run on the UI thread, so the results are handed
@@ -200,35 +200,35 @@ namespace ixdaDex.ViewPlan
             // The pager passes the selected page number as the sender, not a control; pages are
             // 1-based and hold 1000 results each, so page 3 covers indexes 2000 to 2999.
             int selectPage = (int)sender;
-            List<string[]> tempList = new List<string[]>();
+            List<string[]> pageResults = new List<string[]>();
             // When the selected page is 0 (empty result set) the start index is -1000; the i >= 0
             // check below skips those negative indexes instead of throwing.
             for (int i = selectPage * 1000 - 1000; i < _planItem.AutoGroupResult.ResultList.Count; i++)
             {
-                if (tempList.Count >= 1000)
+                if (pageResults.Count >= 1000)
                 {
                     break;
                 }
                 if (i >= 0)
                 {
-                    tempList.Add(_planItem.AutoGroupResult.ResultList[i]);
+                    pageResults.Add(_planItem.AutoGroupResult.ResultList[i]);
                 }
             }
             // If the first row has at most one element the whole page is joined on one line,
             // whatever IsLott says; this branch is tested before IsLott for that reason.
-            if (tempList.Count >= 1 && tempList.First().Count() <= 1) // 单码玩法
+            if (pageResults.Count >= 1 && pageResults.First().Count() <= 1) // 单码玩法
             {
-                this.TB_ForecastSum.Text = string.Join("    ", tempList.Select(a => string.Join("", a)));
+                this.TB_ForecastSum.Text = string.Join("    ", pageResults.Select(a => string.Join("", a)));
             }
             else if (_planItem.AutoGroupResult.IsLott)
             {
-                this.TB_ForecastSum.Text = string.Join(Environment.NewLine, tempList.Select(a => string.Join("    ", a)));
+                this.TB_ForecastSum.Text = string.Join(Environment.NewLine, pageResults.Select(a => string.Join("    ", a)));
             }
             else
             {
-                this.TB_ForecastSum.Text = string.Join("    ", tempList.Select(a => string.Join("", a)));
+                this.TB_ForecastSum.Text = string.Join("    ", pageResults.Select(a => string.Join("", a)));
             }
-            tempList.Clear();
+            pageResults.Clear();
         }
 
         /// <summary>
@@ -256,18 +256,18 @@ namespace ixdaDex.ViewPlan
         /// <param name="e"></param>
         private void BT_Search_Click(object sender, RoutedEventArgs e)
         {
-            // Count before the dialog; any formulas the dialog adds go at the end, so index def is
+            // Count before the dialog; any formulas the dialog adds go at the end, so firstNewIndex is
             // the first new one and gets selected.
-            int def = _planItem.FormulaItems.Count;
+            int firstNewIndex = _planItem.FormulaItems.Count;
             Window searchFormula = new SearchFormula(_planItem, this.TD_CodeCount.MaxValue);
             searchFormula.Owner = App.Current.MainWindow;
             searchFormula.Owner.Opacity = 0.7;
             searchFormula.ShowDialog();
-            if (_planItem.FormulaItems.Count > def)
+            if (_planItem.FormulaItems.Count > firstNewIndex)
             {
                 // Changing the selection pushes FormulaIndex through the binding, which raises
                 // DataChangle and reloads results.
-                this.CB_FormulaList.SelectedIndex = def;
+                this.CB_FormulaList.SelectedIndex = firstNewIndex;
             }
         }
 
@@ -296,10 +296,10 @@ namespace ixdaDex.ViewPlan
                 if (this.DG_DisFormula.SelectedCells.Count >= 1)
                 {
                     ICpApi api = new CpApi();
-                    TextBlock blcok = null;
-                    List<string> datas = new List<string>(); // 用于生成行
-                    List<string> rowDatas = new List<string>(); // 行数据
-                    object preObj = null;
+                    TextBlock textBlock = null;
+                    List<string> lines = new List<string>(); // 用于生成行
+                    List<string> rowTexts = new List<string>(); // 行数据
+                    object previousRow = null;
                     DataGridRow row = null;
                     foreach (DataGridCellInfo cellInfo in this.DG_DisFormula.SelectedCells)
                     {
@@ -308,41 +308,41 @@ namespace ixdaDex.ViewPlan
                         {
                             // Selected cells arrive in row order; a change of row flushes the
                             // gathered cells as one tab-joined line.
-                            if (preObj != row && rowDatas.Count >= 1)  // 不为上次数据
+                            if (previousRow != row && rowTexts.Count >= 1)  // 不为上次数据
                             {
-                                datas.Add(string.Join("	", rowDatas));
-                                rowDatas.Clear();
+                                lines.Add(string.Join("	", rowTexts));
+                                rowTexts.Clear();
                             }
                             // Only realized rows have containers; cells of rows virtualized out of
                             // view give null and are skipped.
                             var cell = cellInfo.Column.GetCellContent(row);
                             if (cell != null && cell is TextBlock)
                             {
-                                blcok = cell as TextBlock;
+                                textBlock = cell as TextBlock;
                             }
                             else if (cell != null && cell is ContentPresenter)
                             {
                                 ContentPresenter presenter = cell as ContentPresenter;
-                                blcok = api.GetVisualChild<TextBlock>(presenter);
+                                textBlock = api.GetVisualChild<TextBlock>(presenter);
                             }
                             else
                             {
-                                blcok = null;
+                                textBlock = null;
                             }
-                            if (blcok != null)
+                            if (textBlock != null)
                             {
-                                rowDatas.Add(blcok.Text);
+                                rowTexts.Add(textBlock.Text);
                             }
-                            preObj = row;
+                            previousRow = row;
                         }
                     }
                     // The last row has no following row to trigger its flush, so it is added here.
-                    if (rowDatas.Count >= 1)
+                    if (rowTexts.Count >= 1)
                     {
-                        datas.Add(string.Join("	", rowDatas));
-                        rowDatas.Clear();
+                        lines.Add(string.Join("	", rowTexts));
+                        rowTexts.Clear();
                     }
-                    Clipboard.SetDataObject(string.Join(Environment.NewLine, datas));
+                    Clipboard.SetDataObject(string.Join(Environment.NewLine, lines));
                     Messages.ShowTip("复制成功", this.DG_DisFormula);
                 }
             }
@@ -367,14 +367,13 @@ namespace ixdaDex.ViewPlan
             }
             try
             {
-                int def = this.CB_FormulaList.SelectedIndex;
+                int previousIndex = this.CB_FormulaList.SelectedIndex;
                 _planItem.FormulaItems.Remove((CFormulaItem)((ComboBoxItem)sender).DataContext);
                 // Removing the selected item leaves the combo with no selection; the previous
                 // index is kept if still valid, otherwise the last item is chosen.
                 if (this.CB_FormulaList.SelectedIndex < 0)
                 {
-                    int selectedIndex = _planItem.FormulaItems.Count - 1 >= def ? def : _planItem.FormulaItems.Count - 1;
-                    this.CB_FormulaList.SelectedIndex = selectedIndex;
+                    this.CB_FormulaList.SelectedIndex = _planItem.FormulaItems.Count - 1 >= previousIndex ? previousIndex : _planItem.FormulaItems.Count - 1;
                 }
             }
             catch (Exception)
@@ -396,8 +395,8 @@ namespace ixdaDex.ViewPlan
             // loop.
             if (_planItem.FormulaIndex >= 0 && !_bindDataEditState)
             {
-                CFormulaItem fTemplate = _planItem.FormulaItems[_planItem.FormulaIndex];
-                if (fTemplate != null)
+                CFormulaItem formulaItem = _planItem.FormulaItems[_planItem.FormulaIndex];
+                if (formulaItem != null)
                 {
                     _bindDataEditState = true;
                     // Sender carries the name of the changed property as a string; a formula
@@ -405,15 +404,15 @@ namespace ixdaDex.ViewPlan
                     // writes the plan's settings back into the selected formula.
                     if (((string)sender).Equals("IndexFormula"))
                     {
-                        _planItem.AnalyIssueCount = fTemplate.AnalyIssueCount;
-                        _planItem.CodeCount = fTemplate.CodeCount;
-                        _planItem.PlanCycle = fTemplate.PlanCycle;
+                        _planItem.AnalyIssueCount = formulaItem.AnalyIssueCount;
+                        _planItem.CodeCount = formulaItem.CodeCount;
+                        _planItem.PlanCycle = formulaItem.PlanCycle;
                     }
                     else
                     {
-                        fTemplate.AnalyIssueCount = _planItem.AnalyIssueCount;
-                        fTemplate.CodeCount = _planItem.CodeCount;
-                        fTemplate.PlanCycle = _planItem.PlanCycle;
+                        formulaItem.AnalyIssueCount = _planItem.AnalyIssueCount;
+                        formulaItem.CodeCount = _planItem.CodeCount;
+                        formulaItem.PlanCycle = _planItem.PlanCycle;
                     }
                     _bindDataEditState = false;
                     // The flag is cleared before the reload so later user edits are handled again;
@@ -454,13 +453,13 @@ namespace ixdaDex.ViewPlan
             try
             {
                 ICpApi api = new CpApi(); 
-                List<string[]> listGroup;
+                List<string[]> baseNumbers;
 
                 switch (((MenuItem)sender).Tag.ToString())
                 {
                     case "Traditional": // 复制
-                        listGroup = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, _planItem.AutoGroupResult.CodeLength);
-                        List<string[]> numberSpaceList = api.GetLotteryNumberList(_planItem.AutoGroupResult.IsLott, _planItem.AutoGroupResult.isGroupNumb, listGroup);
+                        baseNumbers = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, _planItem.AutoGroupResult.CodeLength);
+                        List<string[]> numberSpaceList = api.GetLotteryNumberList(_planItem.AutoGroupResult.IsLott, _planItem.AutoGroupResult.isGroupNumb, baseNumbers);
                         // The opposite set is the full number space for the current code length
                         // with the forecast results removed.
                         numberSpaceList = new CoreMeth().NarrowResourceHandle(ENarrowResourHandleType.DispelResource, !_planItem.AutoGroupResult.isGroupNumb, numberSpaceList, _planItem.AutoGroupResult.ResultList);

@@ -1,5 +1,3 @@
-#region
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,8 +21,6 @@ using kwBasemo.CommonLangProject;
 using ixdaDex.EjectWin;
 using ixdaDex.MenuWin;
 
-#endregion
-
 namespace ixdaDex.ViewPlan
 {
     public partial class LucklyFormula : HelpWindow
@@ -37,18 +33,18 @@ namespace ixdaDex.ViewPlan
         /// <summary>
         ///     查询计算线程
         /// </summary>
-        private Thread _thrad;
+        private Thread _searchThread;
 
 
         /// <summary>
         ///     是否还可添加公式
         /// </summary>
-        private Boolean BT_OpenSearchvalue = true;
+        private Boolean _canAddFormula = true;
 
         /// <summary>
         ///     广告窗口
         /// </summary>
-        private DisAllPlan openImg;
+        private DisAllPlan _openImgWindow;
 
         /// <summary>
         ///     搜索一个公式
@@ -59,9 +55,9 @@ namespace ixdaDex.ViewPlan
         public LucklyFormula(PlanItem planItem, int maxCodeCount)
         {
             InitializeComponent();
-            ContentRendered += SearchFormula_ContentRendered;
+            ContentRendered += LucklyFormula_ContentRendered;
             DG_SearchResult.LoadingRow += DG_SearchResult_LoadingRow;
-            Closing += SearchFormula_Closing;
+            Closing += LucklyFormula_Closing;
             MakePromisesPlan(planItem, 5);
             Title += planItem.TitleName;
             TB_TitleText.Text = planItem.TitleName;
@@ -71,7 +67,7 @@ namespace ixdaDex.ViewPlan
 
         //-----------事件
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SearchFormula_ContentRendered(object sender, EventArgs e)
+        private void LucklyFormula_ContentRendered(object sender, EventArgs e)
         {
             CloseGifTimer();
             // The search result object is shared app-wide. It is emptied and unbound here so rows
@@ -81,10 +77,10 @@ namespace ixdaDex.ViewPlan
             DG_SearchResult.ItemsSource = null;
             // Stops any earlier search through SearchState before starting a new one, so that only
             // one thread fills the shared App.PlanSearchProject results at a time.
-            if (_thrad != null)
+            if (_searchThread != null)
                 App.PlanSearchProject.SearchState = false;
-            _thrad = new Thread(StartSearch) {IsBackground = true};
-            _thrad.Start();
+            _searchThread = new Thread(StartSearch) {IsBackground = true};
+            _searchThread.Start();
         }
 
         #region   --方法--
@@ -115,7 +111,7 @@ namespace ixdaDex.ViewPlan
             // touch WPF controls. This part must therefore be marshalled to the UI thread.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                var name = new FormulaName(_planItemSetUp);
+                var nameDialog = new FormulaName(_planItemSetUp);
                 DG_SearchResult.ItemsSource = App.PlanSearchProject.SearchResult;
                 if (DG_SearchResult.Items.Count >= 1)
                     DG_SearchResult.SelectedIndex = 0;
@@ -132,13 +128,13 @@ namespace ixdaDex.ViewPlan
                     // The random part lies between 1000 and 9999, since the upper bound of
                     // Random.Next is exclusive. With 7 formulas and i = 2, a candidate looks like
                     // 快随客4821-9.
-                    name._FormulaName = "快随客" + new Random().Next(1000, 9999) + "-" + start;
+                    nameDialog._FormulaName = "快随客" + new Random().Next(1000, 9999) + "-" + start;
                     if (
-                        _planItemSetUp.FormulaItems.FirstOrDefault(c => c.FormulaName == name._FormulaName) ==
+                        _planItemSetUp.FormulaItems.FirstOrDefault(c => c.FormulaName == nameDialog._FormulaName) ==
                         null)
                         break;
                 }
-                TB_DispalyText.Text = String.Format(name._FormulaName);
+                TB_DispalyText.Text = String.Format(nameDialog._FormulaName);
             }));
             // Forces a collection once the search results have been bound.
             GC.Collect();
@@ -158,7 +154,7 @@ namespace ixdaDex.ViewPlan
         ///     窗口关闭的事件
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SearchFormula_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void LucklyFormula_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // A search still running is stopped, as the Stop button would, so it does not go on
             // filling the shared results once the window is gone. Closing then starts a 10 ms
@@ -177,7 +173,7 @@ namespace ixdaDex.ViewPlan
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BT_AddFormula_Click(object sender, RoutedEventArgs e)
         {
-            if (!BT_OpenSearchvalue)
+            if (!_canAddFormula)
             {
                 Messages.ShowTip(30059.Lang(), this);
                 return;
@@ -208,32 +204,31 @@ namespace ixdaDex.ViewPlan
             {
                 // One selected item keeps the bare name. Several items are named from the localized
                 // pattern, with the name and their number from 1 as its arguments.
-                var ziXian = items.Count <= 1 ? name : String.Format(30692.Lang(), name, 1);
+                var itemName = items.Count <= 1 ? name : String.Format(30692.Lang(), name, 1);
                 for (var i = 0; i < items.Count; i++)
                 {
                     _planItemSetUp.FormulaItems.Add(new CFormulaItem
                     {
                         Guid = items[i].Guid,
-                        FormulaName = ziXian,
+                        FormulaName = itemName,
                         StartIssue = items[i].StartIssue,
                         FormulaCode = items[i].FormulaCode,
                         AnalyIssueCount = App.PlanSearchProject.AnalyIssueCount,
                         CodeCount = App.PlanSearchProject.CodeCount,
                         PlanCycle = App.PlanSearchProject.PlanCycle
                     });
-                    ziXian = String.Format(30692.Lang(), name, i + 2);
+                    itemName = String.Format(30692.Lang(), name, i + 2);
                     // The limit of 100 is checked again after every insert. Adding many selected
                     // rows can therefore fill the plan only up to 100, and the remaining rows are
                     // dropped.
                     if (_planItemSetUp.FormulaItems.Count >= 100)
                         break;
                 }
-                var resultCount = _planItemSetUp.FormulaItems.Count;
                 Messages.ShowTip(30693.Lang(), this);
             }
             // From this point, further clicks only show a tip. A second click during the 1.6 s
             // before closing cannot add the same rows again.
-            BT_OpenSearchvalue = false;
+            _canAddFormula = false;
             StartCloseTimer();
         }
 
@@ -267,12 +262,12 @@ namespace ixdaDex.ViewPlan
         {
             // An image is shown only when a key comes back. The value doubles as the click target,
             // and the hand cursor appears only when that value is non-empty.
-            var imgForm = ((IBase)new Base()).GetImgByte(App.HelpwinPathProject._FormulaGifFilePath, 30702.Lang());
-            if (imgForm.Key != null)
+            var imgByte = ((IBase)new Base()).GetImgByte(App.HelpwinPathProject._FormulaGifFilePath, 30702.Lang());
+            if (imgByte.Key != null)
             {
-                BT_AdvImg.SetSource(imgForm.Key);
-                BT_AdvImg.Tag = imgForm.Value;
-                BT_AdvImg.Cursor = !String.IsNullOrEmpty(imgForm.Value) ? Cursors.Hand : null;
+                BT_AdvImg.SetSource(imgByte.Key);
+                BT_AdvImg.Tag = imgByte.Value;
+                BT_AdvImg.Cursor = !String.IsNullOrEmpty(imgByte.Value) ? Cursors.Hand : null;
             }
         }
 
@@ -288,7 +283,7 @@ namespace ixdaDex.ViewPlan
         {
             // The advert GIF plays for 5 seconds after the content renders and is then stopped.
             var timer = new DispatcherTimer {Interval = TimeSpan.FromSeconds(5)};
-            timer.Tick += TimerTick_gif;
+            timer.Tick += GifTimer_Tick;
             timer.Start();
         }
 
@@ -296,12 +291,12 @@ namespace ixdaDex.ViewPlan
         ///     计时器触发
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void TimerTick_gif(object sender, EventArgs e)
+        private void GifTimer_Tick(object sender, EventArgs e)
         {
             // Each timer unsubscribes its own handler and stops, so every one fires exactly once.
             var timer = sender as DispatcherTimer;
             timer.Stop();
-            timer.Tick -= TimerTick_gif;
+            timer.Tick -= GifTimer_Tick;
             BT_AdvImg.CloseGIF();
         }
 
@@ -318,7 +313,7 @@ namespace ixdaDex.ViewPlan
             // The 1.6 s delay leaves the success tip visible before the window closes and the
             // follow-up advert is shown.
             var timer = new DispatcherTimer {Interval = TimeSpan.FromSeconds(1.6)};
-            timer.Tick += TimerTick2;
+            timer.Tick += CloseTimer_Tick;
             timer.Start();
         }
 
@@ -329,7 +324,7 @@ namespace ixdaDex.ViewPlan
         private void CloseWindowsTimer()
         {
             var timer = new DispatcherTimer {Interval = TimeSpan.FromMilliseconds(10)};
-            timer.Tick += TimerTick;
+            timer.Tick += CloseWindowsTimer_Tick;
             timer.Start();
         }
 
@@ -337,11 +332,11 @@ namespace ixdaDex.ViewPlan
         ///     计时器触发
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void TimerTick(object sender, EventArgs e)
+        private void CloseWindowsTimer_Tick(object sender, EventArgs e)
         {
             var timer = sender as DispatcherTimer;
             timer.Stop();
-            timer.Tick -= TimerTick;
+            timer.Tick -= CloseWindowsTimer_Tick;
             Owner.Opacity = 1;
             Close();
         }
@@ -350,17 +345,17 @@ namespace ixdaDex.ViewPlan
         ///     计时器触发
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void TimerTick2(object sender, EventArgs e)
+        private void CloseTimer_Tick(object sender, EventArgs e)
         {
             var timer = sender as DispatcherTimer;
             timer.Stop();
-            timer.Tick -= TimerTick2;
+            timer.Tick -= CloseTimer_Tick;
             // The window closes first, and the follow-up advert is shown afterwards.
             Close();
-            var avder = new VotiveAvder();
-            avder.UnloadedCompleted += (a, s) => { };
-            avder.StartDisImg();
-            avder.Close_gif();
+            var advertWindow = new VotiveAvder();
+            advertWindow.UnloadedCompleted += (a, s) => { };
+            advertWindow.StartDisImg();
+            advertWindow.Close_gif();
         }
 
         #endregion
@@ -374,7 +369,7 @@ namespace ixdaDex.ViewPlan
         private void StartOpenTimer()
         {
             var timer = new DispatcherTimer {Interval = TimeSpan.FromSeconds(3)};
-            timer.Tick += TimerTickimg;
+            timer.Tick += OpenTimer_Tick;
             timer.Start();
         }
 
@@ -382,12 +377,12 @@ namespace ixdaDex.ViewPlan
         ///     计时器触发
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void TimerTickimg(object sender, EventArgs e)
+        private void OpenTimer_Tick(object sender, EventArgs e)
         {
             var timer = sender as DispatcherTimer;
             timer.Stop();
-            timer.Tick -= TimerTickimg;
-            openImg.Close();
+            timer.Tick -= OpenTimer_Tick;
+            _openImgWindow.Close();
             Owner.Opacity = 0.7;
         }
 

@@ -45,9 +45,9 @@ public MainPanel() {
 /// <summary>
 /// 设置主菜单项目
 /// </summary>
-/// <param name="chioceItemsChart">List of ListViewChoiceItem</param>
-internal void SetChoiceItemList(List<ListViewChoiceItem> chioceItemsChart) {
-    CT_ListViewGroup.ItemsSource = chioceItemsChart;
+/// <param name="choiceItems">List of ListViewChoiceItem</param>
+internal void SetChoiceItemList(List<ListViewChoiceItem> choiceItems) {
+    CT_ListViewGroup.ItemsSource = choiceItems;
 
     CT_ListViewGroup.SelectionChanged += new SelectionChangedEventHandler(CT_ListViewGroup_SelectionChanged);
 
@@ -83,7 +83,7 @@ private void LVN_ListViewNotice_Loaded(object sender, RoutedEventArgs e) {
 /// </summary>
 private void LVN_ListViewNotice_SelectionChanged(object sender, SelectionChangedEventArgs e) {
     if (LVN_ListViewNotice.SelectedItem != null) {
-        AppEoticeTitle select = (AppEoticeTitle)LVN_ListViewNotice.SelectedItem;
+        AppEoticeTitle notice = (AppEoticeTitle)LVN_ListViewNotice.SelectedItem;
         // The selection is cleared right away so clicking the same notice again raises
         // SelectionChanged. Clearing it fires this handler a second time with a null SelectedItem,
         // which the check above ignores.
@@ -91,13 +91,13 @@ private void LVN_ListViewNotice_SelectionChanged(object sender, SelectionChanged
 
         // Type 2 opens the notice's URI. Types 0 and 1 open a modal notice window. Any other type
         // does nothing.
-        if (select.EoticeType == 2) {
-            ExtendedFun.OpenUri(select.EoticeUri);
+        if (notice.EoticeType == 2) {
+            ExtendedFun.OpenUri(notice.EoticeUri);
         } else {
-            if (select.EoticeType == 0 || select.EoticeType == 1) {
-                Window AdverWin = new ixdaDex.TitleControl.AppEoticeWin(select.EoticeType);
-                AdverWin.Owner = Application.Current.MainWindow;
-                AdverWin.ShowDialog();
+            if (notice.EoticeType == 0 || notice.EoticeType == 1) {
+                Window noticeWindow = new ixdaDex.TitleControl.AppEoticeWin(notice.EoticeType);
+                noticeWindow.Owner = Application.Current.MainWindow;
+                noticeWindow.ShowDialog();
             }
         }
     }
@@ -114,7 +114,7 @@ private void AppCoreProject_LotteryDatacChanged(object sender, EventArgs e) {
             ((ItemTemplate)App.PlanProject.AllPlanItems[i].Content).StartLoadingFormula(false);
         }
 
-        ISetingInfo sp = new SetingInfo(); sp.SetPlan();
+        ISetingInfo setingInfo = new SetingInfo(); setingInfo.SetPlan();
         App.PlanProject.FormulaUpComplete = true;
     }
 }
@@ -138,27 +138,27 @@ void PlanProject_FormulaComplete(object sender, EventArgs e) {
 
             // An image and a text message can both be sent when SendImg and SendText are both on.
             if (qqSend.Count >= 1) {
-                SendToObject stoQQ = new SendToObject();
-                stoQQ.SendCompleteResult += (sd, ea) => {
+                SendToObject qqSender = new SendToObject();
+                qqSender.SendCompleteResult += (sd, ea) => {
                     // An empty result string from the sender counts as success. Any other text is
                     // reported as a failure.
                     Messages.ShowTip(string.IsNullOrEmpty(sd.ToString()) ? "QQ发送完成" : "发送失败，请稍候再试！", this);
                 };
 
-                ICplan cqqp = new Cplan();
+                ICplan qqPlan = new Cplan();
 
                 ///图片样式
                 if (App.PlanProject.QQSendPlanBetSetUp.SendImg) {
-                    BitmapSource sendImg = cqqp.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, qqSend);
+                    BitmapSource sendImg = qqPlan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, qqSend);
                     // SendSleep is scaled by 2000 to get the delay passed to SendObject. For
                     // example, a setting of 3 gives 6000.
-                    stoQQ.SendObject(App.PlanProject.PlanBetQQSendsList, sendImg, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
+                    qqSender.SendObject(App.PlanProject.PlanBetQQSendsList, sendImg, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                 }
 
                 ///文本样式
                 if (App.PlanProject.QQSendPlanBetSetUp.SendText) {
-                    string sendText = cqqp.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup, qqSend);
-                    stoQQ.SendObject(App.PlanProject.PlanBetQQSendsList, sendText, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
+                    string sendText = qqPlan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup, qqSend);
+                    qqSender.SendObject(App.PlanProject.PlanBetQQSendsList, sendText, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                 }
             }
 
@@ -175,23 +175,23 @@ void PlanProject_FormulaComplete(object sender, EventArgs e) {
             }
 
             if (wcSend.Count >= 1) {
-                SendToObject stoWc = new SendToObject();
-                stoWc.SendCompleteResult += (sd, ea) => {
+                SendToObject wechatSender = new SendToObject();
+                wechatSender.SendCompleteResult += (sd, ea) => {
                     Messages.ShowTip(string.IsNullOrEmpty(sd.ToString()) ? "微信发送完成" : "发送失败，请稍候再试！", this);
                 };
 
-                ICplan cwcp = new Cplan();
+                ICplan wechatPlan = new Cplan();
 
                 ///图片样式
                 if (App.PlanProject.QQSendPlanBetSetUp.SendImg) {
-                    BitmapSource sendImg = cwcp.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, wcSend);
-                    stoWc.SendObject(App.PlanProject.PlanBetWechatSendsList, sendImg, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
+                    BitmapSource sendImg = wechatPlan.FormulaFormatSendImg(App.AppCoreProject.GameTypeGroup, wcSend);
+                    wechatSender.SendObject(App.PlanProject.PlanBetWechatSendsList, sendImg, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                 }
 
                 ///文本样式
                 if (App.PlanProject.QQSendPlanBetSetUp.SendText) {
-                    string sendText = cwcp.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup, wcSend);
-                    stoWc.SendObject(App.PlanProject.PlanBetWechatSendsList, sendText, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
+                    string sendText = wechatPlan.FormulaFormatSendText(App.AppCoreProject.GameTypeGroup, wcSend);
+                    wechatSender.SendObject(App.PlanProject.PlanBetWechatSendsList, sendText, App.PlanProject.QQSendPlanBetSetUp.SendSleep * 2000, App.PlanProject.QQSendPlanBetSetUp.SendSpan);
                 }
             }
         }
@@ -217,14 +217,14 @@ internal void SetDefaultChart() {
             for (int i = 0; i < planItems.Count; i++) {
                 // Each saved plan is rebuilt here on the calling thread from its stored settings
                 // rather than reusing panels made during the asynchronous load.
-                ItemTemplate PlanPanel = new ItemTemplate();
-                PlanPanel.FormatLoadSetting(planItems[i]);
+                ItemTemplate planPanel = new ItemTemplate();
+                planPanel.FormatLoadSetting(planItems[i]);
 
-                Plan SendFomat = new Plan();
-                SendFomat.FormatLoadSetting(planItems[i]);
+                Plan sendFormat = new Plan();
+                sendFormat.FormatLoadSetting(planItems[i]);
 
-                TabItem itemInfo = new TabItem() { Header = planItems[i].TitleName, Content = PlanPanel };
-                App.PlanProject.AllPlanItems.Add(itemInfo);
+                TabItem tabItem = new TabItem() { Header = planItems[i].TitleName, Content = planPanel };
+                App.PlanProject.AllPlanItems.Add(tabItem);
             }
 
             // This restores the tab that was selected when the plans were saved.
@@ -268,8 +268,8 @@ private void CT_ListViewGroup_SelectionChanged(object sender, RoutedEventArgs e)
         if (App.PlanProject.AllPlanItems.Count >= 10) {
             Messages.ShowBox(null, "亲，你的构造方案面板已达到10个了，为了软件能更流畅运行，非常感谢对星河方案系统的购买和支持！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
         } else {
-            ListViewChoiceItem select = (ListViewChoiceItem)CT_ListViewGroup.SelectedItem;
-            TabItem getSelectItem = null;
+            ListViewChoiceItem choiceItem = (ListViewChoiceItem)CT_ListViewGroup.SelectedItem;
+            TabItem matchingTab = null;
 
             // A tab matches only when both the choice name and the IsSure flag match, so the
             // single and multiple variants of one plan type get separate tabs. A match is selected
@@ -277,30 +277,30 @@ private void CT_ListViewGroup_SelectionChanged(object sender, RoutedEventArgs e)
             for (int i = 0; i < App.PlanProject.AllPlanItems.Count; i++) {
                 // Every tab's Content must be an ItemTemplate whose DataContext is a PlanItem, or
                 // this cast throws.
-                PlanItem selectItem = (PlanItem)((ItemTemplate)App.PlanProject.AllPlanItems[i].Content).DataContext;
-                if (select.Name.Equals(selectItem.ChoiceItemName)) {
-                    if (selectItem.IsSure.Equals(select.IsSure)) {
-                        getSelectItem = App.PlanProject.AllPlanItems[i]; break;
+                PlanItem openPlan = (PlanItem)((ItemTemplate)App.PlanProject.AllPlanItems[i].Content).DataContext;
+                if (choiceItem.Name.Equals(openPlan.ChoiceItemName)) {
+                    if (openPlan.IsSure.Equals(choiceItem.IsSure)) {
+                        matchingTab = App.PlanProject.AllPlanItems[i]; break;
                     }
                 }
             }
 
-            if (getSelectItem != null) {
-                TB_PlanList.SelectedItem = getSelectItem;
+            if (matchingTab != null) {
+                TB_PlanList.SelectedItem = matchingTab;
             } else {
-                string titleName = string.Format("{0} GG{1}", select.Name.ToDescription(), select.IsSure ? "单式" : "复式");
-                PlanItem itemInfo = new PlanItem() {
+                string titleName = string.Format("{0} GG{1}", choiceItem.Name.ToDescription(), choiceItem.IsSure ? "单式" : "复式");
+                PlanItem planItem = new PlanItem() {
                     TitleName = titleName,
-                    ChoiceItemName = select.Name,
-                    ChoiceItemGroupName = select.GroupItem.GroupName,
-                    IsSure = select.IsSure,
+                    ChoiceItemName = choiceItem.Name,
+                    ChoiceItemGroupName = choiceItem.GroupItem.GroupName,
+                    IsSure = choiceItem.IsSure,
                 };
 
-                ItemTemplate PlanForm = new ItemTemplate();
-                PlanForm.FormatBindingValue(itemInfo);
+                ItemTemplate planPanel = new ItemTemplate();
+                planPanel.FormatBindingValue(planItem);
 
-                TabItem ti = new TabItem() { Header = titleName, Content = PlanForm, IsSelected = true };
-                App.PlanProject.AllPlanItems.Add(ti);
+                TabItem tabItem = new TabItem() { Header = titleName, Content = planPanel, IsSelected = true };
+                App.PlanProject.AllPlanItems.Add(tabItem);
             }
         }
     } CT_ListViewGroup.SelectedIndex = -1;
@@ -352,9 +352,9 @@ private void RefreshAdver() {
         if (App.AppCoreProject.AppAdverLeft != null && App.AppCoreProject.AppAdverLeft.UseState) {
             // A banner is shown only when the left advert exists, is enabled, and its folder
             // yields at least one image.
-            AdverImgList imgNoticeAdverpanel = ((IBase)new Base()).GetAdverImgList(App.HelpwinPathProject._AdvLeftFilePath);
-            if (imgNoticeAdverpanel.Count >= 1) {
-                _noticeAdverPanel = new NoticeAdver(P_ImgPlaneRoot, imgNoticeAdverpanel);
+            AdverImgList adverImages = ((IBase)new Base()).GetAdverImgList(App.HelpwinPathProject._AdvLeftFilePath);
+            if (adverImages.Count >= 1) {
+                _noticeAdverPanel = new NoticeAdver(P_ImgPlaneRoot, adverImages);
                 // The panel is placed in the visual tree before StartRun, so it is shown first and
                 // its images are loaded afterwards.
                 P_NoticeAdverRoot.Child = _noticeAdverPanel; _noticeAdverPanel.StartRun(); //先显示，再加载图片

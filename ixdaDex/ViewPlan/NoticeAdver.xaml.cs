@@ -1,4 +1,3 @@
-#region
 using System;
 using System.Threading;
 using System.Windows;
@@ -9,8 +8,6 @@ using kwBasemo;
 using kwBasety.Structs;
 using elreTra;
 using kwControl;
-
-#endregion
 
 namespace ixdaDex.ViewPlan
 {
@@ -61,7 +58,7 @@ namespace ixdaDex.ViewPlan
         /// <summary>
         /// 开始执行，第一个图片跳出
         /// </summary>
-        private void Start(object obj)
+        private void Start(object state)
         {
             try
             {
@@ -123,7 +120,7 @@ namespace ixdaDex.ViewPlan
 
             // While the pointer is over the parent grid, the swap is postponed in 15-second steps,
             // so an ad never slides in or out under the user's cursor.
-            while ((bool)_parentGrid.Dispatcher.Invoke(new Func<bool>(() => _parentGrid.IsMouseOver)))
+            while (_parentGrid.Dispatcher.Invoke(new Func<bool>(() => _parentGrid.IsMouseOver)))
             {
                 Thread.Sleep(15000);
             }

@@ -1,4 +1,3 @@
-#region
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,8 +17,6 @@ using kwCosee;
 using kwCplan;
 using kwCpapi;
 
-#endregion
-
 namespace ixdaDex.ViewPlan
 {
     public partial class SearchFormula
@@ -29,7 +26,7 @@ namespace ixdaDex.ViewPlan
         /// <summary>
         /// 规划搜索线程
         /// </summary>
-        private Thread _thrad;
+        private Thread _searchThread;
 
         #region  构造函数
         /// <summary>
@@ -109,10 +106,10 @@ namespace ixdaDex.ViewPlan
 
             // A search still running is stopped through SearchState before a new one starts, so
             // only one worker writes the shared results at a time.
-            if (_thrad != null) { App.PlanSearchProject.SearchState = false; }
+            if (_searchThread != null) { App.PlanSearchProject.SearchState = false; }
 
-            _thrad = new Thread(StartSearch) { IsBackground = true };
-            _thrad.Start();
+            _searchThread = new Thread(StartSearch) { IsBackground = true };
+            _searchThread.Start();
         }
 
         /// <summary>
@@ -188,26 +185,26 @@ namespace ixdaDex.ViewPlan
                 return;
             }
 
-            var frm = new FormulaName(_planItemSetUp) { Owner = this };
-            frm.ShowDialog();
-            if (!string.IsNullOrEmpty(frm._FormulaName))
+            var nameDialog = new FormulaName(_planItemSetUp) { Owner = this };
+            nameDialog.ShowDialog();
+            if (!string.IsNullOrEmpty(nameDialog._FormulaName))
             {
                 // A single item takes the entered name as is; several are numbered from 1, so "A"
                 // gives "A1", "A2", "A3".
-                var index = items.Count <= 1 ? frm._FormulaName : $"{frm._FormulaName}{1}";
+                var formulaName = items.Count <= 1 ? nameDialog._FormulaName : $"{nameDialog._FormulaName}{1}";
                 for (var i = 0; i < items.Count; i++)
                 {
                     _planItemSetUp.FormulaItems.Add(new CFormulaItem
                     {
                         Guid           = items[i].Guid,
-                        FormulaName    = index,
+                        FormulaName    = formulaName,
                         StartIssue     = items[i].StartIssue,
                         FormulaCode    = items[i].FormulaCode,
                         AnalyIssueCount = App.PlanSearchProject.AnalyIssueCount,
                         CodeCount = App.PlanSearchProject.CodeCount,
                         PlanCycle = App.PlanSearchProject.PlanCycle
                     });
-                    index = $"{frm._FormulaName}{i + 2}";
+                    formulaName = $"{nameDialog._FormulaName}{i + 2}";
                     // Stops partway through a batch once the 100-item cap is reached, so a large
                     // selection is cut short rather than rejected.
                     if (_planItemSetUp.FormulaItems.Count >= 100) { break; }
@@ -237,16 +234,16 @@ namespace ixdaDex.ViewPlan
 
                 // K3 forecast digits are joined with spaces, for example "1 2 3"; other groups are
                 // joined with nothing between them, as in "123".
-                var spiltKey = _planItemSetUp.ChoiceItemGroupName.Equals(EChoiceItemList_Group.K3 )?" " : "";
+                var separator = _planItemSetUp.ChoiceItemGroupName.Equals(EChoiceItemList_Group.K3 )?" " : "";
                 if (items.Count >= 1)
                 {
-                    var f = new StringBuilder();
-                    for (var d = 0; d < items.Count; d++)
+                    var text = new StringBuilder();
+                    for (var i = 0; i < items.Count; i++)
                     {
                         // Each result goes on its own line in the clipboard text.
-                        f.Append(string.Join(spiltKey, items[d].ForecastValue) + Environment.NewLine);
+                        text.Append(string.Join(separator, items[i].ForecastValue) + Environment.NewLine);
                     }
-                    System.Windows.Clipboard.SetDataObject(f.ToString());
+                    System.Windows.Clipboard.SetDataObject(text.ToString());
                     Messages.ShowTip("复制成功！", DG_SearchResult);
                 }
             }

@@ -15,7 +15,7 @@ namespace ixdaDex.ViewPlan
 		public VotivePromises()
 		{
 			InitializeComponent();
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.SearchFormula_Closing);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.VotivePromises_Closing);
 			this.StartDisImg();
 		}
 
@@ -23,7 +23,7 @@ namespace ixdaDex.ViewPlan
 		/// Restores the owner's opacity on close; this assumes an owner was set, since a null Owner
 		/// would throw here.
 		/// </summary>
-		private void SearchFormula_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void VotivePromises_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			base.Owner.Opacity = 1.0;
 		}
@@ -45,16 +45,16 @@ namespace ixdaDex.ViewPlan
 				}
 				else
 				{
-					this.SendPlanSetUp_ContentRendered();
+					this.BindPaymentDetails();
 				}
 			}
 			else
 			{
-				this.SendPlanSetUp_ContentRendered();
+				this.BindPaymentDetails();
 			}
 		}
 
-		private void SendPlanSetUp_ContentRendered()
+		private void BindPaymentDetails()
 		{
 			// FirstOrDefault returns null when a tag is missing, and the field is then left empty.
 			kwBasemo.App.PlanProject.QQSendPlanBetSetUp.AccountName =

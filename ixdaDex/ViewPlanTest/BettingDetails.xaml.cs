@@ -13,10 +13,10 @@ namespace ixdaDex.ViewPlanTest
 	{
 		private kwBasemo.CBettingItem _bettingItem;
 
-		public BettingDetails(kwBasemo.CBettingItem cBettingItem)
+		public BettingDetails(kwBasemo.CBettingItem bettingItem)
 		{
 			this.InitializeComponent();
-			this._bettingItem = cBettingItem;
+			this._bettingItem = bettingItem;
 			this.ContentRendered += new System.EventHandler(this.BettingDetails_ContentRendered);
 		}
 
@@ -33,24 +33,24 @@ namespace ixdaDex.ViewPlanTest
 				// Row headers are 1-based, so the first row is labelled 1.
 				ea.Row.Header = ea.Row.GetIndex() + 1;
 			};
-			List<string[]> list = ((kwCon.ICacheInfo)new kwCon.CacheInfo()).ReadPlanTestCacheFile(this._bettingItem.BettingDataFilePath);
-			if (list.Count > 0)
+			List<string[]> cacheRows = ((kwCon.ICacheInfo)new kwCon.CacheInfo()).ReadPlanTestCacheFile(this._bettingItem.BettingDataFilePath);
+			if (cacheRows.Count > 0)
 			{
 				// SSC plans need at least five position rows; with fewer, the text pane stays
 				// empty.
 				if (this._bettingItem.PlanTestType.Equals(kwBasety.SSC.Enums.EChoicePlanTestItem.执行阶段))
 				{
-					if (list.Count >= 5)
+					if (cacheRows.Count >= 5)
 					{
 						// Only enum members whose names contain "P_" count as positions, taken in
-						// declaration order; list[i] is the row for the i-th such position.
-						List<System.Enum> list2 = Enum.GetNames(typeof(kwBasety.SSC.Enums.EPlanTestPosition)).Where((string a) => a.Contains("P_")).Select((string a) => (Enum)Enum.Parse(typeof(kwBasety.SSC.Enums.EPlanTestPosition), a)).ToList<Enum>();
+						// declaration order; cacheRows[i] is the row for the i-th such position.
+						List<System.Enum> positions = Enum.GetNames(typeof(kwBasety.SSC.Enums.EPlanTestPosition)).Where((string a) => a.Contains("P_")).Select((string a) => (Enum)Enum.Parse(typeof(kwBasety.SSC.Enums.EPlanTestPosition), a)).ToList<Enum>();
 						string text = string.Empty;
-						for (int i = 0; i < list2.Count; i++)
+						for (int i = 0; i < positions.Count; i++)
 						{
 							// SSC digits are joined with no separator, while PK10 numbers below
 							// are joined with a space.
-							text += string.Format("{0}：{1}{2}", PublicExtendedFun.ToDescription(list2[i]), string.Join("", list[i]), Environment.NewLine);
+							text += string.Format("{0}：{1}{2}", PublicExtendedFun.ToDescription(positions[i]), string.Join("", cacheRows[i]), Environment.NewLine);
 						}
 						this.TB_ResourceData.Text = text;
 						return;
@@ -60,15 +60,15 @@ namespace ixdaDex.ViewPlanTest
 				{
 					// PK10 plans need at least ten position rows; with fewer, the text pane stays
 					// empty.
-					if (list.Count >= 10)
+					if (cacheRows.Count >= 10)
 					{
-						List<System.Enum> list3 = Enum.GetNames(typeof(kwBasety.PK10.Enums.EPlanTestPosition)).Where((string a) => a.Contains("P_")).Select((string a) => (Enum)Enum.Parse(typeof(kwBasety.PK10.Enums.EPlanTestPosition), a)).ToList<Enum>();
-						string text2 = string.Empty;
-						for (int j = 0; j < list3.Count; j++)
+						List<System.Enum> positions = Enum.GetNames(typeof(kwBasety.PK10.Enums.EPlanTestPosition)).Where((string a) => a.Contains("P_")).Select((string a) => (Enum)Enum.Parse(typeof(kwBasety.PK10.Enums.EPlanTestPosition), a)).ToList<Enum>();
+						string text = string.Empty;
+						for (int j = 0; j < positions.Count; j++)
 						{
-							text2 += string.Format("{0}：{1}{2}", PublicExtendedFun.ToDescription(list3[j]), string.Join(" ", list[j]), Environment.NewLine);
+							text += string.Format("{0}：{1}{2}", PublicExtendedFun.ToDescription(positions[j]), string.Join(" ", cacheRows[j]), Environment.NewLine);
 						}
-						this.TB_ResourceData.Text = text2;
+						this.TB_ResourceData.Text = text;
 						return;
 					}
 				}
@@ -76,7 +76,7 @@ namespace ixdaDex.ViewPlanTest
 				{
 					// Other plan types show the whole cache grouped by LotteryToSpiltGroup, with
 					// no row-count check.
-					this.TB_ResourceData.Text = PublicExtendedFun.LotteryToSpiltGroup(list);
+					this.TB_ResourceData.Text = PublicExtendedFun.LotteryToSpiltGroup(cacheRows);
 				}
 			}
 		}

@@ -78,24 +78,24 @@ namespace ixdaDex.ViewPlanTest
             {
                 // The tab control passes the list of closing tabs as the sender, not the control
                 // itself.
-                List<TabItem> delList = (List<TabItem>)sender;
+                List<TabItem> closingTabs = (List<TabItem>)sender;
                 kwBasemo.PlanTestItem planItem;
-                kwCon.ISetingInfo set = new kwCon.SetingInfo();
-                for (int i = 0; i < delList.Count; i++)
+                kwCon.ISetingInfo setingInfo = new kwCon.SetingInfo();
+                for (int i = 0; i < closingTabs.Count; i++)
                 {
-                    if (delList[i].Content is ViewPlanTest.TestTemplate)
+                    if (closingTabs[i].Content is ViewPlanTest.TestTemplate)
                     {
                         // Settings are saved before Content is cleared, because the model is
                         // reached only through the template's DataContext.
-                        planItem = (kwBasemo.PlanTestItem)(delList[i].Content as ViewPlanTest.TestTemplate).DataContext;
-                        set.SetPlanTestBet(planItem);
+                        planItem = (kwBasemo.PlanTestItem)(closingTabs[i].Content as ViewPlanTest.TestTemplate).DataContext;
+                        setingInfo.SetPlanTestBet(planItem);
                         planItem = null;
 
                     }
                     // Detaching the content before removing the tab drops the last reference to
                     // the template, so the collection below can reclaim it.
-                    delList[i].Content = null;
-                    App.PlanTestProject.AllPlanTestItems.Remove(delList[i]);
+                    closingTabs[i].Content = null;
+                    App.PlanTestProject.AllPlanTestItems.Remove(closingTabs[i]);
                 }
                 //释放不用的内存
                 GC.Collect();
@@ -123,8 +123,8 @@ namespace ixdaDex.ViewPlanTest
                 {
                     // This cast assumes every tab holds a UserControl whose DataContext is a
                     // PlanTestItem; any other tab content throws here.
-                    UserControl uc = (UserControl)App.PlanTestProject.AllPlanTestItems[i].Content;
-                    if (item.Name.Equals(((kwBasemo.PlanTestItem)uc.DataContext).ChoiceTestName))
+                    UserControl panel = (UserControl)App.PlanTestProject.AllPlanTestItems[i].Content;
+                    if (item.Name.Equals(((kwBasemo.PlanTestItem)panel.DataContext).ChoiceTestName))
                     {
                         viewTab = App.PlanTestProject.AllPlanTestItems[i];
                         break;
@@ -137,27 +137,27 @@ namespace ixdaDex.ViewPlanTest
                 else
                 {
                     //creat Data model
-                    kwBasemo.PlanTestItem oneTest = new  kwBasemo.PlanTestItem()
+                    kwBasemo.PlanTestItem testItem = new  kwBasemo.PlanTestItem()
                     {
                         ChoiceTestName = item.Name,
                         ChoiceTestGroupName = item.GroupItem.GroupName,
                     };
                     //start 开始在面板显示
-                    TestTemplate area = new TestTemplate();
+                    TestTemplate testPanel = new TestTemplate();
                     // The model is attached before the tab is added, so the lookup above can find
                     // this tab by its ChoiceTestName on later selections.
-                    area.FormatBindingValue(oneTest);
+                    testPanel.FormatBindingValue(testItem);
 
                     //update tabitem list
-                    TabItem tabitem = new TabItem()
+                    TabItem tabItem = new TabItem()
                     {
                         Header = item.Name.ToDescription(),
-                        Content = area,
+                        Content = testPanel,
                         IsSelected = true,
                     };
                     // The tab control is bound to this collection, so adding the item shows the
                     // tab, and IsSelected brings it to the front.
-                    App.PlanTestProject.AllPlanTestItems.Add(tabitem);
+                    App.PlanTestProject.AllPlanTestItems.Add(tabItem);
                 }
                
             }

@@ -70,21 +70,21 @@ namespace ixdaDex.ViewPlanTest
 			// Offers cycle lengths of 1 to 50 periods; a selected index i means i+1 periods.
 			this.CB_PlanCycleList.ItemsSource = Enumerable.Range(0, 50).Select((int a) => string.Format("第{0}期", a + 1));
 			this.CB_PlanCycleList.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(this.CB_PlanCycleList_SelectionChanged);
-			int num = this._planTestItem.PlanCycleCache.Count;
+			int cycleIndex = this._planTestItem.PlanCycleCache.Count;
 			// Preselects the current cycle length, or the first entry when the cache is empty;
 			// setting it fires SelectionChanged and regenerates the cycle.
-			num = ((num >= 1) ? (num - 1) : 0);
-			this.CB_PlanCycleList.SelectedIndex = num;
+			cycleIndex = ((cycleIndex >= 1) ? (cycleIndex - 1) : 0);
+			this.CB_PlanCycleList.SelectedIndex = cycleIndex;
 		}
 
 		private void CB_PlanCycleList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
 		{
 			// SelectedIndex is -1 when nothing is selected, which gives 0 here and skips
 			// regeneration.
-			int num = this.CB_PlanCycleList.SelectedIndex + 1;
-			if (num >= 1)
+			int cycleLength = this.CB_PlanCycleList.SelectedIndex + 1;
+			if (cycleLength >= 1)
 			{
-				this._cplan.BirthBettingCycle(kwBasemo.App.AppCoreProject.GameType, this._planTestItem, num);
+				this._cplan.BirthBettingCycle(kwBasemo.App.AppCoreProject.GameType, this._planTestItem, cycleLength);
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace ixdaDex.ViewPlanTest
 		{
 			// Unit per bet: 元 = 1, 角 = 0.1, 分 = 0.01; any other type gives 0, so all stakes become
 			// 0.
-			double num = 0.0;
+			double unit = 0.0;
 			EBonusType bonusType = this._planTestItem.BonusType;
 			if (bonusType != EBonusType.元)
 			{
@@ -100,26 +100,26 @@ namespace ixdaDex.ViewPlanTest
 				{
 					if (bonusType == EBonusType.分)
 					{
-						num = 0.01;
+						unit = 0.01;
 					}
 				}
 				else
 				{
-					num = 0.1;
+					unit = 0.1;
 				}
 			}
 			else
 			{
-				num = 1.0;
+				unit = 1.0;
 			}
-			double num2 = 0.0;
-			foreach (CBettingContent cbettingContent in this._planTestItem.PlanCycleCache)
+			double moneySum = 0.0;
+			foreach (CBettingContent bettingContent in this._planTestItem.PlanCycleCache)
 			{
 				// Stake = data count × unit × 2 × positions × multiple, e.g. 10 × 1 × 2 × 5 × 3 =
 				// 300; MoneySum is the running total in row order.
-				cbettingContent.Money = (double)this._planTestItem.ResourceDataCount * num * 2.0 * (double)this._planTestItem.TestPositionList.Count * cbettingContent.PlanMultiple;
-				num2 += cbettingContent.Money;
-				cbettingContent.MoneySum = num2;
+				bettingContent.Money = this._planTestItem.ResourceDataCount * unit * 2.0 * this._planTestItem.TestPositionList.Count * bettingContent.PlanMultiple;
+				moneySum += bettingContent.Money;
+				bettingContent.MoneySum = moneySum;
 			}
 		}
 
@@ -133,25 +133,25 @@ namespace ixdaDex.ViewPlanTest
 				{
 					if (kwControl.Messages.ShowBox(null, "启动倍投后投注将不能修改 您确定启动倍投么？", "倍投提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
 					{
-						int num = this.CB_PlanCycleList.SelectedIndex + 1;
-						if (num >= 1)
+						int cycleLength = this.CB_PlanCycleList.SelectedIndex + 1;
+						if (cycleLength >= 1)
 						{
-							this._cplan.BirthBettingCycle(kwBasemo.App.AppCoreProject.GameType, this._planTestItem, num);
+							this._cplan.BirthBettingCycle(kwBasemo.App.AppCoreProject.GameType, this._planTestItem, cycleLength);
 						}
 					}
 				}
 				else
 				{
 					// The same GUID names the cache file and becomes the record Id.
-					string text = Guid.NewGuid().ToString("N");
-					string text2 = ((ICacheInfo)new CacheInfo()).SavePlanTestCacheFile(this._planTestItem.ChoiceTestName, this._planTestItem.ResourceData, text);
+					string id = Guid.NewGuid().ToString("N");
+					string cacheFilePath = ((ICacheInfo)new CacheInfo()).SavePlanTestCacheFile(this._planTestItem.ChoiceTestName, this._planTestItem.ResourceData, id);
 					this._ReportBetItem = new CBettingItem();
-					this._ReportBetItem.Id = text;
+					this._ReportBetItem.Id = id;
 					this._ReportBetItem.WriteDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
 					this._ReportBetItem.PlanTestType = this._planTestItem.ChoiceTestName;
 					this._ReportBetItem.BettingPositions = (from a in this._planTestItem.TestPositionList.ToArray()
 					select a as System.Enum).ToList<System.Enum>();
-					this._ReportBetItem.BettingDataFilePath = text2;
+					this._ReportBetItem.BettingDataFilePath = cacheFilePath;
 					this._ReportBetItem.BettingDataCount = this._planTestItem.ResourceDataCount;
 					this._ReportBetItem.IsTestComplete = false;
 					this._ReportBetItem.BonusType = this._planTestItem.BonusType;

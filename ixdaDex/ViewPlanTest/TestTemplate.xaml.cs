@@ -30,7 +30,7 @@ namespace ixdaDex.ViewPlanTest
 	{
         public PlanTestItem _planTestItem;
 		private PlanCycleOk _planCycleOkWin;
-		private ICplan _plan;
+		private ICplan _cplan;
 
 		private ScrollViewer _scrollViewer;
 
@@ -42,10 +42,10 @@ namespace ixdaDex.ViewPlanTest
 		#region [ 绑定初始数据 ]
 		internal void FormatBindingValue(PlanTestItem planTestItem)
 		{
-			_plan = new Cplan();
+			_cplan = new Cplan();
 
-			ISetingInfo infos = new SetingInfo();
-			infos.GetPlanTestBet(planTestItem);
+			ISetingInfo setingInfo = new SetingInfo();
+			setingInfo.GetPlanTestBet(planTestItem);
 
 			_planTestItem = planTestItem;
 			DataContext = _planTestItem;
@@ -85,34 +85,34 @@ namespace ixdaDex.ViewPlanTest
 			// re-enter.
 			_planTestItem.BettingTestList.CollectionChanged += delegate(object a, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { StartPlanTest(); };
 
-			Enum chioceEnum = _planTestItem.ChoiceTestName;
+			Enum choice = _planTestItem.ChoiceTestName;
 
 			#region [ 资源数据模板 ]
 			// Each location template is built for exactly one choice and its counterpart; the bool
 			// picks which of the pair, and Button_Click later casts P_ResourcePanel.Child back to
 			// the same template type to empty it.
-			if (chioceEnum.Equals(SscChoiceItem.One) || chioceEnum.Equals(SscChoiceItem.Two))
+			if (choice.Equals(SscChoiceItem.One) || choice.Equals(SscChoiceItem.Two))
 			{
-				LocationTemplate.SSC locat = new LocationTemplate.SSC(chioceEnum.Equals(SscChoiceItem.One));
-				locat.SelectionItemChanged += locat_SelectionItemChanged;
+				LocationTemplate.SSC locationPanel = new LocationTemplate.SSC(choice.Equals(SscChoiceItem.One));
+				locationPanel.SelectionItemChanged += LocationPanel_SelectionItemChanged;
 				P_ResourcePanel.Child = null;
-				P_ResourcePanel.Child = locat;
+				P_ResourcePanel.Child = locationPanel;
 				P_DeleteAndCopyButton.Visibility = System.Windows.Visibility.Collapsed;
 			}
-			else if (chioceEnum.Equals(Pk10ChoiceItem.PK10One) || chioceEnum.Equals(Pk10ChoiceItem.PK10Six))
+			else if (choice.Equals(Pk10ChoiceItem.PK10One) || choice.Equals(Pk10ChoiceItem.PK10Six))
 			{
-				LocationTemplate.PK10 locat = new LocationTemplate.PK10(chioceEnum.Equals(Pk10ChoiceItem.PK10One));
-				locat.SelectionItemChanged += locat_SelectionItemChanged;
+				LocationTemplate.PK10 locationPanel = new LocationTemplate.PK10(choice.Equals(Pk10ChoiceItem.PK10One));
+				locationPanel.SelectionItemChanged += LocationPanel_SelectionItemChanged;
 				P_ResourcePanel.Child = null;
-				P_ResourcePanel.Child = locat;
+				P_ResourcePanel.Child = locationPanel;
                 P_DeleteAndCopyButton.Visibility = System.Windows.Visibility.Collapsed;
 			}
-			else if (chioceEnum.Equals(C11x5ChoiceItem.C11X5One) || chioceEnum.Equals(C11x5ChoiceItem.C11X5Two))
+			else if (choice.Equals(C11x5ChoiceItem.C11X5One) || choice.Equals(C11x5ChoiceItem.C11X5Two))
 			{
-				LocationTemplate.C11X5 locat = new LocationTemplate.C11X5(chioceEnum.Equals(C11x5ChoiceItem.C11X5One));
-				locat.SelectionItemChanged += locat_SelectionItemChanged;
+				LocationTemplate.C11X5 locationPanel = new LocationTemplate.C11X5(choice.Equals(C11x5ChoiceItem.C11X5One));
+				locationPanel.SelectionItemChanged += LocationPanel_SelectionItemChanged;
 				P_ResourcePanel.Child = null;
-				P_ResourcePanel.Child = locat;
+				P_ResourcePanel.Child = locationPanel;
                 P_DeleteAndCopyButton.Visibility = System.Windows.Visibility.Collapsed;
 			}
 			else
@@ -132,7 +132,7 @@ namespace ixdaDex.ViewPlanTest
 		#region [ 开始计划测试 ]
 		internal void StartPlanTest()
 		{
-            _plan.TestingPlanBonus(App.AppCoreProject.GameTypeGroup, _planTestItem);
+            _cplan.TestingPlanBonus(App.AppCoreProject.GameTypeGroup, _planTestItem);
 			if (_scrollViewer != null) _scrollViewer.ScrollToEnd();
 
 			RefreshPlanSend();
@@ -150,34 +150,34 @@ namespace ixdaDex.ViewPlanTest
 			{
                 // SSC, PL3 and FC3D pass false as LotteryFormat's second argument and every other
                 // game group passes true.
-                bool canUse = App.AppCoreProject.GameTypeGroup != EGameTypeGroup.SSC && App.AppCoreProject.GameTypeGroup != EGameTypeGroup.PL3 && App.AppCoreProject.GameTypeGroup != EGameTypeGroup.FC3D;
+                bool filter = App.AppCoreProject.GameTypeGroup != EGameTypeGroup.SSC && App.AppCoreProject.GameTypeGroup != EGameTypeGroup.PL3 && App.AppCoreProject.GameTypeGroup != EGameTypeGroup.FC3D;
                 ICpApi cpApi = new CpApi();
-                var sendGDatas = cpApi.LotteryFormat(TB_ResourceData.Text, canUse, baseNumberStrings);
+                var resourceData = cpApi.LotteryFormat(TB_ResourceData.Text, filter, baseNumberStrings);
 				// For group-number choices each entry is turned into its group form and entries
 				// whose digits are all the same are dropped, e.g. "333" is removed while "334"
 				// stays.
 				if (_planTestItem.ChoiceTestName.ToIsGroupNumberType())
 				{
-					sendGDatas = cpApi.SingleToGroup(sendGDatas);
-					sendGDatas.RemoveAll(a => a.Distinct().Count() == 1);
+					resourceData = cpApi.SingleToGroup(resourceData);
+					resourceData.RemoveAll(a => a.Distinct().Count() == 1);
 				}
 
-				_planTestItem.ResourceData = sendGDatas;
+				_planTestItem.ResourceData = resourceData;
 				_planTestItem.ResourceDataCount = _planTestItem.ResourceData.Count;
 			}
 		}
 		#endregion
 		#region [ 定位器触发的选择器 ]
-		void locat_SelectionItemChanged(object sender, RoutedEventArgs e)
+		void LocationPanel_SelectionItemChanged(object sender, RoutedEventArgs e)
 		{
 			// The template passes its selection as the sender: one string array per position.
-			var locatData = (List<string[]>)sender;
+			var selections = (List<string[]>)sender;
 			// The count is the total of picked numbers over all positions, e.g. arrays of 2, 0 and
 			// 3 give 5.
-			_planTestItem.ResourceDataCount = locatData.Select(a => a.Count()).Sum();
+			_planTestItem.ResourceDataCount = selections.Select(a => a.Count()).Sum();
 			// A position with nothing picked is stored as a single EPublic.Line so the list keeps
 			// one entry per position.
-			_planTestItem.ResourceData = locatData.Select(a => a.Length >= 1 ? a : new[] { EPublic.Line }).ToList();
+			_planTestItem.ResourceData = selections.Select(a => a.Length >= 1 ? a : new[] { EPublic.Line }).ToList();
 		}
 		#endregion
 		#region [ 添加到条目 ]
@@ -210,28 +210,28 @@ namespace ixdaDex.ViewPlanTest
 				// as they were and nothing is added.
 				if (_planCycleOkWin._ReportBetItem != null)
 				{
-					Enum chioceEnum = _planTestItem.ChoiceTestName;
-					if (chioceEnum.Equals(SscChoiceItem.One))
+					Enum choice = _planTestItem.ChoiceTestName;
+					if (choice.Equals(SscChoiceItem.One))
 					{
 						((LocationTemplate.SSC)P_ResourcePanel.Child).EmptyLocationValue();
 					}
-					else if (chioceEnum.Equals(SscChoiceItem.Two))
+					else if (choice.Equals(SscChoiceItem.Two))
 					{
 						((LocationTemplate.SSC)P_ResourcePanel.Child).EmptyNoLocationValue();
 					}
-					else if (chioceEnum.Equals(Pk10ChoiceItem.PK10One))
+					else if (choice.Equals(Pk10ChoiceItem.PK10One))
 					{
 						((LocationTemplate.PK10)P_ResourcePanel.Child).EmptyLocationValue();
 					}
-					else if (chioceEnum.Equals(Pk10ChoiceItem.PK10Six))
+					else if (choice.Equals(Pk10ChoiceItem.PK10Six))
 					{
 						((LocationTemplate.PK10)P_ResourcePanel.Child).EmptyNoLocationValue();
 					}
-					else if (chioceEnum.Equals(C11x5ChoiceItem.C11X5One))
+					else if (choice.Equals(C11x5ChoiceItem.C11X5One))
 					{
 						((LocationTemplate.C11X5)P_ResourcePanel.Child).EmptyLocationValue();
 					}
-					else if (chioceEnum.Equals(C11x5ChoiceItem.C11X5Two))
+					else if (choice.Equals(C11x5ChoiceItem.C11X5Two))
 					{
 						((LocationTemplate.C11X5)P_ResourcePanel.Child).EmptyNoLocationValue();
 					}
@@ -253,7 +253,7 @@ namespace ixdaDex.ViewPlanTest
 		#region [ 计划预览 ]
 		internal void RefreshPlanSend()
 		{
-            TB_DispalyText.Text = _plan.TestingFormatSendText(App.AppCoreProject.GameTypeGroup, new List<PlanTestItem>() { _planTestItem });
+            TB_DispalyText.Text = _cplan.TestingFormatSendText(App.AppCoreProject.GameTypeGroup, new List<PlanTestItem>() { _planTestItem });
 			TB_DispalyText.ScrollToEnd();
 		}
 		#endregion
@@ -273,10 +273,10 @@ namespace ixdaDex.ViewPlanTest
 				// Details open only when the row under the pointer is already selected.
 				if (row.IsSelected && e.ClickCount == 2)
 				{
-					CBettingItem CBettingItem = (CBettingItem)row.Item;
-					var win = new BettingDetails(CBettingItem);
-					win.Owner = Application.Current.MainWindow;
-					win.ShowDialog();
+					CBettingItem bettingItem = (CBettingItem)row.Item;
+					var detailsWindow = new BettingDetails(bettingItem);
+					detailsWindow.Owner = Application.Current.MainWindow;
+					detailsWindow.ShowDialog();
 				};
 			}
 		}
@@ -298,10 +298,10 @@ namespace ixdaDex.ViewPlanTest
                             // Clearing also fires CollectionChanged, so the test reruns on the
                             // empty list before it is saved and its cache is dropped.
                             _planTestItem.BettingTestList.Clear();
-                            ISetingInfo infos = new SetingInfo();
-                            infos.SetPlanTestBet(_planTestItem);
-                            ICacheInfo deleteObj = new CacheInfo();
-                            deleteObj.DeletePlanTestCache(_planTestItem.ChoiceTestName);
+                            ISetingInfo setingInfo = new SetingInfo();
+                            setingInfo.SetPlanTestBet(_planTestItem);
+                            ICacheInfo cacheInfo = new CacheInfo();
+                            cacheInfo.DeletePlanTestCache(_planTestItem.ChoiceTestName);
                         }
                         break;
                 }
@@ -314,23 +314,23 @@ namespace ixdaDex.ViewPlanTest
 		{
 			// Rows are matched by Id against the button Tag; if none matches nothing is asked or
 			// removed.
-			var delObj = _planTestItem.BettingTestList.FirstOrDefault(a => a.Id.Equals(((Button)sender).Tag.ToString()));
-			if (delObj != null)
+			var bettingItem = _planTestItem.BettingTestList.FirstOrDefault(a => a.Id.Equals(((Button)sender).Tag.ToString()));
+			if (bettingItem != null)
 			{
-				string dealRowTest = string.Format("选择要删除的计划测试计算数据项 ？");
-				if (Messages.ShowBox(null, dealRowTest, "删除选择计划数据", System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Question) ==
+				string deleteMessage = string.Format("选择要删除的计划测试计算数据项 ？");
+				if (Messages.ShowBox(null, deleteMessage, "删除选择计划数据", System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Question) ==
 				MessageBoxResult.OK)
 				{
 					// Removing fires CollectionChanged and reruns the test; the loop below then
 					// renumbers headers of rows that already have containers.
-					_planTestItem.BettingTestList.Remove(delObj);
+					_planTestItem.BettingTestList.Remove(bettingItem);
 
-					DataGridRow dgrow = null;
+					DataGridRow row = null;
 					foreach (var item in DG_BettingTestResult.Items)
 					{
-						dgrow = DG_BettingTestResult.ItemContainerGenerator.ContainerFromItem(item) as DataGridRow;
-						if (dgrow != null)
-							dgrow.Header = dgrow.GetIndex() + 1;
+						row = DG_BettingTestResult.ItemContainerGenerator.ContainerFromItem(item) as DataGridRow;
+						if (row != null)
+							row.Header = row.GetIndex() + 1;
 					}
 				};
 			}

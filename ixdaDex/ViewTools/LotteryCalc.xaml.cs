@@ -15,10 +15,10 @@ namespace ixdaDex.ViewTools
     public partial class LotteryCalc : UserControl
     {
 
-        private ObservableCollection<SLotteryCalculator> listSc;
+        private ObservableCollection<SLotteryCalculator> calcRows;
         public LotteryCalc()
         {
-            listSc = new ObservableCollection<SLotteryCalculator>();
+            calcRows = new ObservableCollection<SLotteryCalculator>();
             InitializeComponent();
             DG_DataGrid.LoadingRow +=
                     new EventHandler<DataGridRowEventArgs>(DG_DataGrid_LoadingRow);
@@ -33,12 +33,12 @@ namespace ixdaDex.ViewTools
         private void LotteryCalc_Loaded(object sender, RoutedEventArgs e)
         {
             this.DataContext = App.LotteryCalcProject;
-            DG_DataGrid.ItemsSource = listSc;
+            DG_DataGrid.ItemsSource = calcRows;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            listSc.Clear();
+            calcRows.Clear();
             if (App.LotteryCalcProject.IsCheckProfit)
             {
                 CalculationProfit();
@@ -65,7 +65,7 @@ namespace ixdaDex.ViewTools
                     double profit = -1;
                     // The cumulative stake is the sum of the rows already added, so the order of
                     // rows matters.
-                    double allInvestment = listSc.Select(n => n.investment).Sum();
+                    double allInvestment = calcRows.Select(n => n.investment).Sum();
                     while (profit < App.LotteryCalcProject.ConstProfit)
                     {
                         // investment here is the cumulative total including this plan's stake, not
@@ -88,10 +88,10 @@ namespace ixdaDex.ViewTools
                             count++;
                         }
                     }
-                    listSc.Add(new SLotteryCalculator
+                    calcRows.Add(new SLotteryCalculator
                     {
                         iusse = (i + 1).ToString(),
-                        multiple = (double)count,
+                        multiple = count,
                         investment = count * App.LotteryCalcProject.OneCost *
                                 App.LotteryCalcProject.NumberCount,
                         allInvestment = allInvestment + (count * App.LotteryCalcProject.OneCost *
@@ -129,7 +129,7 @@ namespace ixdaDex.ViewTools
                 for (int i = 0; i < App.LotteryCalcProject.PlanCount; i++)
                 {
                     double repay = -1;
-                    double allInvestment = listSc.Select(n => n.investment).Sum();
+                    double allInvestment = calcRows.Select(n => n.investment).Sum();
                     while (repay < App.LotteryCalcProject.Repay)
                     {
                         double investment = allInvestment + (count * App.LotteryCalcProject.OneCost *
@@ -147,10 +147,10 @@ namespace ixdaDex.ViewTools
                             count++;
                         }
                     }
-                    listSc.Add(new SLotteryCalculator
+                    calcRows.Add(new SLotteryCalculator
                     {
                         iusse = (i + 1).ToString(),
-                        multiple = (double)count,
+                        multiple = count,
                         investment = count * App.LotteryCalcProject.OneCost *
                         App.LotteryCalcProject.NumberCount,
                         allInvestment = allInvestment + (count * App.LotteryCalcProject.OneCost *

@@ -41,9 +41,9 @@ namespace ixdaDex.ViewTools
 
                 // Chance of at least one hit in cycle independent draws is one minus the chance of
                 // missing every time. Example: 1 of 10 over 5 draws gives 1 - 0.9^5 = 40.951%.
-                double r = 1- Math.Pow(1 - proba, cycle);
+                double chance = 1- Math.Pow(1 - proba, cycle);
 
-                TB_CalcResult1.Text = "概率:" + r.ToString("P8");
+                TB_CalcResult1.Text = "概率:" + chance.ToString("P8");
             }
             catch (Exception)
             {
@@ -69,7 +69,7 @@ namespace ixdaDex.ViewTools
                 }
                 double proba = (count + 0.0) / allCount;
 
-                // A target above 1 can never be reached, and a zero hit rate never raises r, so
+                // A target above 1 can never be reached, and a zero hit rate never raises chance, so
                 // either would loop forever. A target of 0 or less passes and yields 1 draw,
                 // because the loop body always runs once.
                 if (probaN > 1 || (proba <= 0 && probaN > 0))
@@ -79,12 +79,12 @@ namespace ixdaDex.ViewTools
                 }
 
                 int cycle = 0;
-                double r = 0;
+                double chance = 0;
                 do
                 {
                     cycle++;
-                    r = 1 - Math.Pow(1 - proba, cycle);
-                } while (r < probaN);
+                    chance = 1 - Math.Pow(1 - proba, cycle);
+                } while (chance < probaN);
 
                 TB_CalcResult2.Text = string.Format("循环次数:{0}", cycle);
             }
@@ -115,12 +115,12 @@ namespace ixdaDex.ViewTools
                 // 2^4 = 16, so the streak is 4.
                 double ratio = allCount / (count + 0.0);
                 int winCount = 0;
-                double r = 0;
+                double sampleCount = 0;
                 do
                 {
                     winCount++;
-                    r = Math.Pow(ratio, winCount);
-                } while (r <= cycle && winCount <= cycle);
+                    sampleCount = Math.Pow(ratio, winCount);
+                } while (sampleCount <= cycle && winCount <= cycle);
                 winCount--;
 
                 // Same estimate for misses, using the inverse of the miss rate. When count equals
@@ -128,12 +128,12 @@ namespace ixdaDex.ViewTools
                 // giving 0.
                 ratio = allCount / (allCount - count + 0.0);
                 int loseCount = 0;
-                r = 0;
+                sampleCount = 0;
                 do
                 {
                     loseCount++;
-                    r = Math.Pow(ratio, loseCount);
-                } while (r <= cycle && loseCount <= cycle);
+                    sampleCount = Math.Pow(ratio, loseCount);
+                } while (sampleCount <= cycle && loseCount <= cycle);
                 loseCount--;
 
                 TB_CalcResult3.Text = string.Format("连中次数:{0} 连挂次数:{1}", winCount, loseCount);

@@ -21,14 +21,14 @@ namespace ixdaDex.ViewTools
         /// Rows shown in the grid. It is created before InitializeComponent so it already exists
         /// when Loaded binds it.
         /// </summary>
-        private ObservableCollection<SLotteryCalculator> listSc;
+        private ObservableCollection<SLotteryCalculator> calcRows;
         public LotteryPushCalc()
         {
-            listSc = new ObservableCollection<SLotteryCalculator>();
+            calcRows = new ObservableCollection<SLotteryCalculator>();
             InitializeComponent();
             DG_DataGrid.LoadingRow +=
                     new EventHandler<DataGridRowEventArgs>(DG_DataGrid_LoadingRow);
-            this.Loaded += LotteryCalc_Loaded;
+            this.Loaded += LotteryPushCalc_Loaded;
         }
 
         private void DG_DataGrid_LoadingRow(object sender, DataGridRowEventArgs e)
@@ -37,17 +37,17 @@ namespace ixdaDex.ViewTools
             e.Row.Header = e.Row.GetIndex() + 1;
         }
 
-        private void LotteryCalc_Loaded(object sender, RoutedEventArgs e)
+        private void LotteryPushCalc_Loaded(object sender, RoutedEventArgs e)
         {
             // Binding is deferred to Loaded so the shared project settings are attached only once
             // the control is in the tree.
             this.DataContext = App.LotteryCalcProject;
-            DG_DataGrid.ItemsSource = listSc;
+            DG_DataGrid.ItemsSource = calcRows;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            listSc.Clear();
+            calcRows.Clear();
             CalculationProfit();
         }
 
@@ -60,7 +60,7 @@ namespace ixdaDex.ViewTools
         {
             try
             {
-                List<SLotteryCalculator> tls = new List<SLotteryCalculator>();
+                List<SLotteryCalculator> chain = new List<SLotteryCalculator>();
                 double allInvestment = 0;
                 // The loop runs for rounds 1 to PushCycle inclusive.
                 for (int i = 1; i < App.LotteryCalcProject.PushCycle+1; i++)
@@ -71,7 +71,7 @@ namespace ixdaDex.ViewTools
                     {
                         // Each trial rebuilds the chain from empty, so a rejected multiple leaves
                         // no rows behind.
-                        tls.Clear();
+                        chain.Clear();
                         multiple = multiple + 0.01;
                         investment = multiple * App.LotteryCalcProject.PushOneCost *
                             App.LotteryCalcProject.PushNumberCount;
@@ -81,7 +81,7 @@ namespace ixdaDex.ViewTools
                         {
                             throw new Exception("想被玩死了？也没这样死的！");
                         }
-                        tls.Add(new SLotteryCalculator()
+                        chain.Add(new SLotteryCalculator()
                         {
                             iusse = i.ToString(),
                             multiple = multiple,
@@ -99,35 +99,35 @@ namespace ixdaDex.ViewTools
                         // in the chain measures against the same allInvestment + investment base.
                         for (int t = 0; t < App.LotteryCalcProject.PushPlanCount -1; t++)
                         {
-                            SLotteryCalculator ffs = tls.Last();
-                            double prft = ffs.profit /
+                            SLotteryCalculator lastRow = chain.Last();
+                            double nextMultiple = lastRow.profit /
                                 (App.LotteryCalcProject.PushOneCost *
                                         App.LotteryCalcProject.PushNumberCount);
-                            tls.Add(new SLotteryCalculator()
+                            chain.Add(new SLotteryCalculator()
                             {
-                                multiple = prft,
-                                investment = prft * App.LotteryCalcProject.PushOneCost *
+                                multiple = nextMultiple,
+                                investment = nextMultiple * App.LotteryCalcProject.PushOneCost *
                                         App.LotteryCalcProject.PushNumberCount,
                                 allInvestment = allInvestment + investment,
-                                profit = prft * App.LotteryCalcProject.PushOneBonus,
-                                getProfit = prft * App.LotteryCalcProject.PushOneBonus -
+                                profit = nextMultiple * App.LotteryCalcProject.PushOneBonus,
+                                getProfit = nextMultiple * App.LotteryCalcProject.PushOneBonus -
                                         (allInvestment + investment),
-                                repay = (prft * App.LotteryCalcProject.PushOneBonus -
+                                repay = (nextMultiple * App.LotteryCalcProject.PushOneBonus -
                                         (allInvestment + investment)) /
                                         (allInvestment + investment)
                             });
                         }
 
                         // The whole chain is judged by its last row's net result.
-                        if (tls.Last().getProfit < App.LotteryCalcProject.PushConstProfit)
+                        if (chain.Last().getProfit < App.LotteryCalcProject.PushConstProfit)
                         {
                             continue;
                         }
                         // Must run before the next round starts, because that round measures its
                         // net return against this total.
-                        allInvestment = allInvestment + tls.First().investment;
-                        tls.ForEach(list=>listSc.Add(list));
-                        tls.Clear();
+                        allInvestment = allInvestment + chain.First().investment;
+                        chain.ForEach(row=>calcRows.Add(row));
+                        chain.Clear();
                         break;
                     }
                 }

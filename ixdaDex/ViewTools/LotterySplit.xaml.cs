@@ -42,9 +42,9 @@ namespace ixdaDex.ViewTools
             // while they are still in the collection.
             FormatTabItemName();
 
-            ICore vICore = new CoreMeth();
+            ICore core = new CoreMeth();
 
-            ListBoxBindingInfo SplitData;
+            ListBoxBindingInfo splitData;
             // EL3D keeps only the third area. Split1 and Split2 stay unfilled, though
             // UpLotteryChangle still calls them.
             if (App.AppCoreProject.GameTypeGroup.Equals(EGameTypeGroup.EL3D))
@@ -52,8 +52,8 @@ namespace ixdaDex.ViewTools
                 TC_MainTabs.Items.Remove(TB_Item1);
                 TC_MainTabs.Items.Remove(TB_Item2);
 
-                SplitData = vICore.GetSplitChoicePosition3(App.AppCoreProject.GameTypeGroup);
-                Split3.FormatContent(SplitData);
+                splitData = core.GetSplitChoicePosition3(App.AppCoreProject.GameTypeGroup);
+                Split3.FormatContent(splitData);
             }
             else if (App.AppCoreProject.GameTypeGroup.Equals(EGameTypeGroup.BJWSC) ||
                      App.AppCoreProject.GameTypeGroup.Equals(EGameTypeGroup.WLFC))
@@ -62,21 +62,21 @@ namespace ixdaDex.ViewTools
                 TC_MainTabs.Items.Remove(TB_Item2);
                 TC_MainTabs.Items.Remove(TB_Item3);
 
-                SplitData = vICore.GetSplitChoicePosition1(App.AppCoreProject.GameTypeGroup);
-                Split1.FormatContent(SplitData);
+                splitData = core.GetSplitChoicePosition1(App.AppCoreProject.GameTypeGroup);
+                Split1.FormatContent(splitData);
             }
             else
             {
                 // Every other game type shows all three areas, each filled from its own position
                 // set.
-                SplitData = vICore.GetSplitChoicePosition1(App.AppCoreProject.GameTypeGroup);
-                Split1.FormatContent(SplitData);
+                splitData = core.GetSplitChoicePosition1(App.AppCoreProject.GameTypeGroup);
+                Split1.FormatContent(splitData);
 
-                SplitData = vICore.GetSplitChoicePosition2(App.AppCoreProject.GameTypeGroup);
-                Split2.FormatContent(SplitData);
+                splitData = core.GetSplitChoicePosition2(App.AppCoreProject.GameTypeGroup);
+                Split2.FormatContent(splitData);
 
-                SplitData = vICore.GetSplitChoicePosition3(App.AppCoreProject.GameTypeGroup);
-                Split3.FormatContent(SplitData);
+                splitData = core.GetSplitChoicePosition3(App.AppCoreProject.GameTypeGroup);
+                Split3.FormatContent(splitData);
             }
         }
 
@@ -97,47 +97,47 @@ namespace ixdaDex.ViewTools
             }
             else
             {
-                string vStrTimes = string.Empty;
+                string roundText = string.Empty;
 
                 switch (App.AppCoreProject.GameTypeGroup)
                 {
                     // This table only swaps the "輪" in the XAML headers. A type left without a
                     // value, such as WLFC or one not listed, keeps the headers as they are.
                     case EGameTypeGroup.CQSF:
-                        vStrTimes = "輪";
+                        roundText = "輪";
                         break;
                     case EGameTypeGroup.CQKL10:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.PKSC:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.EL3D:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.TWKL10:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.PKDJ:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.BJWSC:
-                        vStrTimes = "轮";
+                        roundText = "轮";
                         break;
                     case EGameTypeGroup.WLFC:
                         break;
                     case EGameTypeGroup.ES3D:
-                        vStrTimes = "輪";
+                        roundText = "輪";
                         break;
                 }
 
-                if (string.IsNullOrEmpty(vStrTimes) == false)
+                if (string.IsNullOrEmpty(roundText) == false)
                 {
                     foreach (TabItem item in TC_MainTabs.Items)
                     {
                         // Header is read back with ToString, so it has to stay plain text for the
                         // replace to work.
-                        item.Header = item.Header.ToString().Replace("輪", vStrTimes);
+                        item.Header = item.Header.ToString().Replace("輪", roundText);
                     }
                 }
             }

@@ -66,40 +66,40 @@ namespace ixdaDex.ViewTools
 
         void TB_ResourceData_TextChanged(object sender, TextChangedEventArgs e)
         {            
-            // Step is the count of positions parsed from the first item's name. This assumes
-            // LB_PositionList holds at least one item.
-            var Step = PublicExtendedFun.ToAnalyPosition(((ListBoxItemsSource)LB_PositionList.Items[0]).Name).Count;
-            var listString = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, Step);
+            // positionCount is the count of positions parsed from the first item's name. This
+            // assumes LB_PositionList holds at least one item.
+            var positionCount = PublicExtendedFun.ToAnalyPosition(((ListBoxItemsSource)LB_PositionList.Items[0]).Name).Count;
+            var baseNumbers = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, positionCount);
             // The 任选, 任二复式 and 任二组选 groups pass filter as false. Every other game type group
             // passes true.
             bool filter = !(App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任选 || App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任二复式 || App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任二组选);
-            var temp = _cpApi.LotteryFormat(TB_ResourceData.Text, filter, listString);
+            var numbers = _cpApi.LotteryFormat(TB_ResourceData.Text, filter, baseNumbers);
             if (App.AppCoreProject.GameTypeGroup.Equals(EGameTypeGroup.任二组选))
             {
                 // Under 任二组选 the count shown is the count after SingleToGroup, so it matches what
                 // Button_Click would split.
-                temp = _cpApi.SingleToGroup(temp);
+                numbers = _cpApi.SingleToGroup(numbers);
             }
-            TB_NumberCount.Text = temp.Count.ToString();
+            TB_NumberCount.Text = numbers.Count.ToString();
             // The list is only needed for its count and is emptied once the count is shown.
-            temp.Clear();
+            numbers.Clear();
         }
             
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             var source = new List<string[]>();
-            var Step = PublicExtendedFun.ToAnalyPosition(((ListBoxItemsSource)LB_PositionList.Items[0]).Name).Count;
-            var listString = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, Step);
+            var positionCount = PublicExtendedFun.ToAnalyPosition(((ListBoxItemsSource)LB_PositionList.Items[0]).Name).Count;
+            var baseNumbers = PublicExtendedFun.GetBaseNumberString(App.AppCoreProject.GameTypeGroup, positionCount);
             bool filter = !(App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任选 || App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任二复式 || App.AppCoreProject.GameTypeGroup == EGameTypeGroup.任二组选);
             // Text made only of line breaks counts as empty. Number sets are then taken from
             // GetLotteryNumberList instead of the text box.
             if (TB_ResourceData.Text.Replace(Environment.NewLine, "").Length >= 1)
             {
-                source = _cpApi.LotteryFormat(TB_ResourceData.Text, filter, listString);
+                source = _cpApi.LotteryFormat(TB_ResourceData.Text, filter, baseNumbers);
             }
             else
             {
-                source = _cpApi.GetLotteryNumberList(filter, false, listString);
+                source = _cpApi.GetLotteryNumberList(filter, false, baseNumbers);
             }
             if (App.AppCoreProject.GameTypeGroup.Equals(EGameTypeGroup.任二组选))
             {
@@ -110,14 +110,14 @@ namespace ixdaDex.ViewTools
 
                 // Only the first checked RadioButton under P_Split counts; if none is checked the
                 // click ends silently, with no tip shown.
-                ToggleButton t1 = EnumVisual<RadioButton>(P_Split).FirstOrDefault(a => ((RadioButton)a).IsChecked == true) as ToggleButton;
-                if (t1 != null)
+                ToggleButton checkedButton = EnumVisual<RadioButton>(P_Split).FirstOrDefault(a => a.IsChecked == true);
+                if (checkedButton != null)
                 {
-                    bool smartSplit = t1.Tag.ToString().Contains("Smart");
+                    bool smartSplit = checkedButton.Tag.ToString().Contains("Smart");
                     // The Tag carries the split count after the letters are stripped, e.g.
                     // "Smart5" gives 5 groups with smart splitting and "5" gives 5 even groups. A
                     // Tag with no digits makes int.Parse throw.
-                    int splitCount = int.Parse(Regex.Replace(t1.Tag.ToString(), "[a-zA-Z]", ""));
+                    int splitCount = int.Parse(Regex.Replace(checkedButton.Tag.ToString(), "[a-zA-Z]", ""));
                     // At least two groups, and no more groups than number sets. Otherwise the
                     // method falls through to the format tip below.
                     if (splitCount>=2 && source.Count>= splitCount)
@@ -152,26 +152,26 @@ namespace ixdaDex.ViewTools
         /// 枚举可视化子项[T]
         /// </summary>
         /// <typeparam name="T">要查找的控件类型</typeparam>
-        /// <param name="myVisual">母体</param>
-        private static List<ToggleButton> EnumVisual<T>(Visual myVisual)
+        /// <param name="parent">母体</param>
+        private static List<ToggleButton> EnumVisual<T>(Visual parent)
         {
-            var tList = new List<ToggleButton>();
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(myVisual); i++)
+            var buttons = new List<ToggleButton>();
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
-                var childVisual = (Visual)VisualTreeHelper.GetChild(myVisual, i);
+                var childVisual = (Visual)VisualTreeHelper.GetChild(parent, i);
                 if (childVisual != null)
                 {
                     if (childVisual is T)
                     {
-                        tList.Add(childVisual as ToggleButton);
+                        buttons.Add(childVisual as ToggleButton);
                     }
                     else
                     {
-                        tList = tList.Concat(EnumVisual<T>(childVisual)).ToList();
+                        buttons = buttons.Concat(EnumVisual<T>(childVisual)).ToList();
                     }
                 }
             }
-            return tList;
+            return buttons;
         }
 
         private void Button_Click_Text(object sender, RoutedEventArgs e)
@@ -206,10 +206,10 @@ namespace ixdaDex.ViewTools
                 // The button's Tag must equal the Id of a split item. This throws when no split
                 // has run yet (_splitResult is null), and the catch turns that into the generic
                 // tip.
-                var temp = _splitResult.FirstOrDefault(a => a.Id.Equals(((Button)sender).Tag.ToString()));
-                if (temp != null)
+                var splitItem = _splitResult.FirstOrDefault(a => a.Id.Equals(((Button)sender).Tag.ToString()));
+                if (splitItem != null)
                 {
-                    string lotteryNumbers = PublicExtendedFun.LotteryToSpiltGroup(temp.NumberList);
+                    string lotteryNumbers = PublicExtendedFun.LotteryToSpiltGroup(splitItem.NumberList);
                     // Joining a one-element array yields lotteryNumbers unchanged.
                     Clipboard.SetDataObject(string.Join(" ", new[] { lotteryNumbers }));
                     Messages.ShowTip("已将号码复制到剪贴板.", this);
@@ -250,7 +250,7 @@ namespace ixdaDex.ViewTools
                 // LB_PositionList.ItemsSource must be a List<ListBoxItemsSource> or the cast
                 // throws.
                 var positions = ((List<ListBoxItemsSource>)LB_PositionList.ItemsSource).Where(a=>a.IsCheck).Select(a => PublicExtendedFun.ToAnalyPosition(a.Name)).ToList();
-                var tempDatas = new CoreMeth().LotterySplitChart(activeRow, positions, 50);
+                var chartData = new CoreMeth().LotterySplitChart(activeRow, positions, 50);
 
                 // The chart and its one line series are built once and then reused. Later calls
                 // only refill _chartBindData, which the series is bound to through DataSource.
@@ -274,24 +274,24 @@ namespace ixdaDex.ViewTools
                     _chart.Theme = "DesignTheme";
                     _chart.View3D = false;
 
-                    DataSeries d1 = new DataSeries();
-                    d1.MarkerSize = 12;
-                    d1.LineThickness = 2;
-                    d1.DataMappings.Add(new DataMapping { MemberName = "Number", Path = "Number" });
-                    d1.DataMappings.Add(new DataMapping { MemberName = "Value", Path = "CombinationCount" });
-                    d1.DataMappings.Add(new DataMapping { MemberName = "Name", Path = "Name" });
-                    d1.DataSource = _chartBindData;
-                    d1.LabelEnabled = true;
-                    d1.RenderAs = RenderAs.Line;
-                    _chart.Series.Add(d1);
+                    DataSeries series = new DataSeries();
+                    series.MarkerSize = 12;
+                    series.LineThickness = 2;
+                    series.DataMappings.Add(new DataMapping { MemberName = "Number", Path = "Number" });
+                    series.DataMappings.Add(new DataMapping { MemberName = "Value", Path = "CombinationCount" });
+                    series.DataMappings.Add(new DataMapping { MemberName = "Name", Path = "Name" });
+                    series.DataSource = _chartBindData;
+                    series.LabelEnabled = true;
+                    series.RenderAs = RenderAs.Line;
+                    _chart.Series.Add(series);
                     P_ChartRoot.Children.Add(_chart);
                 }
                 // Replacing the bound collection's items in place lets the chart update with
                 // AnimatedUpdate instead of being rebuilt.
                 _chartBindData.Clear();
-                for (int i = 0; i < tempDatas.Count; i++)
+                for (int i = 0; i < chartData.Count; i++)
                 {
-                    _chartBindData.Add(tempDatas[i]);
+                    _chartBindData.Add(chartData[i]);
                 }
             }
             

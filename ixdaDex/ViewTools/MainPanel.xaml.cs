@@ -38,32 +38,32 @@ namespace ixdaDex.ViewTools
 		{
 			// The event passes the tool as the sender, so sender must be a boxed EToolType or this
 			// cast throws.
-			EToolType eType = (EToolType)sender;
+			EToolType toolType = (EToolType)sender;
 			TabItem tabItem = null;
 			foreach (TabItem item in TB_Tools.Items)
 			{
 				// Tags hold the enum name as a string, so each tool has at most one tab, found by
 				// that name.
-				if (item.Tag.ToString().Equals(eType.ToString()))
+				if (item.Tag.ToString().Equals(toolType.ToString()))
 				{
 					tabItem = item;
 				}
 			}
 			if (tabItem == null)
 			{
-				switch (eType)
+				switch (toolType)
 				{
 					case EToolType.CalcWC:
-						TB_Tools.Items.Add(new TabItem { Content = new LotteryCalc(), Tag = eType.ToString(), IsSelected = true });
+						TB_Tools.Items.Add(new TabItem { Content = new LotteryCalc(), Tag = toolType.ToString(), IsSelected = true });
 						break;
 					case EToolType.CalcWCTG:
-						TB_Tools.Items.Add(new TabItem { Content = new LotteryPushCalc(), Tag = eType.ToString(), IsSelected = true });
+						TB_Tools.Items.Add(new TabItem { Content = new LotteryPushCalc(), Tag = toolType.ToString(), IsSelected = true });
 						break;
 					case EToolType.CalcProba:
-						TB_Tools.Items.Add(new TabItem { Content = new LotteryProbaCalc(), Tag = eType.ToString(), IsSelected = true });
+						TB_Tools.Items.Add(new TabItem { Content = new LotteryProbaCalc(), Tag = toolType.ToString(), IsSelected = true });
 						break;
 					case EToolType.CalcSplit:
-						TB_Tools.Items.Add(new TabItem { Content = new LotterySplit(), Tag = eType.ToString(), IsSelected = true });
+						TB_Tools.Items.Add(new TabItem { Content = new LotterySplit(), Tag = toolType.ToString(), IsSelected = true });
 						break;
 				}
 				// Once any tab exists, the advertising panel is taken out of the grid for good;
