@@ -105,37 +105,37 @@ namespace ixdaDex
 
         private static List<CLottDataItem> FormatLotteryData(List<LotteryItem> datas)
         {
-            List<CLottDataItem> liData = new List<CLottDataItem>();
+            List<CLottDataItem> formattedData = new List<CLottDataItem>();
             if (datas.Count >= 1)
             {
-                char[] separator = new char[] { ',', '+', '=' };
+                char[] fixedSeparators = new char[] { ',', '+', '=' };
                 // Separators are the fixed set plus every non-digit character found in the first
                 // record's code, so later records are assumed to use the same style.
-                var separatorDistinctArr = separator.Concat(Regex.Replace(datas.First().OpenCode, @"\d", "")).Distinct().ToArray();
+                var separators = fixedSeparators.Concat(Regex.Replace(datas.First().OpenCode, @"\d", "")).Distinct().ToArray();
                 for (int i = 0; i < datas.Count; i++)
                 {
-                    List<int> numArr;
+                    List<int> numbers;
                     try
                     {
                         // A record whose code has an empty piece or a non-numeric piece is skipped
                         // rather than failing the whole batch.
-                        numArr = datas[i].OpenCode.Split(separatorDistinctArr).Select(p => int.Parse(p)).ToList();
+                        numbers = datas[i].OpenCode.Split(separators).Select(p => int.Parse(p)).ToList();
                     }
-                    catch (Exception epx)
+                    catch (Exception ex)
                     {
                         continue;
                     }
-                    DateTime op;
-                    if (!DateTime.TryParse(datas[i].OpenTime, out op))
+                    DateTime openTime;
+                    if (!DateTime.TryParse(datas[i].OpenTime, out openTime))
                     {
                         // An unparseable open time is kept as MinValue, so the draw is still
                         // stored.
-                        op = DateTime.MinValue;
+                        openTime = DateTime.MinValue;
                     }
-                    liData.Add(new CLottDataItem { LottIssue = datas[i].Expect, LottNumb = numArr, OpenTime = op });
+                    formattedData.Add(new CLottDataItem { LottIssue = datas[i].Expect, LottNumb = numbers, OpenTime = openTime });
                 }
             }
-            return liData;
+            return formattedData;
         }
 
         /// <summary>
@@ -152,10 +152,10 @@ namespace ixdaDex
                 }
                 // Issues sort as strings, so the newest-last order holds only while issue strings
                 // share one fixed width.
-                var newest2000 = dicData.Values.OrderBy(p => p.LottIssue).ToList();
+                var sortedData = dicData.Values.OrderBy(p => p.LottIssue).ToList();
                 // With 2500 items this skips 500 and keeps the last 2000; with fewer, a negative
                 // skip keeps everything.
-                var newestData = newest2000.Skip(newest2000.Count() - 2000).ToList();//取最新2000数据
+                var newestData = sortedData.Skip(sortedData.Count() - 2000).ToList();//取最新2000数据
                 // The shared history is swapped on the UI thread; the file save then runs on the
                 // calling thread.
                 Application.Current.Dispatcher.Invoke(new Action(() =>

@@ -95,10 +95,10 @@ namespace ixdaDex
                         if (AppCoreProject.AppAdverMain != null
                             && AppCoreProject.AppAdverMain.UseState)
                         {
-                            var imgPathSite = new Base().GetAdverImgList(HelpwinPathProject._AdvMainFilePath);
+                            var adverImgList = new Base().GetAdverImgList(HelpwinPathProject._AdvMainFilePath);
                             foreach (var item in _advMainImgList)
                             {
-                                var imgItem = imgPathSite.Get(item.Key);
+                                var imgItem = adverImgList.Get(item.Key);
                                 if (imgItem != null && imgItem.ImgSource != null)
                                 {
                                     item.Value.SetSource(imgItem.ImgSource);

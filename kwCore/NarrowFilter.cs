@@ -48,19 +48,19 @@ namespace kwCore
         /// </summary>
         public bool Keep(string[] bet)
         {
-            int[] v = bet.Select(int.Parse).ToArray();
-            if (Positions != null && Enumerable.Range(0, v.Length).Any(i => i < Positions.Length && Positions[i] != null && !Positions[i].Contains(v[i]))) return false;
-            if (Contain != null && Contain.Any(n => !v.Contains(n))) return false;
-            if (Exclude != null && Exclude.Any(n => v.Contains(n))) return false;
-            int sum = v.Sum(), span = v.Max() - v.Min();
+            int[] numbers = bet.Select(int.Parse).ToArray();
+            if (Positions != null && Enumerable.Range(0, numbers.Length).Any(i => i < Positions.Length && Positions[i] != null && !Positions[i].Contains(numbers[i]))) return false;
+            if (Contain != null && Contain.Any(n => !numbers.Contains(n))) return false;
+            if (Exclude != null && Exclude.Any(n => numbers.Contains(n))) return false;
+            int sum = numbers.Sum(), span = numbers.Max() - numbers.Min();
             if (sum < SumMin || sum > SumMax || span < SpanMin || span > SpanMax) return false;
-            if (OddCounts != null && !OddCounts.Contains(v.Count(n => n % 2 == 1))) return false;
-            if (BigCounts != null && !BigCounts.Contains(v.Count(n => n >= BigFrom))) return false;
-            if (PrimeCounts != null && !PrimeCounts.Contains(v.Count(IsPrime))) return false;
-            if (Routes != null && !Routes.Contains(string.Concat(v.Select(n => n % 3)))) return false;
-            int distinct = v.Distinct().Count();
+            if (OddCounts != null && !OddCounts.Contains(numbers.Count(n => n % 2 == 1))) return false;
+            if (BigCounts != null && !BigCounts.Contains(numbers.Count(n => n >= BigFrom))) return false;
+            if (PrimeCounts != null && !PrimeCounts.Contains(numbers.Count(IsPrime))) return false;
+            if (Routes != null && !Routes.Contains(string.Concat(numbers.Select(n => n % 3)))) return false;
+            int distinct = numbers.Distinct().Count();
             if (Forms != null && !Forms.Contains(distinct)) return false;
-            if (Run != null && Run != (distinct == v.Length && span == v.Length - 1)) return false;
+            if (Run != null && Run != (distinct == numbers.Length && span == numbers.Length - 1)) return false;
             return true;
         }
 

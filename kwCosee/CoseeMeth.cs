@@ -267,19 +267,19 @@ namespace kwCosee
             SChartAnalyResult result = Result(item.Name.ToDescription(), draws);
             foreach (CLottDataItem draw in draws)
             {
-                List<int> n = Numbers(draw, positions);
-                int[] routes = Enumerable.Range(0, 3).Select(r => n.Count(a => a % 3 == r)).ToArray();
+                List<int> numbers = Numbers(draw, positions);
+                int[] routes = Enumerable.Range(0, 3).Select(r => numbers.Count(a => a % 3 == r)).ToArray();
                 string label;
                 double value;
                 switch ((EChoiceIndex)item.Name)
                 {
-                    case EChoiceIndex.和值: value = n.Sum(); label = value.ToString(); break;
-                    case EChoiceIndex.跨度: value = n.Max() - n.Min(); label = value.ToString(); break;
-                    case EChoiceIndex.大小: value = n.Count(a => IsBig(a, pool)); label = value + ":" + (n.Count - value); break;
-                    case EChoiceIndex.单双: value = n.Count(a => a % 2 == 1); label = value + ":" + (n.Count - value); break;
-                    case EChoiceIndex.质合: value = n.Count(IsPrime); label = value + ":" + (n.Count - value); break;
+                    case EChoiceIndex.和值: value = numbers.Sum(); label = value.ToString(); break;
+                    case EChoiceIndex.跨度: value = numbers.Max() - numbers.Min(); label = value.ToString(); break;
+                    case EChoiceIndex.大小: value = numbers.Count(a => IsBig(a, pool)); label = value + ":" + (numbers.Count - value); break;
+                    case EChoiceIndex.单双: value = numbers.Count(a => a % 2 == 1); label = value + ":" + (numbers.Count - value); break;
+                    case EChoiceIndex.质合: value = numbers.Count(IsPrime); label = value + ":" + (numbers.Count - value); break;
                     case EChoiceIndex.零一二路: value = routes[0]; label = string.Join(":", routes); break;
-                    default: value = n.Distinct().Count(); label = value == 1 ? "豹子" : value < n.Count ? "对子" : "全不同"; break;
+                    default: value = numbers.Distinct().Count(); label = value == 1 ? "豹子" : value < numbers.Count ? "对子" : "全不同"; break;
                 }
                 result.ResultData.Add(new SChartResultData { XLabel = draw.LottIssue, YValue = value, YLabel = label });
             }

@@ -205,7 +205,7 @@ namespace kwCplan
                 IsLott = play.IsLott,
                 isGroupNumb = play.IsGroup,
                 CodeLength = play.Positions.Count,
-                ResultList = open == null ? new List<string[]>() : ((ICpApi)new CpApi()).GetLotteryNumberList(play.IsLott, play.IsGroup,
+                ResultList = open == null ? new List<string[]>() : new CpApi().GetLotteryNumberList(play.IsLott, play.IsGroup,
                     play.IsGroup ? play.Positions.Select(a => open.Sets[0]).ToList() : open.Sets),
             };
         }
@@ -346,7 +346,7 @@ namespace kwCplan
         private static Settlement Settle(CBettingItem item, Dictionary<string, CLottDataItem> draws)
         {
             Settlement settlement = new Settlement();
-            List<int[]> resource = ((ICacheInfo)new CacheInfo()).ReadPlanTestCacheFile(item.BettingDataFilePath)
+            List<int[]> resource = new CacheInfo().ReadPlanTestCacheFile(item.BettingDataFilePath)
                 .Select(a => a.Select(n => { int v; return int.TryParse(n, out v) ? v : -1; }).ToArray()).ToList();
             double bonus = Bonus(item.PlanTestType) * BonusUnit(item.BonusType);
             foreach (CBettingContent row in item.BettingTestInfo)
@@ -398,7 +398,7 @@ namespace kwCplan
             planTestItem.PlanCycleCache.Clear();
             if (draws.Count == 0) return;
             double unit = BonusUnit(planTestItem.BonusType);
-            double oneCost = (double)planTestItem.ResourceDataCount * unit * 2.0 * (double)planTestItem.TestPositionList.Count;
+            double oneCost = planTestItem.ResourceDataCount * unit * 2.0 * planTestItem.TestPositionList.Count;
             double oneBonus = Bonus(planTestItem.ChoiceTestName) * unit;
             int dayCount = DayIssueCount(draws);
             string issue = draws.Last().LottIssue;

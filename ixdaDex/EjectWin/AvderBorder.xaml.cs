@@ -28,9 +28,9 @@ namespace ixdaDex.EjectWin
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
             ((Button)sender).IsEnabled = false;
-            var ttmpStoryboard = (System.Windows.Media.Animation.Storyboard)Resources["ttmpStoryboard"];
-            ttmpStoryboard.Completed += storyboard_Completed;
-            ttmpStoryboard.Begin();
+            var storyboard = (System.Windows.Media.Animation.Storyboard)Resources["ttmpStoryboard"];
+            storyboard.Completed += storyboard_Completed;
+            storyboard.Begin();
         }
 
         private void storyboard_Completed(object sender, EventArgs e)

@@ -21,7 +21,7 @@ namespace ixdaDex.TitleControl {
         /// <summary>
         /// The request of each tab, by tab index, so a reply fills the tab that asked for it.
         /// </summary>
-        private WebSerApp[] _webSAs = new WebSerApp[2];
+        private WebSerApp[] _tabRequests = new WebSerApp[2];
 
         /// <summary>
         /// eoticeType is later used as the tab index: 0 selects notices, 1 selects videos.
@@ -32,10 +32,10 @@ namespace ixdaDex.TitleControl {
             this._eoticeType = eoticeType;
             // Setup waits for ContentRendered so the tab control and lists are in place when the
             // first request goes out.
-            this.ContentRendered += new EventHandler(DisAllPlan_ContentRendered);
+            this.ContentRendered += new EventHandler(AppEoticeWin_ContentRendered);
         }
 
-        void DisAllPlan_ContentRendered(object sender, EventArgs e) {
+        void AppEoticeWin_ContentRendered(object sender, EventArgs e) {
             this.LB_AppEoticeVideo.SelectionChanged += new SelectionChangedEventHandler(LB_AppEoticeVideo_SelectionChanged);
 
             // The tab is selected before the handler is attached, so this change does not start a
@@ -46,14 +46,14 @@ namespace ixdaDex.TitleControl {
         }
 
         void TB_MainTabControl_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            int k = this.TB_MainTabControl.SelectedIndex;
+            int tabIndex = this.TB_MainTabControl.SelectedIndex;
             // A list whose ItemsSource is already set is not fetched again. Tabs other than 0 and
             // 1 never load.
-            if (k == 0 && this.LB_AppEoticeMessage.ItemsSource == null) {
-                GetAppEoticeDetailed(k);
+            if (tabIndex == 0 && this.LB_AppEoticeMessage.ItemsSource == null) {
+                GetAppEoticeDetailed(tabIndex);
             }
-            else if (k == 1 && this.LB_AppEoticeVideo.ItemsSource == null) {
-                GetAppEoticeDetailed(k);
+            else if (tabIndex == 1 && this.LB_AppEoticeVideo.ItemsSource == null) {
+                GetAppEoticeDetailed(tabIndex);
             }
         }
         #endregion
@@ -67,10 +67,10 @@ namespace ixdaDex.TitleControl {
             parameter.Add("gameType", App.AppCoreProject.GameType.ToString());
             parameter.Add("type", index.ToString());
 
-            elreTra.WebSerApp webSA = new elreTra.WebSerApp();
-            webSA.DownCompleted += new WebSerApp.DelegateDownData(web_DownCompleted);
-            _webSAs[index] = webSA;
-            webSA.SerDownAsyn<List<AppEoticeResult>>(uri, parameter);
+            elreTra.WebSerApp request = new elreTra.WebSerApp();
+            request.DownCompleted += new WebSerApp.DelegateDownData(web_DownCompleted);
+            _tabRequests[index] = request;
+            request.SerDownAsyn<List<AppEoticeResult>>(uri, parameter);
 
             this.BT_UpWait.Visibility = Visibility.Visible;
         }
@@ -88,14 +88,14 @@ namespace ixdaDex.TitleControl {
                 // The callback may arrive off the UI thread, so all control updates are marshalled
                 // to the dispatcher.
                 Application.Current.Dispatcher.Invoke(new Action(() => {
-                    int k = Array.IndexOf(_webSAs, e.Source);
-                    if (k == 0) {
+                    int tabIndex = Array.IndexOf(_tabRequests, e.Source);
+                    if (tabIndex == 0) {
                         this.BT_UpWait.Visibility = Visibility.Collapsed;
 
                         this.LB_AppEoticeMessage.ItemsSource = null;
                         this.LB_AppEoticeMessage.ItemsSource = result;
                     }
-                    else if (k == 1) {
+                    else if (tabIndex == 1) {
                         this.BT_UpWait.Visibility = Visibility.Collapsed;
 
                         this.LB_AppEoticeVideo.ItemsSource = null;
@@ -114,13 +114,13 @@ namespace ixdaDex.TitleControl {
 
         #region 跳转
         private void LB_AppEoticeVideo_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            object obj = this.LB_AppEoticeVideo.SelectedItem;
-            if (obj != null) {
+            object selected = this.LB_AppEoticeVideo.SelectedItem;
+            if (selected != null) {
                 // Resetting the selection lets the same entry open again on the next click. It
                 // raises this handler again with a null item, which the null check ignores.
                 this.LB_AppEoticeVideo.SelectedIndex = -1;
 
-                AppEoticeResult result = (AppEoticeResult)obj;
+                AppEoticeResult result = (AppEoticeResult)selected;
                 ExtendedFun.OpenUri(result.EoticeUri);
             }
         }

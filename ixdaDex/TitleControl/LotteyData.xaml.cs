@@ -39,10 +39,10 @@ namespace ixdaDex.TitleControl
         {
             // The template only exists after rendering, so the scroll viewer is looked up here
             // rather than in the constructor.
-            object temp = this.DG_LotteyData.Template.FindName("DG_ScrollViewer", this.DG_LotteyData);
-            if (temp != null && temp is ScrollViewer)
+            object templatePart = this.DG_LotteyData.Template.FindName("DG_ScrollViewer", this.DG_LotteyData);
+            if (templatePart != null && templatePart is ScrollViewer)
             {
-                _scrollViewer = (ScrollViewer)temp;
+                _scrollViewer = (ScrollViewer)templatePart;
             }
             // Loads the grid once the scroll viewer is known, so the first load also scrolls to
             // the newest draw.

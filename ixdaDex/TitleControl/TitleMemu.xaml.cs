@@ -42,10 +42,10 @@ namespace ixdaDex.TitleControl
                 _lotteryDataWin = new LotteyData();
                 // Cancelling the close keeps the window reusable; a closed Window cannot be shown
                 // again.
-                _lotteryDataWin.Closing += (sd, ea) =>
+                _lotteryDataWin.Closing += (s, args) =>
                 {
-                    ((Window)sd).Hide();
-                    ea.Cancel = true;
+                    ((Window)s).Hide();
+                    args.Cancel = true;
                 };
                 _lotteryDataWin.Show();
             }
@@ -65,9 +65,9 @@ namespace ixdaDex.TitleControl
         {
             // Modal and owned by the main window, so it stays on top and blocks the main window
             // until closed.
-            Window temp = new ixdaDex.MenuWin.LotteysTest();
-            temp.Owner = Application.Current.MainWindow;
-            temp.ShowDialog();
+            Window lotteryTestWin = new ixdaDex.MenuWin.LotteysTest();
+            lotteryTestWin.Owner = Application.Current.MainWindow;
+            lotteryTestWin.ShowDialog();
         }
         #endregion
 
@@ -79,9 +79,9 @@ namespace ixdaDex.TitleControl
         /// <param name="e"></param>
         private void Button_Click_SystemSet(object sender, RoutedEventArgs e)
         {
-            Window temp = new SystemSet();
-            temp.Owner = Application.Current.MainWindow;
-            temp.ShowDialog();
+            Window systemSetWin = new SystemSet();
+            systemSetWin.Owner = Application.Current.MainWindow;
+            systemSetWin.ShowDialog();
         }
         /// <summary>
         /// 系统工具

@@ -41,30 +41,30 @@ namespace ixdaDex.View
         {
             // One core instance serves every tab; each call is keyed by the current game type
             // group.
-            kwCore.ICore _core = new kwCore.CoreMeth();
+            kwCore.ICore core = new kwCore.CoreMeth();
 
             //方案投注
-            this.PlanBet.SetChoiceItemList(_core.GetChoiceItemList(kwBasemo.App.AppCoreProject.GameTypeGroup));
+            this.PlanBet.SetChoiceItemList(core.GetChoiceItemList(kwBasemo.App.AppCoreProject.GameTypeGroup));
 
             //方案检测
-            this.ViewPlanTest.SetChoiceItemList(_core.GetChoiceItemPlanTest(kwBasemo.App.AppCoreProject.GameTypeGroup));
+            this.ViewPlanTest.SetChoiceItemList(core.GetChoiceItemPlanTest(kwBasemo.App.AppCoreProject.GameTypeGroup));
 
             //全景
-            this.ViewAllSee.SetChoiceItemList(_core.GetChoiceItemChart(kwBasemo.App.AppCoreProject.GameTypeGroup));
+            this.ViewAllSee.SetChoiceItemList(core.GetChoiceItemChart(kwBasemo.App.AppCoreProject.GameTypeGroup));
 
             //走势图表
-            this.ViewIndexTrend.SetChoiceItemList(_core.GetChoiceItemIndexTrend(kwBasemo.App.AppCoreProject.GameTypeGroup));
+            this.ViewIndexTrend.SetChoiceItemList(core.GetChoiceItemIndexTrend(kwBasemo.App.AppCoreProject.GameTypeGroup));
 
             //当红指标
-            this.ViewIndexSum.SetChoiceItemList(_core.GetChoiceItemIndexSum(kwBasemo.App.AppCoreProject.GameTypeGroup));
+            this.ViewIndexSum.SetChoiceItemList(core.GetChoiceItemIndexSum(kwBasemo.App.AppCoreProject.GameTypeGroup));
 
             //冷热分析
-            List<kwBasety.Structs.ListViewChoiceItem> _posList = _core.GetChoiceItemPosition(kwBasemo.App.AppCoreProject.GameTypeGroup);
+            List<kwBasety.Structs.ListViewChoiceItem> positionList = core.GetChoiceItemPosition(kwBasemo.App.AppCoreProject.GameTypeGroup);
             // Cold and hot analysis and missing data share this same position list instance.
-            this.ViewColdHeat.SetChoiceItemList(_posList);
+            this.ViewColdHeat.SetChoiceItemList(positionList);
 
             //遗漏数据
-            this.ViewMissing.SetChoiceItemList(_posList);
+            this.ViewMissing.SetChoiceItemList(positionList);
         }
     }
 }

@@ -22,25 +22,25 @@ namespace ixdaDex.View
         {
             // Unsubscribing makes the tab setup run once even if the control is loaded again.
             this.Loaded -= ChoiceItem_Loaded;
-            List<EGameTypeGroup> sscGroup = new List<EGameTypeGroup>() {
+            List<EGameTypeGroup> groups = new List<EGameTypeGroup>() {
                 EGameTypeGroup.SSC,
                 EGameTypeGroup.Esaby,
                 EGameTypeGroup.Schedule
             };
             // The second tab is only for the first group of game types, and never for that one
             // excluded game type.
-            if (!sscGroup.Contains(kwBasemo.App.AppCoreProject.GameTypeGroup)
+            if (!groups.Contains(kwBasemo.App.AppCoreProject.GameTypeGroup)
                 || kwBasemo.App.AppCoreProject.GameType.Equals(EGameType.QQScj))
             {
                 TB_Item2.Visibility = Visibility.Collapsed;
             }
             // The same list is reused for the groups that hide the third tab.
-            sscGroup.Clear();
-            sscGroup.Add(EGameTypeGroup.Pk);
-            sscGroup.Add(EGameTypeGroup.Dice);
-            sscGroup.Add(EGameTypeGroup.Ssq);
+            groups.Clear();
+            groups.Add(EGameTypeGroup.Pk);
+            groups.Add(EGameTypeGroup.Dice);
+            groups.Add(EGameTypeGroup.Ssq);
             
-            if (sscGroup.Contains(kwBasemo.App.AppCoreProject.GameTypeGroup))
+            if (groups.Contains(kwBasemo.App.AppCoreProject.GameTypeGroup))
             {
                 TB_Item3.Visibility = Visibility.Collapsed;
             }

@@ -71,10 +71,10 @@ namespace ixdaDex.View
                 // one is removed.
                 if (AppCoreProject.AppAdverTitleTip != null && AppCoreProject.AppAdverTitleTip.UseState)
                 {
-                    var adverWindow = new Base().GetAdverTextList(HelpwinPathProject._AdvTipFilePath);
-                    if (adverWindow.Count >= 1)
+                    var adverTextList = new Base().GetAdverTextList(HelpwinPathProject._AdvTipFilePath);
+                    if (adverTextList.Count >= 1)
                     {
-                        _TextAdverPanel = new TextAdver(P_TipTextRoot, adverWindow);
+                        _TextAdverPanel = new TextAdver(P_TipTextRoot, adverTextList);
                         P_TipTextRoot.Child = _TextAdverPanel;
                         _TextAdverPanel.StartRun();
                     }

@@ -57,11 +57,11 @@ namespace ixdaDex.View
                 // With no ad settings, or ads turned off, the border is left empty.
                 if (kwBasemo.App.AppCoreProject.AppAdverTitle != null && kwBasemo.App.AppCoreProject.AppAdverTitle.UseState)//当启用广告时
                 {
-                    elreTra.AdverImgList _adverImgList = ((elreTra.IBase)new elreTra.Base()).GetAdverImgList(kwBasemo.App.HelpwinPathProject._AdvTitleFilePath);
+                    elreTra.AdverImgList adverImgList = new elreTra.Base().GetAdverImgList(kwBasemo.App.HelpwinPathProject._AdvTitleFilePath);
                     // An empty image list leaves the border empty and no thread is started.
-                    if (_adverImgList.Count >= 1)
+                    if (adverImgList.Count >= 1)
                     {
-                        _TitleAdverPanel = new TitleAdver(this.P_ImgPlaneRoot, _adverImgList);
+                        _TitleAdverPanel = new TitleAdver(this.P_ImgPlaneRoot, adverImgList);
                         this.P_ImgPlaneRoot.Child = _TitleAdverPanel;
                         // Runs only after the panel is in the border, because the thread writes to
                         // the panel's image.

@@ -29,13 +29,13 @@ namespace ixdaDex.View
             // Reads IsVisible, so the page is also dropped when a parent hides the panel.
             if (this.IsVisible)
             {
-                kwBasety.Classs.AppUri _uri = kwBasemo.App.AppCoreProject.AppUris.FirstOrDefault(i => i.UriName == "账户充值");
+                kwBasety.Classs.AppUri appUri = kwBasemo.App.AppCoreProject.AppUris.FirstOrDefault(i => i.UriName == "账户充值");
                 // A missing entry or an empty address both fall back to the fixed recharge page.
-                string _str_uri = _uri != null ? _uri.Uri : "";
-                _str_uri = string.IsNullOrEmpty(_str_uri) ? @"http://a.bct9.com/rechargeBank.jsp" : _str_uri;
+                string uri = appUri != null ? appUri.Uri : "";
+                uri = string.IsNullOrEmpty(uri) ? @"http://a.bct9.com/rechargeBank.jsp" : uri;
 
                 // The page is rebuilt each time the panel is shown and dropped again when hidden.
-                this.Content = new kwControl.WebPanel.FrameSite(_str_uri);
+                this.Content = new kwControl.WebPanel.FrameSite(uri);
             }
             else
             {

@@ -51,7 +51,7 @@ namespace ixdaDex.View
         /// <summary>
         /// 开始广告
         /// </summary>
-        private void Start(object obj)
+        private void Start(object state)
         {
             try
             {
@@ -100,7 +100,7 @@ namespace ixdaDex.View
         {
             // Image changes are put off while the pointer is over the banner, checking again every
             // 10 seconds.
-            while ((bool)_parentBorder.Dispatcher.Invoke(new Func<bool>(() => _parentBorder.IsMouseOver)))
+            while (_parentBorder.Dispatcher.Invoke(new Func<bool>(() => _parentBorder.IsMouseOver)))
             {
                 Thread.Sleep(10 * 1000);
             }

@@ -72,7 +72,7 @@ namespace ixdaDex.ViewModel
             var appEject = App.AppCoreProject.AppEjects.FirstOrDefault(p => p.WinType == 1);
             if (appEject != null)
             {
-                var ee = new Extension
+                var extensionWin = new Extension
                 {
                     Width = appEject.WinWidth,
                     Height = appEject.WinHeight,
@@ -80,7 +80,7 @@ namespace ixdaDex.ViewModel
                     Content = new FrameSite(appEject.ContentUri),
                     Owner = Application.Current.MainWindow,
                 };
-                ee.ShowDialog();
+                extensionWin.ShowDialog();
             }
             appEject = App.AppCoreProject.AppEjects.FirstOrDefault(p => p.WinType == 2);
             if (appEject != null)

@@ -36,10 +36,10 @@ namespace ixdaDex.ViewModel
             var threadSend = new Thread(StartSendTo) { IsBackground = true };
             threadSend.Start();
         }
-        private void StartSendTo(object obj)
+        private void StartSendTo(object state)
         {
-            ICplan sqq = new Cplan();
-            var error = sqq.SendToqq(_qqSendsList, _sendObject, _sendSleep);
+            ICplan cplan = new Cplan();
+            var error = cplan.SendToqq(_qqSendsList, _sendObject, _sendSleep);
             if (SendCompleteResult != null)
             {
                 // The result is raised on the UI thread, with the error value passed as sender.

@@ -30,7 +30,7 @@ namespace ixdaDex.ViewModel
         //创建窗体
         private void CreateCounterWindowThread()
         {
-            var wind = new HelpWindow
+            var window = new HelpWindow
             {
                 WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 Title = _winInfo.WinTitle,
@@ -39,16 +39,16 @@ namespace ixdaDex.ViewModel
             // Width and height both 0 means the window opens maximized.
             if (_winInfo.WinWidth == 0 && _winInfo.WinHeight == 0)
             {
-                wind.WindowState = WindowState.Maximized;
+                window.WindowState = WindowState.Maximized;
             }
             else
             {
-                wind.Width = _winInfo.WinWidth;
-                wind.Height = _winInfo.WinHeight;
+                window.Width = _winInfo.WinWidth;
+                window.Height = _winInfo.WinHeight;
             }
             // Loaded is raised on the popup's thread, so WindowOpenComplete handlers run off the
             // main UI thread.
-            wind.Loaded += delegate
+            window.Loaded += delegate
             {
                 if (WindowOpenComplete != null)
                 {
@@ -57,13 +57,13 @@ namespace ixdaDex.ViewModel
             };
             // Closing the window shuts down this thread's dispatcher, which lets Dispatcher.Run
             // return and the thread end.
-            wind.Closed += delegate(object s, EventArgs e)
+            window.Closed += delegate(object s, EventArgs e)
             {
                 ((Window)s).Dispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                 ((Window)s).Content = null;
                 GC.Collect();
             };
-            wind.Show();
+            window.Show();
             // Runs the message loop for this thread until the Closed handler shuts it down.
             Dispatcher.Run();
         }

@@ -21,7 +21,7 @@ namespace ixdaDex.ViewModel
         /// Keeps the System.Threading.Timer referenced so it stays alive and keeps firing for the
         /// life of this object.
         /// </summary>
-        private Timer ti;
+        private Timer _timer;
 
         /// <summary>
         /// 启动时检测
@@ -30,7 +30,7 @@ namespace ixdaDex.ViewModel
         {
             // Due time 60000 ms (1 minute), then period 180000 ms (3 minutes); callbacks run on a
             // thread-pool thread, not the UI thread.
-            ti = new Timer(TimerTick, null, 1000 * 60 * 1, 1000 * 60 * 3);//1分钟以后第一次更新，之后每180秒再次更新
+            _timer = new Timer(TimerTick, null, 1000 * 60 * 1, 1000 * 60 * 3);//1分钟以后第一次更新，之后每180秒再次更新
         }
         /// <summary>
         /// 测试广告
@@ -39,18 +39,18 @@ namespace ixdaDex.ViewModel
         {
             // Reads the file version from the entry assembly's AssemblyFileVersionAttribute; First
             // throws if the attribute is absent.
-            string v = Application.ResourceAssembly.GetCustomAttributes(typeof(System.Reflection.AssemblyFileVersionAttribute), false).OfType<System.Reflection.AssemblyFileVersionAttribute>().First().Version;
+            string appVersion = Application.ResourceAssembly.GetCustomAttributes(typeof(System.Reflection.AssemblyFileVersionAttribute), false).OfType<System.Reflection.AssemblyFileVersionAttribute>().First().Version;
             var url = App.HelpwinPathProject._WebAppUri + GlobalMemory._WebAppUri_AppAdverState;
-            Dictionary<string, string> p = new Dictionary<string, string>();
-            p.Add(GlobalMemory._WebAppUriParaName_PCID, App.AppCoreProject.UserInfo.PcID);//机器码
-            p.Add(GlobalMemory._WebAppUriParaName_GameType, App.AppCoreProject.GameType.ToString());//赌场类型ID
-            p.Add(GlobalMemory._WebAppUriParaName_AppVer, v);//程序版本
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters.Add(GlobalMemory._WebAppUriParaName_PCID, App.AppCoreProject.UserInfo.PcID);//机器码
+            parameters.Add(GlobalMemory._WebAppUriParaName_GameType, App.AppCoreProject.GameType.ToString());//赌场类型ID
+            parameters.Add(GlobalMemory._WebAppUriParaName_AppVer, appVersion);//程序版本
 
             WebSerApp web = new WebSerApp();
             web.DownCompleted += new WebSerApp.DelegateDownData(web_DownCompleted);
             // The reply arrives later in web_DownCompleted; with a 3-minute period, a slow reply
             // can overlap the next tick's request.
-            web.SerDownAsyn<List<ProtocolArgs.AppAdver>>(url, p);//异步
+            web.SerDownAsyn<List<ProtocolArgs.AppAdver>>(url, parameters);//异步
         }
 
         /// <summary>
@@ -69,26 +69,26 @@ namespace ixdaDex.ViewModel
                 // and leaves current adverts untouched.
                 if (string.IsNullOrEmpty(e.Error) && sender != null)
                 {
-                    List<ProtocolArgs.AppAdver> li = sender as List<ProtocolArgs.AppAdver>;
+                    List<ProtocolArgs.AppAdver> serverAdvers = sender as List<ProtocolArgs.AppAdver>;
 
                     // Each slot is checked on its own, so one changed advert is replaced without
                     // touching the others.
-                    AppAdver a;
+                    AppAdver changedAdver;
                     //主广告
-                    a = TestAppImg(App.AppCoreProject.AppAdverMain, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverMain, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverMain = a;
+                        App.AppCoreProject.AppAdverMain = changedAdver;
                         // The main advert raises no change notification, unlike slots 1 to 5
                         // below.
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverMain, App.HelpwinPathProject._AdvMainFilePath);
                     }
 
                     //标题
-                    a = TestAppImg(App.AppCoreProject.AppAdverTitle, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverTitle, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverTitle = a;
+                        App.AppCoreProject.AppAdverTitle = changedAdver;
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverTitle, App.HelpwinPathProject._AdvTitleFilePath);
                         // Notified only after the download helper returns, so listeners see the
                         // new descriptor already stored.
@@ -96,34 +96,34 @@ namespace ixdaDex.ViewModel
                     }
 
                     //标题提示
-                    a = TestAppImg(App.AppCoreProject.AppAdverTitleTip, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverTitleTip, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverTitleTip = a;
+                        App.AppCoreProject.AppAdverTitleTip = changedAdver;
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverTitleTip, App.HelpwinPathProject._AdvTipFilePath);
                         AppAdverImgUpChangedEvent(2);
                     }
                     //左侧
-                    a = TestAppImg(App.AppCoreProject.AppAdverLeft, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverLeft, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverLeft = a;
+                        App.AppCoreProject.AppAdverLeft = changedAdver;
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverLeft, App.HelpwinPathProject._AdvLeftFilePath);
                         AppAdverImgUpChangedEvent(3);
                     }
                     //投注记录
-                    a = TestAppImg(App.AppCoreProject.AppAdverVovite, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverVovite, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverVovite = a;
+                        App.AppCoreProject.AppAdverVovite = changedAdver;
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverVovite, App.HelpwinPathProject._VoviteFilePath);
                         AppAdverImgUpChangedEvent(4);
                     }
                     //投資公式
-                    a = TestAppImg(App.AppCoreProject.AppAdverFormulaGif, li);
-                    if (a != null)
+                    changedAdver = TestAppImg(App.AppCoreProject.AppAdverFormulaGif, serverAdvers);
+                    if (changedAdver != null)
                     {
-                        App.AppCoreProject.AppAdverFormulaGif = a;
+                        App.AppCoreProject.AppAdverFormulaGif = changedAdver;
                         MainHelper.ImgTestDown(App.AppCoreProject.AppAdverFormulaGif, App.HelpwinPathProject._FormulaGifFilePath);
                         AppAdverImgUpChangedEvent(5);
                     }
@@ -143,19 +143,19 @@ namespace ixdaDex.ViewModel
         private AppAdver TestAppImg(AppAdver appImg, List<ProtocolArgs.AppAdver> list)
         {
             // Matches by AdvType only; if the server sends duplicates of a type, the first wins.
-            var a = list.FirstOrDefault(p=> p.AdvType == appImg?.AdvType);
+            var serverAdver = list.FirstOrDefault(p=> p.AdvType == appImg?.AdvType);
             // The combined DownUri + FileMD5 + UseState string is compared, so any change in one
             // of them counts as an update; null parts concatenate as empty.
-            if (a != null && appImg != null && !string.Concat(appImg.DownUri, appImg.FileMD5, appImg.UseState).Equals(string.Concat(a.DownUri, a.FileMD5, a.UseState)))
+            if (serverAdver != null && appImg != null && !string.Concat(appImg.DownUri, appImg.FileMD5, appImg.UseState).Equals(string.Concat(serverAdver.DownUri, serverAdver.FileMD5, serverAdver.UseState)))
             {
                 // Returns a fresh copy so the stored descriptor is not shared with the server
                 // list.
                 return new AppAdver()
                 {
-                    AdvType = a.AdvType,
-                    DownUri = a.DownUri,
-                    FileMD5 = a.FileMD5,
-                    UseState = a.UseState
+                    AdvType = serverAdver.AdvType,
+                    DownUri = serverAdver.DownUri,
+                    FileMD5 = serverAdver.FileMD5,
+                    UseState = serverAdver.UseState
                 };//更新文件
             }
             // null means unchanged, missing on the server, or no current value to compare.
@@ -164,8 +164,8 @@ namespace ixdaDex.ViewModel
         /// <summary>
         /// 定时器回调
         /// </summary>
-        /// <param name="obj"></param>
-        private void TimerTick(object obj)
+        /// <param name="state"></param>
+        private void TimerTick(object state)
         {
             // Forces a full collection every 3 minutes before polling.
             GC.Collect();//清理一下

@@ -112,8 +112,8 @@ namespace ixdaDex.ViewModel
                 // Timeout is at least 5000 ms, or the next delay plus 2000 ms, so that a request
                 // which waits on the server's next draw is not cut short. For example, 8000 gives
                 // 10000.
-                var delay = _nextDelay <= 5000 ? 5000 : _nextDelay + 2000;
-                return _web.SerDown<LotteryItems>(url, dic, delay, delay);
+                var timeout = _nextDelay <= 5000 ? 5000 : _nextDelay + 2000;
+                return _web.SerDown<LotteryItems>(url, dic, timeout, timeout);
             }
             catch (Exception)
             {

@@ -50,9 +50,9 @@ namespace kwCentex.ViewChart
 
         private void ShowNewest()
         {
-            SChartAnalyResult r = _data.Count > 0 ? (SChartAnalyResult)_data[_data.Count - 1] : new SChartAnalyResult();
-            List<SChartResultData> items = r.ResultData ?? new List<SChartResultData>();
-            _title.Text = string.IsNullOrEmpty(r.Error) ? string.Format("{0}  {1} - {2}  ({3})", r.Title, r.StartIssue, r.LastIssue, r.AnalyDataCount) : r.Error;
+            SChartAnalyResult newest = _data.Count > 0 ? (SChartAnalyResult)_data[_data.Count - 1] : new SChartAnalyResult();
+            List<SChartResultData> items = newest.ResultData ?? new List<SChartResultData>();
+            _title.Text = string.IsNullOrEmpty(newest.Error) ? string.Format("{0}  {1} - {2}  ({3})", newest.Title, newest.StartIssue, newest.LastIssue, newest.AnalyDataCount) : newest.Error;
             List<string[]> rows = items.Select(d => new[] { d.XLabel }.Concat((d.YLabel ?? "").Split(' ')).ToArray()).ToList();
             _grid.Columns.Clear();
             for (int i = 0; i < (rows.Count == 0 ? 0 : rows.Max(x => x.Length)); i++)

@@ -408,8 +408,8 @@ namespace Visifire.Charts
 
         private static Point OnCircle(Point centre, double radius, double degrees)
         {
-            double r = degrees * Math.PI / 180;
-            return new Point(centre.X + radius * Math.Cos(r), centre.Y + radius * Math.Sin(r));
+            double radians = degrees * Math.PI / 180;
+            return new Point(centre.X + radius * Math.Cos(radians), centre.Y + radius * Math.Sin(radians));
         }
 
         private static Geometry Shape(List<Point> points, bool closed)
