@@ -21,8 +21,8 @@ namespace elreTra
                 List<string> textItems = dns.Search("tip", QueryType.TXT, dnsIp, null);
                 if ( textItems.Count >= 1 )
                 {
-                    Match m = Regex.Match(textItems[0], "{.*}", RegexOptions.Multiline);
-                    CTip data = ComHelper.JsonDeserialize<CTip>(Encoding.UTF8.GetBytes(m.Value));
+                    Match match = Regex.Match(textItems[0], "{.*}", RegexOptions.Multiline);
+                    CTip data = ComHelper.JsonDeserialize<CTip>(Encoding.UTF8.GetBytes(match.Value));
                     tip = data.tip;
                     tipUri = data.tipuri;
                 }

@@ -28,8 +28,8 @@ namespace elreTra
                 List<string> textItems = dns.Search( "version", QueryType.TXT ,dnsIp , null );
                 if ( textItems.Count >= 1 )
                 {
-                    Match m = Regex.Match( textItems[0], "{.*}" ,RegexOptions.Multiline);
-                    CVersion verData = ComHelper.JsonDeserialize<CVersion>( Encoding.UTF8.GetBytes( m.Value ) );
+                    Match match = Regex.Match( textItems[0], "{.*}" ,RegexOptions.Multiline);
+                    CVersion verData = ComHelper.JsonDeserialize<CVersion>( Encoding.UTF8.GetBytes( match.Value ) );
                     if ( verData != null && !string.IsNullOrEmpty( verData.app ) && !string.IsNullOrEmpty( verData.appuri ) )
                     {
                         string appVersion = ((AssemblyFileVersionAttribute)System.Windows.Application.ResourceAssembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false)[0]).Version;
@@ -37,8 +37,8 @@ namespace elreTra
                         {
                             if ( CompareUpFile( verData ) )
                             {
-                                BaseMethod.DownUpFile duf = new BaseMethod.DownUpFile();
-                                if ( duf.UpDateUpFile( verData.upuri ) )
+                                BaseMethod.DownUpFile downUpFile = new BaseMethod.DownUpFile();
+                                if ( downUpFile.UpDateUpFile( verData.upuri ) )
                                 {
                                     newUri = verData.appuri;
                                 }

@@ -21,9 +21,9 @@ namespace elreTra
         /// <summary>
         /// 设置登录秘匙
         /// </summary>
-        public SerToken SetClientSers( KeyValuePair<string,int> adr, string uri)
+        public SerToken SetClientSers( KeyValuePair<string,int> address, string uri)
         {
-            _clientServer = new SerToken(adr,uri);
+            _clientServer = new SerToken(address,uri);
 
             return _clientServer;
         }

@@ -20,10 +20,10 @@ namespace elreTra
             {
                 if (bytes.Length == 0)
                     return default(T);
-                DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(T));
+                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
                 using (MemoryStream ms = new MemoryStream(bytes))
                 {
-                    return (T)ser.ReadObject(ms);
+                    return (T)serializer.ReadObject(ms);
                 }
             }
             catch (Exception ex)

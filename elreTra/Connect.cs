@@ -21,9 +21,9 @@ namespace elreTra
                     ReceiveTimeout = new TimeSpan(0, 10, 0),
                     SendTimeout = new TimeSpan(0, 10, 0)
                 };
-                binding.MaxReceivedMessageSize = 2147483647;
+                binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.MaxBufferSize = int.MaxValue;
-                binding.MaxBufferPoolSize = 2147483647;
+                binding.MaxBufferPoolSize = int.MaxValue;
                 binding.OpenTimeout = new TimeSpan(0, 10, 0);
                 binding.CloseTimeout = new TimeSpan(0, 10, 0);
                 binding.TransferMode = TransferMode.Streamed;
@@ -41,8 +41,7 @@ namespace elreTra
                 foreach (OperationDescription op in _appUserSerClient.Endpoint.Contract.Operations)
                 {
                     DataContractSerializerOperationBehavior dataContractBehavior =
-                    op.Behaviors.Find<DataContractSerializerOperationBehavior>()
-                    as DataContractSerializerOperationBehavior;
+                    op.Behaviors.Find<DataContractSerializerOperationBehavior>();
                     if (dataContractBehavior != null)
                     {
                         dataContractBehavior.MaxItemsInObjectGraph = Int32.MaxValue;

@@ -8,7 +8,7 @@ namespace elreTra
 {
     public interface IBase
     {
-        SerToken SetClientSers(KeyValuePair<string, int> adr, string uri);
+        SerToken SetClientSers(KeyValuePair<string, int> address, string uri);
         SerToken GetClientSers();
         FreeUserSerClient GetClientSers(string address);
         XElement HttpDownXaml(string downUri);

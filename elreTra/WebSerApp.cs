@@ -109,16 +109,16 @@ namespace elreTra
             httpRequest.Method = "POST";
             httpRequest.ContentType = "application/x-www-form-urlencoded";
             httpRequest.ContentLength = data.Length;
-            using (var str = httpRequest.GetRequestStream()) { str.Write(data, 0, data.Length); }
+            using (var requestStream = httpRequest.GetRequestStream()) { requestStream.Write(data, 0, data.Length); }
             httpRequest.KeepAlive = false;
-            T obj;
+            T result;
             HttpWebResponse httpResponse = httpRequest.GetResponse() as HttpWebResponse;
             Stream stream = httpResponse.GetResponseStream();
-            obj = ComHelper.ZyGetJsonZip<T>(stream);
+            result = ComHelper.ZyGetJsonZip<T>(stream);
             stream.Close();
             httpResponse.Close();
 
-            return obj;
+            return result;
         }
     }
 
@@ -134,11 +134,11 @@ namespace elreTra
         /// <returns></returns>
         public static string subWord(String str)
         {
-            var l = 0;
+            var cutLength = 0;
             try
             {
-                l = int.Parse(str.Substring(0, 1)); // 取得截掉部分的总带文字字节数
-                return str.Substring(1, str.Length - l - 1); // 再取得去掉该部分之后的文字
+                cutLength = int.Parse(str.Substring(0, 1)); // 取得截掉部分的总带文字字节数
+                return str.Substring(1, str.Length - cutLength - 1); // 再取得去掉该部分之后的文字
             }
             catch (Exception)
             {

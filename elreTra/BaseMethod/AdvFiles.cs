@@ -18,18 +18,18 @@ namespace elreTra.BaseMethod
         /// please call this method for dispose bitmap handle
         /// </summary>
         [DllImport("gdi32.dll")]
-        static extern int DeleteObject(IntPtr o);
+        static extern int DeleteObject(IntPtr hObject);
         internal KeyValuePair<ImageSource, string> GetImg(string filePath, string imgName)
         {
             try
             {
-                var list = (ArrayList)DownHelper.GetZipFileList(filePath);
-                foreach (var item in list)
+                var list = DownHelper.GetZipFileList(filePath);
+                foreach (ZipImgInfo item in list)
                 {
-                    if (Path.GetFileNameWithoutExtension(((ZipImgInfo)item).FileName).Equals(imgName)
-                        && ((ZipImgInfo)item).FileBuffer.Length >= 1)
+                    if (Path.GetFileNameWithoutExtension(item.FileName).Equals(imgName)
+                        && item.FileBuffer.Length >= 1)
                     {
-                        return new KeyValuePair<ImageSource, string>(ByteToSource(((ZipImgInfo)item).FileBuffer), ((ZipImgInfo)item).FileUri);
+                        return new KeyValuePair<ImageSource, string>(ByteToSource(item.FileBuffer), item.FileUri);
                     }
                 }
             }
@@ -42,13 +42,13 @@ namespace elreTra.BaseMethod
         {
             try
             {
-                var list = (ArrayList)DownHelper.GetZipFileList(filePath);
-                foreach (var item in list)
+                var list = DownHelper.GetZipFileList(filePath);
+                foreach (ZipImgInfo item in list)
                 {
-                    if (Path.GetFileNameWithoutExtension(((ZipImgInfo)item).FileName).Equals(imgName)
-                        && ((ZipImgInfo)item).FileBuffer.Length >= 1)
+                    if (Path.GetFileNameWithoutExtension(item.FileName).Equals(imgName)
+                        && item.FileBuffer.Length >= 1)
                     {
-                        return new KeyValuePair<byte[], string>(((ZipImgInfo)item).FileBuffer, ((ZipImgInfo)item).FileUri);
+                        return new KeyValuePair<byte[], string>(item.FileBuffer, item.FileUri);
                     }
                 }
             }
@@ -57,24 +57,24 @@ namespace elreTra.BaseMethod
             }
             return default(KeyValuePair<byte[], string>);
         }
-        private ImageSource ByteToSource(byte[] bt)
+        private ImageSource ByteToSource(byte[] bytes)
         {
-            using (var stream = new MemoryStream(bt))
+            using (var stream = new MemoryStream(bytes))
             {
                 var bmp = (Bitmap)Bitmap.FromStream(stream);
-                var bitMap = bmp.GetHbitmap();
-                var imgs = Imaging.CreateBitmapSourceFromHBitmap(bitMap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                DeleteObject(bitMap);
+                var hBitmap = bmp.GetHbitmap();
+                var source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
                 bmp.Dispose();
-                return imgs;
+                return source;
             }
         }
-        private static ImageSource BitmapToImageSource(Bitmap bmtmp)
+        private static ImageSource BitmapToImageSource(Bitmap bitmap)
         {
-            var intptr = bmtmp.GetHbitmap();
-            var imgsource = Imaging.CreateBitmapSourceFromHBitmap(intptr, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            DeleteObject(intptr);
-            return imgsource;
+            var hBitmap = bitmap.GetHbitmap();
+            var source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
+            return source;
         }
 
         internal AdverImgList GetAdverImgList(string filePath)
@@ -82,11 +82,11 @@ namespace elreTra.BaseMethod
             var list = new AdverImgList();
             try
             {
-                var bt = DownHelper.GetZipFileList(filePath);
-                var glist = new List<AdverImgItem>();
-                foreach (ZipImgInfo item in bt)
+                var zipItems = DownHelper.GetZipFileList(filePath);
+                var items = new List<AdverImgItem>();
+                foreach (ZipImgInfo item in zipItems)
                 {
-                    glist.Add(new AdverImgItem
+                    items.Add(new AdverImgItem
                     {
                         Guid = item.Guid,
                         FileName = item.FileName,
@@ -96,7 +96,7 @@ namespace elreTra.BaseMethod
                         NextSpan = item.NextSpan
                     });
                 }
-                list.Set(glist);
+                list.Set(items);
             }
             catch (Exception)
             {
@@ -108,11 +108,11 @@ namespace elreTra.BaseMethod
             var list = new AdverImgList();
             try
             {
-                var bt = DownHelper.GetZipFileList(filePath);
-                var glist = new List<AdverImgItem>();
-                foreach (ZipImgInfo item in bt)
+                var zipItems = DownHelper.GetZipFileList(filePath);
+                var items = new List<AdverImgItem>();
+                foreach (ZipImgInfo item in zipItems)
                 {
-                    glist.Add(new AdverImgItem
+                    items.Add(new AdverImgItem
                     {
                         Guid = item.Guid,
                         FileName = item.FileName,
@@ -122,7 +122,7 @@ namespace elreTra.BaseMethod
                         NextSpan = item.NextSpan
                     });
                 }
-                list.Set(glist);
+                list.Set(items);
             }
             catch (Exception)
             {

@@ -61,7 +61,7 @@ namespace elreTra.BaseMethod
                         }
                     }
 
-                    foreach (var item in ipList.OrderBy(ss => ss.ID))
+                    foreach (var item in ipList.OrderBy(a => a.ID))
                     {
                         endPoints.Add(new IPEndPoint(IPAddress.Parse(item.IP), item.Port));
                     }
@@ -97,12 +97,12 @@ namespace elreTra.BaseMethod
                     {
                         using (Stream writeStream = new FileStream(saveFilePath, FileMode.Create))
                         {
-                            var bt = new byte[1024];
-                            var size = resStream.Read(bt, 0, bt.Length);
+                            var buffer = new byte[1024];
+                            var size = resStream.Read(buffer, 0, buffer.Length);
                             while (size > 0)
                             {
-                                writeStream.Write(bt, 0, size);
-                                size = resStream.Read(bt, 0, bt.Length);
+                                writeStream.Write(buffer, 0, size);
+                                size = resStream.Read(buffer, 0, buffer.Length);
                             }
                             writeStream.Close();
                             resStream.Close();
@@ -170,19 +170,19 @@ namespace elreTra.BaseMethod
                         {
                             using (var gzipStream = new GZipStream(resStream, CompressionMode.Decompress, true))
                             {
-                                var bt = new byte[4096];
+                                var buffer = new byte[4096];
                                 int size;
-                                while ((size = gzipStream.Read(bt, 0, bt.Length)) != 0)
+                                while ((size = gzipStream.Read(buffer, 0, buffer.Length)) != 0)
                                 {
-                                    memStream.Write(bt, 0, size);
+                                    memStream.Write(buffer, 0, size);
                                 }
                             }
 
                             memStream.Flush();
                             memStream.Position = 0;
-                            var bFormatter = new BinaryFormatter();
-                            bFormatter.Binder = new UBinders();
-                            arrList = (ArrayList)bFormatter.Deserialize(memStream);
+                            var formatter = new BinaryFormatter();
+                            formatter.Binder = new UBinders();
+                            arrList = (ArrayList)formatter.Deserialize(memStream);
                         }
                     }
                 }
@@ -207,19 +207,19 @@ namespace elreTra.BaseMethod
                     {
                         using (var gzipStream = new GZipStream(fileStream, CompressionMode.Decompress, true))
                         {
-                            var bt = new byte[4096];
+                            var buffer = new byte[4096];
                             int size;
-                            while ((size = gzipStream.Read(bt, 0, bt.Length)) != 0)
+                            while ((size = gzipStream.Read(buffer, 0, buffer.Length)) != 0)
                             {
-                                memStream.Write(bt, 0, size);
+                                memStream.Write(buffer, 0, size);
                             }
                         }
 
                         memStream.Flush();
                         memStream.Position = 0;
-                        var bFormatter = new BinaryFormatter();
-                        bFormatter.Binder = new UBinders();
-                        return (ArrayList)bFormatter.Deserialize(memStream);
+                        var formatter = new BinaryFormatter();
+                        formatter.Binder = new UBinders();
+                        return (ArrayList)formatter.Deserialize(memStream);
                     }
                 }
             }

@@ -68,26 +68,26 @@ namespace elreTra.LotterySer
         {
             lock (this._receiveBufferLock)
             {
-                List<CommandToken> listCommand = new List<CommandToken>();
+                List<CommandToken> commands = new List<CommandToken>();
                 #region 从缓冲区中获得一组完整数据协议包
 
                 // Extracts every complete packet currently buffered and keeps any trailing partial
                 // packet for the next call.
                 int startIndex = 0;
-                int protocoLength = 0;
+                int packetEnd = 0;
                 CommandToken command = null;
                 bool status = false;
                 do
                 {
-                    // The parser reports the end of the packet it read through protocoLength. That
+                    // The parser reports the end of the packet it read through packetEnd. That
                     // value becomes the next start position and, after the loop, the number of
                     // leading bytes to drop, so it is treated as an absolute position in the
                     // buffer.
-                    status = base.GetProtocolElement(this._cacheBufferData, startIndex, this._cacheBufferData.Length, ref command, ref protocoLength);
+                    status = base.GetProtocolElement(this._cacheBufferData, startIndex, this._cacheBufferData.Length, ref command, ref packetEnd);
                     if (status)
                     {
-                        startIndex = protocoLength;
-                        listCommand.Add(command);
+                        startIndex = packetEnd;
+                        commands.Add(command);
                     }
                 } while (status);
                 {
@@ -95,10 +95,10 @@ namespace elreTra.LotterySer
 
                     // Keeps only the bytes after the last complete packet. For example, with a
                     // 100-byte buffer whose packets end at 80, the 20 remaining bytes stay cached.
-                    // If no packet was found and protocoLength is still 0, the whole buffer is
+                    // If no packet was found and packetEnd is still 0, the whole buffer is
                     // kept.
-                    byte[] data = new byte[this._cacheBufferData.Length - protocoLength];
-                    Array.Copy(this._cacheBufferData, protocoLength, data, 0, data.Length);
+                    byte[] data = new byte[this._cacheBufferData.Length - packetEnd];
+                    Array.Copy(this._cacheBufferData, packetEnd, data, 0, data.Length);
                     this._cacheBufferData = data;
 
                     #endregion
@@ -108,7 +108,7 @@ namespace elreTra.LotterySer
 
                 // Returns packets sorted by command index rather than arrival order. OrderBy is
                 // stable, so packets with the same index keep the order in which they arrived.
-                return listCommand.OrderBy(a => a.Index).ToList();
+                return commands.OrderBy(a => a.Index).ToList();
             }
         }
 

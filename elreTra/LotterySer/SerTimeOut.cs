@@ -69,10 +69,10 @@ namespace elreTra.LotterySer
         {
             lock (_listLock)
             {
-                var temp = _list.FirstOrDefault(a => a.Index == index && StringEquals(a.State, state));
-                if (temp != null)
+                var token = _list.FirstOrDefault(a => a.Index == index && StringEquals(a.State, state));
+                if (token != null)
                 {
-                    _list.Remove(temp);
+                    _list.Remove(token);
                 }
             }
         }

@@ -56,7 +56,7 @@ namespace elreTra.LotterySer
         private Timer _heartTimer;
 
         #endregion
-        public SerToken(KeyValuePair<string, int> adr, string uri)
+        public SerToken(KeyValuePair<string, int> address, string uri)
         {
             this._addressUri = uri;
             #region 连接地址
@@ -64,15 +64,15 @@ namespace elreTra.LotterySer
 
             // A downloaded address list takes priority; the configured address is used only when
             // the download returns nothing.
-            List<IPEndPoint> temp = DownHelper.DownAddressBack(_addressUri);
+            List<IPEndPoint> endPoints = DownHelper.DownAddressBack(_addressUri);
 
-            if (temp.Count >= 1)
+            if (endPoints.Count >= 1)
             {
-                temp.ForEach((a) => this._serAddress.Enqueue(a));
+                endPoints.ForEach((a) => this._serAddress.Enqueue(a));
             }
             else
             {
-                this._serAddress.Enqueue(new IPEndPoint(IPAddress.Parse(adr.Key), adr.Value));
+                this._serAddress.Enqueue(new IPEndPoint(IPAddress.Parse(address.Key), address.Value));
             }
             #endregion
 
@@ -131,59 +131,59 @@ namespace elreTra.LotterySer
         /// <summary>
         /// 发送消息
         /// </summary>
-        /// <param name="eMothed"></param>
+        /// <param name="commandName"></param>
         /// <param name="args"></param>
-        public void SendCommandAsync(ECommandName eMothed, object args)
+        public void SendCommandAsync(ECommandName commandName, object args)
         {
-            StartSendCommandAsync(eMothed, args, null, null);
+            StartSendCommandAsync(commandName, args, null, null);
         }
         /// <summary>
         /// 发送消息
         /// </summary>
-        /// <param name="eMothed"></param>
+        /// <param name="commandName"></param>
         /// <param name="args"></param>
         /// <param name="timeOutSpan">发送后超时时间(单位：毫秒),默认20000</param>
-        public void SendCommandAsync(ECommandName eMothed, object args, int timeOutSpan)
+        public void SendCommandAsync(ECommandName commandName, object args, int timeOutSpan)
         {
-            StartSendCommandAsync(eMothed, args, null, timeOutSpan);
+            StartSendCommandAsync(commandName, args, null, timeOutSpan);
         }
         /// <summary>
         /// 发送消息
         /// </summary>
-        /// <param name="eMothed"></param>
+        /// <param name="commandName"></param>
         /// <param name="args"></param>
         /// <param name="state">唯一回调内容</param>
-        public void SendCommandAsync(ECommandName eMothed, object args, string state)
+        public void SendCommandAsync(ECommandName commandName, object args, string state)
         {
-            StartSendCommandAsync(eMothed, args, state, null);
+            StartSendCommandAsync(commandName, args, state, null);
         }
         /// <summary>
         /// 发送消息
         /// </summary>
-        /// <param name="eMothed"></param>
+        /// <param name="commandName"></param>
         /// <param name="args"></param>
         /// <param name="state">唯一回调内容</param>
         /// <param name="timeOutSpan">发送后超时时间(单位：毫秒),默认20000</param>
-        public void SendCommandAsync(ECommandName eMothed, object args, string state, int timeOutSpan)
+        public void SendCommandAsync(ECommandName commandName, object args, string state, int timeOutSpan)
         {
-            StartSendCommandAsync(eMothed, args, state, timeOutSpan);
+            StartSendCommandAsync(commandName, args, state, timeOutSpan);
         }
         /// <summary>
         /// 入队等待发送
         /// </summary>
-        private void StartSendCommandAsync(ECommandName eMothed, object args, string state, int? timeOutSpan)
+        private void StartSendCommandAsync(ECommandName commandName, object args, string state, int? timeOutSpan)
         {
 
             try
             {
                 // Header carries the user ID, which is null until login has completed.
-                var temp = new CommandToken { Index = (short)eMothed, Header = this._userID, Content = args, State = state };
+                var command = new CommandToken { Index = (short)commandName, Header = this._userID, Content = args, State = state };
                 //检查指令是否存在
-                if (_seedProtocolParser.AddSeedProtocolCache(temp))
+                if (_seedProtocolParser.AddSeedProtocolCache(command))
                 {
                     // The timeout is registered only when the command was actually queued, so a
                     // duplicate does not start a second timer.
-                    this._serTimeOut.Add(temp.Index, temp.State, timeOutSpan);
+                    this._serTimeOut.Add(command.Index, command.State, timeOutSpan);
                     this._manualSendCommandEvent.Set();
                 }
             }
@@ -191,7 +191,7 @@ namespace elreTra.LotterySer
             {
                 // Failures are reported through the normal reply path with the error text in
                 // Header, so callers see a single kind of result.
-                EventArgs.StartHandleCommand(new CommandToken { Index = (short)eMothed, Header = ex.Message, State = state });
+                EventArgs.StartHandleCommand(new CommandToken { Index = (short)commandName, Header = ex.Message, State = state });
             }
         }
 
@@ -221,10 +221,10 @@ namespace elreTra.LotterySer
                                     // If every known address fails, the list is downloaded again
                                     // and the connection retried once before the command is
                                     // reported as failed.
-                                    List<IPEndPoint> temp = DownHelper.DownAddressBack(_addressUri);
-                                    if (temp.Count >= 1)
+                                    List<IPEndPoint> endPoints = DownHelper.DownAddressBack(_addressUri);
+                                    if (endPoints.Count >= 1)
                                     {
-                                        this._serAddress.Clear(); temp.ForEach((a) => this._serAddress.Enqueue(a));
+                                        this._serAddress.Clear(); endPoints.ForEach((a) => this._serAddress.Enqueue(a));
                                         this._connectSocket = GetConnectSocket();
                                     }
                                 }
@@ -282,11 +282,11 @@ namespace elreTra.LotterySer
             {
                 try
                 {
-                    IPEndPoint ipAdr = this._serAddress.Peek();
+                    IPEndPoint endPoint = this._serAddress.Peek();
 
                     Socket connectSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
-                    IAsyncResult asynResult = connectSocket.BeginConnect(ipAdr, null, null);
+                    IAsyncResult asynResult = connectSocket.BeginConnect(endPoint, null, null);
 
                     // Each connect is waited on for at most 2.5 seconds.
                     asynResult.AsyncWaitHandle.WaitOne(2500, false);
@@ -332,15 +332,15 @@ namespace elreTra.LotterySer
                 // is read.
                 this._lastActiveTime = DateTime.Now;
 
-                Socket temp = asyncResult.AsyncState as Socket;
+                Socket socket = asyncResult.AsyncState as Socket;
 
-                int receiveLength = temp.EndReceive(asyncResult);
+                int receiveLength = socket.EndReceive(asyncResult);
 
                 if (receiveLength >= 1)
                 {
                     this._receiveProtocolParser.AddReceiveProtocolCache(this._receiveBuffer, 0, receiveLength);
                     //继续接收数据
-                    temp.BeginReceive(this._receiveBuffer, 0, this._receiveBuffer.Length, SocketFlags.None, new AsyncCallback(BeginReceiveCompleted), temp);
+                    socket.BeginReceive(this._receiveBuffer, 0, this._receiveBuffer.Length, SocketFlags.None, new AsyncCallback(BeginReceiveCompleted), socket);
 
                     var commands = this._receiveProtocolParser.GetReveiveProtocolPack();
 

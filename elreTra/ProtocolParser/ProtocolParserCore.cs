@@ -92,40 +92,40 @@ namespace elreTra.ProtocolParser
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal bool GetProtocolElement(byte[] dataBuffer, int startCount, int endCount, ref CommandToken commandToken, ref int useCount)
+        internal bool GetProtocolElement(byte[] dataBuffer, int startIndex, int endIndex, ref CommandToken commandToken, ref int packetEnd)
         {
-            if (endCount - startCount >= 2)
+            if (endIndex - startIndex >= 2)
             {
-                short index = (short)(-BitConverter.ToInt16(dataBuffer, startCount));
+                short index = (short)(-BitConverter.ToInt16(dataBuffer, startIndex));
                 if (index == 0)
                 {
                     commandToken = new CommandToken()
                     {
                         Index = index
                     };
-                    useCount = startCount + 2;
+                    packetEnd = startIndex + 2;
                     return true;
                 }
                 else
                 {
-                    if (endCount - startCount >= 8)
+                    if (endIndex - startIndex >= 8)
                     {
-                        byte headerBufferLength = dataBuffer[startCount + 2];
-                        int contentBufferLength = -BitConverter.ToInt32(dataBuffer, startCount + 3);
-                        byte stateBufferLength = dataBuffer[startCount + 7];
+                        byte headerBufferLength = dataBuffer[startIndex + 2];
+                        int contentBufferLength = -BitConverter.ToInt32(dataBuffer, startIndex + 3);
+                        byte stateBufferLength = dataBuffer[startIndex + 7];
                         if (index >= 0 && contentBufferLength >= 0)
                         {
-                            int allCount = 8 + headerBufferLength + contentBufferLength + stateBufferLength;
-                            if (endCount - startCount >= allCount)
+                            int packetLength = 8 + headerBufferLength + contentBufferLength + stateBufferLength;
+                            if (endIndex - startIndex >= packetLength)
                             {
                                 commandToken = new CommandToken()
                                 {
                                     Index = index,
-                                    Header = Encoding.UTF8.GetString(dataBuffer, startCount + 8, headerBufferLength),
-                                    Content = GetZipDecompressContent(dataBuffer, startCount + 8 + headerBufferLength, contentBufferLength),
-                                    State = Encoding.UTF8.GetString(dataBuffer, startCount + 8 + headerBufferLength+ contentBufferLength, stateBufferLength)
+                                    Header = Encoding.UTF8.GetString(dataBuffer, startIndex + 8, headerBufferLength),
+                                    Content = GetZipDecompressContent(dataBuffer, startIndex + 8 + headerBufferLength, contentBufferLength),
+                                    State = Encoding.UTF8.GetString(dataBuffer, startIndex + 8 + headerBufferLength+ contentBufferLength, stateBufferLength)
                                 };
-                                useCount = startCount + allCount;
+                                packetEnd = startIndex + packetLength;
                                 return true;
                             }
                         }

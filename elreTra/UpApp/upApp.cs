@@ -37,7 +37,7 @@ namespace elreTra.UpApp
         public void GetUpAppUri()
         {
             var ver = new VersionInfo();
-            ver.DnsUpInfoCompleted += new VersionInfo.DelegateDnsUpInfo(ser_DnsUpInfoCompleted);
+            ver.DnsUpInfoCompleted += new VersionInfo.DelegateDnsUpInfo(ver_DnsUpInfoCompleted);
             ver.GetVersionInfo();
         }
 
@@ -46,30 +46,30 @@ namespace elreTra.UpApp
         /// </summary>
         /// <param name="dns"></param>
         /// <param name="dnsUpTxt"></param>
-        private void ser_DnsUpInfoCompleted(string dns, string dnsUpTxt)
+        private void ver_DnsUpInfoCompleted(string dns, string dnsUpTxt)
         {
             var appUri = string.Empty;
             if (!string.IsNullOrEmpty(dnsUpTxt))
             {
                 try
                 {
-                    var reg = Regex.Match(dnsUpTxt, @"\{.+\}", RegexOptions.Multiline);
-                    var ver = ComHelper.JsonDeserialize<CVersion>(Encoding.UTF8.GetBytes(reg.Value));
+                    var match = Regex.Match(dnsUpTxt, @"\{.+\}", RegexOptions.Multiline);
+                    var ver = ComHelper.JsonDeserialize<CVersion>(Encoding.UTF8.GetBytes(match.Value));
 
                     //与dns正常连通后
                     if (ver != null && !String.IsNullOrEmpty(ver.app) && !String.IsNullOrEmpty(ver.appuri))
                     {
-                        var nowApp =
+                        var appVersion =
                             ((AssemblyFileVersionAttribute)
                                 Application.ResourceAssembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false
                                     )[0]).Version;
-                        if (Version.Parse(ver.app).CompareTo(Version.Parse(nowApp)) > 0)
+                        if (Version.Parse(ver.app).CompareTo(Version.Parse(appVersion)) > 0)
                         {
                             //存在上传程序包
                             if (CompareUpFile(ver))
                             {
-                                var dfu = new DownUpFile();
-                                if (dfu.UpDateUpFile(ver.upuri))
+                                var downUpFile = new DownUpFile();
+                                if (downUpFile.UpDateUpFile(ver.upuri))
                                 {
                                     appUri = ver.appuri;
                                 }
@@ -100,8 +100,8 @@ namespace elreTra.UpApp
             {
                 var upPath = AppDomain.CurrentDomain.BaseDirectory + UpAppExeName;
                 if (!File.Exists(upPath)) return true;
-                var nowUpVer = FileVersionInfo.GetVersionInfo(upPath).FileVersion;
-                if (Version.Parse(upInfo.up).CompareTo(Version.Parse(nowUpVer)) > 0)
+                var upAppVersion = FileVersionInfo.GetVersionInfo(upPath).FileVersion;
+                if (Version.Parse(upInfo.up).CompareTo(Version.Parse(upAppVersion)) > 0)
                     return true;
             }
             return false;
@@ -211,8 +211,8 @@ namespace elreTra.UpApp
             {
                 var ser = new WebSerApp();
                 //检查服务器链接可行性
-                var tesVal = ser.SerDown<string>(uri + "/Common/TestCon", new Dictionary<string, string>(), 5000, 5000);
-                if (!String.IsNullOrEmpty(tesVal) && tesVal.Equals("ok"))
+                var testResult = ser.SerDown<string>(uri + "/Common/TestCon", new Dictionary<string, string>(), 5000, 5000);
+                if (!String.IsNullOrEmpty(testResult) && testResult.Equals("ok"))
                 {
                     BackUriCompleted(uri, true);
                 }
@@ -352,19 +352,19 @@ namespace elreTra.UpApp
         /// <param name="dnsIp">待更新Dns服务器地址</param>
         internal void StartGet(string dnsIp)
         {
-            var strUpInfo = String.Empty;
+            var upInfo = String.Empty;
             try
             {
-                var ho = new DnsHelper();
-                var val = ho.Search("_update.appupdate.example", QueryType.TXT, dnsIp, null);
-                if (val.Count >= 1)
+                var dns = new DnsHelper();
+                var textItems = dns.Search("_update.appupdate.example", QueryType.TXT, dnsIp, null);
+                if (textItems.Count >= 1)
                 {
-                    strUpInfo = val[0];
+                    upInfo = textItems[0];
                 }
             }
             finally
             {
-                BackUpInfoCompleted(dnsIp, strUpInfo);
+                BackUpInfoCompleted(dnsIp, upInfo);
             }
         }
     }

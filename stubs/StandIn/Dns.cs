@@ -37,28 +37,28 @@ namespace StandIn
             }
         }
 
-        static byte[] DnsAnswer(byte[] q)
+        static byte[] DnsAnswer(byte[] query)
         {
-            int p = 12;
+            int pos = 12;
             var name = new StringBuilder();
-            for (; q[p] != 0; p += q[p] + 1) name.Append(name.Length > 0 ? "." : "").Append(Encoding.ASCII.GetString(q, p + 1, q[p]));
-            int type = q[p + 1] << 8 | q[p + 2];
-            p += 5;
+            for (; query[pos] != 0; pos += query[pos] + 1) name.Append(name.Length > 0 ? "." : "").Append(Encoding.ASCII.GetString(query, pos + 1, query[pos]));
+            int type = query[pos + 1] << 8 | query[pos + 2];
+            pos += 5;
             var txt = type == 16 ? Txt(name.ToString().ToLowerInvariant()) : null;
-            var r = new MemoryStream();
+            var reply = new MemoryStream();
             // ID echoed; QR, opcode and RD of the query, AA; RA and RCODE 0 or 3 (NXDOMAIN); one question, one or no answer.
-            r.Write(q, 0, 2);
-            r.Write(new byte[] { (byte)(0x84 | q[2] & 0x79), (byte)(txt == null ? 0x83 : 0x80), 0, 1, 0, (byte)(txt == null ? 0 : 1), 0, 0, 0, 0 });
-            r.Write(q, 12, p - 12);
+            reply.Write(query, 0, 2);
+            reply.Write(new byte[] { (byte)(0x84 | query[2] & 0x79), (byte)(txt == null ? 0x83 : 0x80), 0, 1, 0, (byte)(txt == null ? 0 : 1), 0, 0, 0, 0 });
+            reply.Write(query, 12, pos - 12);
             if (txt != null)
             {
                 // TXT RDATA: character-strings of at most 255 bytes
                 var data = Encoding.UTF8.GetBytes(txt);
                 var rdata = data.Chunk(255).SelectMany(c => new[] { (byte)c.Length }.Concat(c)).ToArray();
-                r.Write(new byte[] { 0xC0, 0x0C, 0, 16, 0, 1, 0, 0, 0, 0, (byte)(rdata.Length >> 8), (byte)rdata.Length });
-                r.Write(rdata);
+                reply.Write(new byte[] { 0xC0, 0x0C, 0, 16, 0, 1, 0, 0, 0, 0, (byte)(rdata.Length >> 8), (byte)rdata.Length });
+                reply.Write(rdata);
             }
-            return r.ToArray();
+            return reply.ToArray();
         }
     }
 }

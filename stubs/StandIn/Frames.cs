@@ -58,24 +58,24 @@ namespace StandIn
         /// <summary>
         /// Answers the first complete frame in buf and returns its length, or 0 while it is incomplete
         /// </summary>
-        static int Frame(Conn conn, byte[] b)
+        static int Frame(Conn conn, byte[] buf)
         {
-            if (b.Length < 2) return 0;
-            var index = (short)-BitConverter.ToInt16(b, 0);
+            if (buf.Length < 2) return 0;
+            var index = (short)-BitConverter.ToInt16(buf, 0);
             if (index == 0)
             {
                 Send(conn, Cmd.HeartConnect, null, null);
                 return 2;
             }
-            if (b.Length < 8) return 0;
-            int h = b[2], c = -BitConverter.ToInt32(b, 3), s = b[7];
-            if (index < 0 || c < 0) throw new InvalidDataException();
-            if (b.Length < 8 + h + c + s) return 0;
-            var header = Encoding.UTF8.GetString(b, 8, h);
+            if (buf.Length < 8) return 0;
+            int headerLength = buf[2], contentLength = -BitConverter.ToInt32(buf, 3), stateLength = buf[7];
+            if (index < 0 || contentLength < 0) throw new InvalidDataException();
+            if (buf.Length < 8 + headerLength + contentLength + stateLength) return 0;
+            var header = Encoding.UTF8.GetString(buf, 8, headerLength);
             var content = new MemoryStream();
-            if (c > 0) new GZipStream(new MemoryStream(b, 8 + h, c), CompressionMode.Decompress).CopyTo(content);
-            Send(conn, (Cmd)index, Command(conn, (Cmd)index, header, Args(content.ToArray())), Encoding.UTF8.GetString(b, 8 + h + c, s));
-            return 8 + h + c + s;
+            if (contentLength > 0) new GZipStream(new MemoryStream(buf, 8 + headerLength, contentLength), CompressionMode.Decompress).CopyTo(content);
+            Send(conn, (Cmd)index, Command(conn, (Cmd)index, header, Args(content.ToArray())), Encoding.UTF8.GetString(buf, 8 + headerLength + contentLength, stateLength));
+            return 8 + headerLength + contentLength + stateLength;
         }
 
         /// <summary>
@@ -128,12 +128,12 @@ namespace StandIn
             if (cmd != Cmd.HeartConnect)
             {
                 var data = Gzip(JsonSerializer.SerializeToUtf8Bytes(content));
-                var st = Encoding.UTF8.GetBytes(state ?? "");
+                var stateBytes = Encoding.UTF8.GetBytes(state ?? "");
                 frame.WriteByte(0);
                 frame.Write(BitConverter.GetBytes(-data.Length));
-                frame.WriteByte((byte)st.Length);
+                frame.WriteByte((byte)stateBytes.Length);
                 frame.Write(data);
-                frame.Write(st);
+                frame.Write(stateBytes);
             }
             lock (conn) conn.Stream.Write(frame.ToArray());
         }

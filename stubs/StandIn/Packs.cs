@@ -21,11 +21,11 @@ namespace StandIn
 
         static void BuildPacks()
         {
-            _packs = D.Adverts.Select((slot, s) => Pack(slot.Items.Select((a, i) => new ZipImgInfo
+            _packs = D.Adverts.Select((slot, slotIndex) => Pack(slot.Items.Select((a, i) => new ZipImgInfo
             {
-                Guid = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(s + "|" + a.Name))).ToString(),
+                Guid = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(slotIndex + "|" + a.Name))).ToString(),
                 FileName = a.Name + (a.Text != null ? ".txt" : ".png"),
-                FileUri = Base + "page/adv" + s + "-" + i,
+                FileUri = Base + "page/adv" + slotIndex + "-" + i,
                 FileBuffer = a.Text != null ? Encoding.UTF8.GetBytes(a.Text) : Png(slot.W, slot.H, a.Name),
                 CloseSpan = a.Close,
                 NextSpan = a.Next
@@ -68,15 +68,15 @@ namespace StandIn
         /// </summary>
         static byte[] Png(int w, int h, string name)
         {
-            var c = MD5.HashData(Encoding.UTF8.GetBytes(name));
+            var colours = MD5.HashData(Encoding.UTF8.GetBytes(name));
             var raw = new MemoryStream();
             for (int y = 0; y < h; y++)
             {
                 raw.WriteByte(0);
-                for (int x = 0; x < w; x++) raw.Write(c, (x + y) / 8 % 2 * 3, 3);
+                for (int x = 0; x < w; x++) raw.Write(colours, (x + y) / 8 % 2 * 3, 3);
             }
-            var z = new MemoryStream();
-            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+            var compressed = new MemoryStream();
+            using (var zlib = new ZLibStream(compressed, CompressionLevel.Optimal, true)) raw.WriteTo(zlib);
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
             var ihdr = new byte[13];
@@ -85,26 +85,26 @@ namespace StandIn
             ihdr[8] = 8;
             ihdr[9] = 2;
             Chunk(png, "IHDR", ihdr);
-            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IDAT", compressed.ToArray());
             Chunk(png, "IEND", new byte[0]);
             return png.ToArray();
         }
 
         static void Chunk(Stream png, string type, byte[] data)
         {
-            var td = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            var typeAndData = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
             uint crc = 0xFFFFFFFF;
-            foreach (var b in td)
+            foreach (var b in typeAndData)
             {
                 crc ^= b;
                 for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
             }
-            var n = new byte[4];
-            BinaryPrimitives.WriteInt32BigEndian(n, data.Length);
-            png.Write(n);
-            png.Write(td);
-            BinaryPrimitives.WriteUInt32BigEndian(n, ~crc);
-            png.Write(n);
+            var word = new byte[4];
+            BinaryPrimitives.WriteInt32BigEndian(word, data.Length);
+            png.Write(word);
+            png.Write(typeAndData);
+            BinaryPrimitives.WriteUInt32BigEndian(word, ~crc);
+            png.Write(word);
         }
     }
 }

@@ -38,13 +38,13 @@ namespace StandIn
         /// </summary>
         public static void Start(string[] args)
         {
-            var a = new Dictionary<string, string> { { "http", "8080" }, { "tcp", "9500" }, { "dns", "5353" }, { "interval", "0" },
+            var options = new Dictionary<string, string> { { "http", "8080" }, { "tcp", "9500" }, { "dns", "5353" }, { "interval", "0" },
                 { "data", Path.Combine(AppContext.BaseDirectory, "data.json") } };
-            for (int i = 0; i + 1 < args.Length; i += 2) a[args[i].TrimStart('-')] = args[i + 1];
-            D = JsonSerializer.Deserialize<Data>(File.ReadAllText(a["data"]), new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true });
-            _interval = int.Parse(a["interval"]);
-            _tcpPort = int.Parse(a["tcp"]);
-            Base = "http://127.0.0.1:" + a["http"] + "/";
+            for (int i = 0; i + 1 < args.Length; i += 2) options[args[i].TrimStart('-')] = args[i + 1];
+            D = JsonSerializer.Deserialize<Data>(File.ReadAllText(options["data"]), new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true });
+            _interval = int.Parse(options["interval"]);
+            _tcpPort = int.Parse(options["tcp"]);
+            Base = "http://127.0.0.1:" + options["http"] + "/";
             BuildPacks();
 
             var http = new HttpListener();
@@ -54,10 +54,10 @@ namespace StandIn
             var tcp = new TcpListener(IPAddress.Loopback, _tcpPort);
             tcp.Start();
             Run(() => { while (true) { var client = tcp.AcceptTcpClient(); Run(() => Serve(client)); } });
-            var dns = new UdpClient(new IPEndPoint(IPAddress.Loopback, int.Parse(a["dns"])));
+            var dns = new UdpClient(new IPEndPoint(IPAddress.Loopback, int.Parse(options["dns"])));
             Run(() => Dns(dns));
             _pushTimer = new Timer(Push, null, 1000, 1000);
-            Console.WriteLine("StandIn on 127.0.0.1: http " + a["http"] + ", tcp " + a["tcp"] + ", dns (udp) " + a["dns"]);
+            Console.WriteLine("StandIn on 127.0.0.1: http " + options["http"] + ", tcp " + options["tcp"] + ", dns (udp) " + options["dns"]);
         }
 
         static void Run(Action work) { new Thread(() => work()) { IsBackground = true }.Start(); }
