@@ -139,7 +139,7 @@ namespace ixdaDex
         }
 
         /// <summary>
-        /// ReplaceDicData
+        /// Replaces the shared draw history with the newest 2000 draws and saves them.
         /// </summary>
         /// <param name="dicData"></param>
         private static void UpCacheLotteryData(Dictionary<string, CLottDataItem> dicData, bool isPlaySound)

@@ -18,7 +18,7 @@ namespace ixdaDex.MenuWin
     {
         private List<CSendsList> _qqSendsList;
         private ICplan _icPlan;
-        private Thread _thrad;//后台线程
+        private Thread _searchThread;//后台线程
 
         //参数bindDataType 0方案窗口 1测试窗口
         public QQSendList(int bindDataType)
@@ -71,7 +71,7 @@ namespace ixdaDex.MenuWin
         {
             bool isChoice = ((Button)sender).Tag.ToString() == "1";
             // The list is left alone while a detection is still filling it.
-            if (_thrad != null && _thrad.IsAlive) return;
+            if (_searchThread != null && _searchThread.IsAlive) return;
             // Changes each item in place; the grid shows this only if the items raise change
             // notifications.
             foreach (var qqSend in _qqSendsList)
@@ -88,7 +88,7 @@ namespace ixdaDex.MenuWin
         private void RefreshWindow()
         {
             // A detection still running is let finish; a second one would fill the list with it.
-            if (_thrad != null && _thrad.IsAlive) return;
+            if (_searchThread != null && _searchThread.IsAlive) return;
             // Clears the shared list and detaches the grid before the worker fills it, so the grid
             // never reads the list while it is being changed.
             _qqSendsList.Clear();
@@ -96,11 +96,11 @@ namespace ixdaDex.MenuWin
             DG_SendQQlist.ItemsSource = null;
             // Background thread so detection does not block the UI and does not keep the process
             // alive on exit.
-            _thrad = new Thread(StartThrad) { IsBackground = true };
-            _thrad.Start();
+            _searchThread = new Thread(StartSearch) { IsBackground = true };
+            _searchThread.Start();
         }
 
-        private void StartThrad()
+        private void StartSearch()
         {
             _icPlan.RefreshQQWindow(_qqSendsList);
             // Invoke waits, so the grid is rebound on the UI thread only after detection has

@@ -15,7 +15,7 @@ namespace ixdaDex.MenuWin
     {
         private List<CSendsList> _wechatSendsList;
         private ICplan _icPlan;
-        private System.Threading.Thread _thrad;
+        private System.Threading.Thread _searchThread;
 
         public WechatSendList(int bindDataType)
         {
@@ -61,7 +61,7 @@ namespace ixdaDex.MenuWin
         {
             var isChoice = (((Button) sender).Tag.ToString() == "1");
             // The list is left alone while a search is still filling it.
-            if (_thrad != null && _thrad.IsAlive) return;
+            if (_searchThread != null && _searchThread.IsAlive) return;
             foreach (CSendsList sendItem in _wechatSendsList)
                 sendItem.IsSend = isChoice;
         }
@@ -80,20 +80,20 @@ namespace ixdaDex.MenuWin
         private void RefreshWindow()
         {
             // A search still running is let finish; a second one would fill the list with it.
-            if (_thrad != null && _thrad.IsAlive) return;
+            if (_searchThread != null && _searchThread.IsAlive) return;
             // The shared project list is cleared in place, so the stored list is emptied too.
             _wechatSendsList.Clear();
             TB_qqWinTestTip.Text = "正在搜查微信窗口,请稍后..........";
             // Unbind before the worker fills the list so the grid does not read it from another
             // thread.
             DG_SendWechatlist.ItemsSource = null;
-            _thrad = new System.Threading.Thread(StartThrad);
-            _thrad.IsBackground = true;
-            _thrad.Start();
+            _searchThread = new System.Threading.Thread(StartSearch);
+            _searchThread.IsBackground = true;
+            _searchThread.Start();
         }
 
         //开始线程
-        private void StartThrad()
+        private void StartSearch()
         {
             // Runs on the background thread; the list is rebound on the UI thread only after this
             // returns.
